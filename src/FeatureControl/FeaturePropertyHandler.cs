@@ -1,0 +1,12 @@
+using Newtonsoft.Json;
+
+namespace FeatureControl
+{
+    class FeaturePropertyHandler
+    {
+        public void CDALPSet()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,466 @@
+using FeatureControl;
+using ProfileUpdater;
+using System;
+using System.CodeDom;
+using System.Xml.Linq;
+
+namespace ObriRio
+{
+    /// <summary>
+    /// Reads and writes feature profiles as JSON text inside child elements of one root element.
+    /// Every load and save works on the root set by SetXMLRoot or LoadXMLFile, so one of them must
+    /// run first.
+    /// </summary>
+    class FeaturePropertyUtilXML
+    {
+        private XElement _XRoot;
+        public FeaturePropertyUtilXML()
+        {
+        }
+        public void SetXMLRoot(XElement Root)
+        {
+            // Saves add into this element itself, so their results show up in the document the
+            // caller holds.
+            _XRoot = Root;
+        }
+        public bool LoadXMLFile(string FileName)
+        {
+            try
+            {
+                // If loading throws, the previous root is kept and false is returned.
+                var xmlDocument = XDocument.Load(FileName);
+                _XRoot = xmlDocument.Root;
+            }
+            catch (Exception ex)
+            {
+                LOGGER.Trace(LOG_LEVEL.ERROR, "PCXmlFileWheelSettings::PreLoadLedFlags | Failed! " + ex.Message.ToString());
+                return false;
+            }
+            return true;
+        }
+
+        private void GetGameIdFromXml(ProfileBase profile)
+        {
+            if (profile != null)
+            {
+                // The -1 values remain when there is no root.
+                profile.GameMajorId = -1;
+                profile.GameMinorId = -1;
+                if (_XRoot != null)
+                {
+                    // When a root is set, it must have a Game element with integer MajorId and
+                    // MinorId attributes. Otherwise this throws, and the load methods do not catch
+                    // it.
+                    var node = _XRoot.Element("Game");
+                    var mgid = node.Attribute("MajorId");
+                    var nigd = node.Attribute("MinorId");
+                    profile.GameMajorId = Convert.ToInt32(mgid.Value);
+                    profile.GameMinorId = Convert.ToInt32(nigd.Value);
+                }
+            }
+        }
+        public FlagLedsProfile FlagLedsLoad()
+        {
+            // A missing FlagLed element passes an empty string to the parser.
+            var PovoFromJson = FeaturePropertyUtilJsonParser.FlagLedsFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "FlagLed"));
+            GetGameIdFromXml(PovoFromJson);
+            return PovoFromJson;
+        }
+        public FPButtonLedProfile ButtonLedProfileLoad()
+        {
+            var PovoFromJson = FeaturePropertyUtilJsonParser.ButtonLedFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "ButtonLedProfile"));
+            GetGameIdFromXml(PovoFromJson);
+            return PovoFromJson;
+        }
+        public FeaturePropertyTuningMenu TuningMenuLoad()
+        {
+            // Unlike most other loads, the game ids are not filled in here.
+            var PovoFromJson = FeaturePropertyUtilJsonParser.TuningMenuProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "TuningMenuProfile"));
+            return PovoFromJson;
+        }
+
+        /// <summary>
+        /// Each save adds a new element and leaves any earlier one of the same name in place. Loads
+        /// read only the first match, so saving twice into one root does not change what is read
+        /// back. Any exception, including a missing root, is logged and returns false.
+        /// </summary>
+        public bool FlagLedsSave(FlagLedsProfile FlagLedsProps)
+        {
+            var xml = FlagLedsProps;
+            try
+            {
+                var JSONStr = FeaturePropertyUtilJsonParser.FlagLedsToJson(xml);
+                XElement xelement = PCBehaviorXMLUtility.GetXElement("FlagLed", JSONStr);
+                _XRoot.Add(new object[] { xelement });
+            }
+            catch (Exception ex)
+            {
+                LOGGER.Trace(LOG_LEVEL.ERROR, "PCXmlFileWheelSettings::PreLoadLedFlags | Failed! " + ex.Message.ToString());
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Swaps colour indexes 3 and 5 of every listed strip, then saves the profile like
+        /// FlagLedsSave. The swap changes the caller's profile in place, so calling this twice on
+        /// one object restores the original order.
+        /// </summary>
+        public bool FlagLedsSaveBentley(FlagLedsProfile FlagLedProps)
+        {
+            var xml = FlagLedProps;
+
+            int temp;
+            int temp2;
+
+            // Every listed strip needs at least six colours, and every member on the path must be
+            // non-null. Failures here happen outside the try, so they propagate instead of
+            // returning false.
+            temp = xml.IsAbsInAction.ColorStrip.Colors[5].ColorIndex;
+            temp2 = xml.IsAbsInAction.ColorStrip.Colors[3].ColorIndex;
+            // xml and FlagLedProps are the same object, so both values are read into temps before
+            // either is overwritten. Example: [3]=2 and [5]=7 become [3]=7 and [5]=2.
+            FlagLedProps.IsAbsInAction.ColorStrip.Colors[3].ColorIndex = temp;
+            FlagLedProps.IsAbsInAction.ColorStrip.Colors[5].ColorIndex = temp2;
+
+            temp = xml.IsDrsAllowed.ColorStrip.Colors[5].ColorIndex;
+            temp2 = xml.IsDrsAllowed.ColorStrip.Colors[3].ColorIndex;
+            FlagLedProps.IsDrsAllowed.ColorStrip.Colors[3].ColorIndex = temp;
+            FlagLedProps.IsDrsAllowed.ColorStrip.Colors[5].ColorIndex = temp2;
+
+            temp = xml.IsDrsInAction.ColorStrip.Colors[5].ColorIndex;
+            temp2 = xml.IsDrsInAction.ColorStrip.Colors[3].ColorIndex;
+            FlagLedProps.IsDrsInAction.ColorStrip.Colors[3].ColorIndex = temp;
+            FlagLedProps.IsDrsInAction.ColorStrip.Colors[5].ColorIndex = temp2;
+
+            temp = xml.IsFlagBlue.ColorStrip.Colors[5].ColorIndex;
+            temp2 = xml.IsFlagBlue.ColorStrip.Colors[3].ColorIndex;
+            FlagLedProps.IsFlagBlue.ColorStrip.Colors[3].ColorIndex = temp;
+            FlagLedProps.IsFlagBlue.ColorStrip.Colors[5].ColorIndex = temp2;
+
+            temp = xml.IsFlagGreen.ColorStrip.Colors[5].ColorIndex;
+            temp2 = xml.IsFlagGreen.ColorStrip.Colors[3].ColorIndex;
+            FlagLedProps.IsFlagGreen.ColorStrip.Colors[3].ColorIndex = temp;
+            FlagLedProps.IsFlagGreen.ColorStrip.Colors[5].ColorIndex = temp2;
+
+            temp = xml.IsFlagRed.ColorStrip.Colors[5].ColorIndex;
+            temp2 = xml.IsFlagRed.ColorStrip.Colors[3].ColorIndex;
+            FlagLedProps.IsFlagRed.ColorStrip.Colors[3].ColorIndex = temp;
+            FlagLedProps.IsFlagRed.ColorStrip.Colors[5].ColorIndex = temp2;
+
+            temp = xml.IsFlagWhite.ColorStrip.Colors[5].ColorIndex;
+            temp2 = xml.IsFlagWhite.ColorStrip.Colors[3].ColorIndex;
+            FlagLedProps.IsFlagWhite.ColorStrip.Colors[3].ColorIndex = temp;
+            FlagLedProps.IsFlagWhite.ColorStrip.Colors[5].ColorIndex = temp2;
+
+            temp = xml.IsFlagYellow.ColorStrip.Colors[5].ColorIndex;
+            temp2 = xml.IsFlagYellow.ColorStrip.Colors[3].ColorIndex;
+            FlagLedProps.IsFlagYellow.ColorStrip.Colors[3].ColorIndex = temp;
+            FlagLedProps.IsFlagYellow.ColorStrip.Colors[5].ColorIndex = temp2;
+
+            temp = xml.IsInPit.ColorStrip.Colors[5].ColorIndex;
+            temp2 = xml.IsInPit.ColorStrip.Colors[3].ColorIndex;
+            FlagLedProps.IsInPit.ColorStrip.Colors[3].ColorIndex = temp;
+            FlagLedProps.IsInPit.ColorStrip.Colors[5].ColorIndex = temp2;
+
+            temp = xml.IsPitLimiterOn.ColorStrip.Colors[5].ColorIndex;
+            temp2 = xml.IsPitLimiterOn.ColorStrip.Colors[3].ColorIndex;
+            FlagLedProps.IsPitLimiterOn.ColorStrip.Colors[3].ColorIndex = temp;
+            FlagLedProps.IsPitLimiterOn.ColorStrip.Colors[5].ColorIndex = temp2;
+
+            temp = xml.IsTCInAction.ColorStrip.Colors[5].ColorIndex;
+            temp2 = xml.IsTCInAction.ColorStrip.Colors[3].ColorIndex;
+            FlagLedProps.IsTCInAction.ColorStrip.Colors[3].ColorIndex = temp;
+            FlagLedProps.IsTCInAction.ColorStrip.Colors[5].ColorIndex = temp2;
+
+            temp = xml.WheelSpin.ColorStrip.Colors[5].ColorIndex;
+            temp2 = xml.WheelSpin.ColorStrip.Colors[3].ColorIndex;
+            FlagLedProps.WheelSpin.ColorStrip.Colors[3].ColorIndex = temp;
+            FlagLedProps.WheelSpin.ColorStrip.Colors[5].ColorIndex = temp2;
+
+            temp = xml.WheelLock.ColorStrip.Colors[5].ColorIndex;
+            temp2 = xml.WheelLock.ColorStrip.Colors[3].ColorIndex;
+            FlagLedProps.WheelLock.ColorStrip.Colors[3].ColorIndex = temp;
+            FlagLedProps.WheelLock.ColorStrip.Colors[5].ColorIndex = temp2;
+
+            var xmlr = FlagLedProps;
+            try
+            {
+                var JSONStr = FeaturePropertyUtilJsonParser.FlagLedsToJson(xmlr);
+                XElement xelement = PCBehaviorXMLUtility.GetXElement("FlagLed", JSONStr);
+                _XRoot.Add(new object[] { xelement });
+            }
+            catch (Exception ex)
+            {
+                LOGGER.Trace(LOG_LEVEL.ERROR, "PCXmlFileWheelSettings::PreLoadLedFlags | Failed! " + ex.Message.ToString());
+                return false;
+            }
+            return true;
+        }
+
+        public bool ButtonLedProfileSave(FPButtonLedProfile Profile)
+        {
+            var xml = Profile;
+            try
+            {
+                var JSONStr = FeaturePropertyUtilJsonParser.ButtonLedProfileToJson(xml);
+                XElement xelement = PCBehaviorXMLUtility.GetXElement("ButtonLedProfile", JSONStr);
+                _XRoot.Add(new object[] { xelement });
+            }
+            catch (Exception ex)
+            {
+                LOGGER.Trace(LOG_LEVEL.ERROR, "PCXmlFileWheelSettings::PreLoadLedFlags | Failed! " + ex.Message.ToString());
+                return false;
+            }
+            return true;
+        }
+        /// <summary>
+        /// Writes the same ButtonLedProfile element as the single-argument overload.
+        /// </summary>
+        public bool ButtonLedProfileSave(FPButtonLedProfile Profile, string ButtonLedType)
+        {
+            var xml = Profile;
+            try
+            {
+                var JSONStr = FeaturePropertyUtilJsonParser.ButtonLedProfileToJson(xml);
+                XElement xelement = PCBehaviorXMLUtility.GetXElement("ButtonLedProfile", JSONStr);
+                _XRoot.Add(new object[] { xelement });
+            }
+            catch (Exception ex)
+            {
+                LOGGER.Trace(LOG_LEVEL.ERROR, "PCXmlFileWheelSettings::PreLoadLedFlags | Failed! " + ex.Message.ToString());
+                return false;
+            }
+            return true;
+        }
+        /// <summary>
+        /// Shares the ButtonLedProfile element name with ButtonLedProfileSave, and
+        /// ButtonLedProfileLoad parses that element with ButtonLedFromJson.
+        /// </summary>
+        public bool ButtonLedProfileSaveVariant1(FPButtonLedProfileVariant1 Profile)
+        {
+            var xml = Profile;
+            try
+            {
+                var JSONStr = FeaturePropertyUtilJsonParser.ButtonLedProfileToJsonVariant1(xml);
+                XElement xelement = PCBehaviorXMLUtility.GetXElement("ButtonLedProfile", JSONStr);
+                _XRoot.Add(xelement);
+            }
+            catch (Exception ex)
+            {
+                LOGGER.Trace(LOG_LEVEL.ERROR, "PCXmlFileWheelSettings::PreLoadLedFlags | Failed! " + ex.Message.ToString());
+                return false;
+            }
+            return true;
+        }
+        public bool TuningMenuSave(FeaturePropertyTuningMenu TuningMenuProfile)
+        {
+            var xml = TuningMenuProfile;
+            try
+            {
+                var JSONStr = FeaturePropertyUtilJsonParser.TuningMenuProfileToJson(xml);
+                XElement xelement = PCBehaviorXMLUtility.GetXElement("TuningMenuProfile", JSONStr);
+                _XRoot.Add(new object[] { xelement });
+            }
+            catch (Exception ex)
+            {
+                LOGGER.Trace(LOG_LEVEL.ERROR, "PCXmlFileWheelSettings::PreLoadLedFlags | Failed! " + ex.Message.ToString());
+                return false;
+            }
+            return true;
+        }
+
+        public DisplayLedProfile DisplayLedProfileLoad()
+        {
+            var povoFromJson = FeaturePropertyUtilJsonParser.DisplayLedProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "DisplayLedProfile"));
+            GetGameIdFromXml(povoFromJson);
+            return povoFromJson;
+        }
+        public VibrationProfile VibrationProfileLoad()
+        {
+            var povoFromJson = FeaturePropertyUtilJsonParser.VibrationProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "VibrationProfile"));
+            GetGameIdFromXml(povoFromJson);
+            return povoFromJson;
+        }
+        public FeaturePropertyDynamicFFB FFBProfileLoad()
+        {
+            var povoFromJson = FeaturePropertyUtilJsonParser.FFBProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "FFBProfile"));
+            GetGameIdFromXml(povoFromJson);
+            return povoFromJson;
+        }
+
+
+        public bool DisplayLedProfileSave(DisplayLedProfile Profile)
+        {
+            var xml = Profile;
+            try
+            {
+                var JSONStr = FeaturePropertyUtilJsonParser.DisplayLedProfileToJson(xml);
+                XElement xelement = PCBehaviorXMLUtility.GetXElement("DisplayLedProfile", JSONStr);
+                _XRoot.Add(new object[] { xelement });
+            }
+            catch (Exception ex)
+            {
+                LOGGER.Trace(LOG_LEVEL.ERROR, "PCXmlFileWheelSettings::PreLoadLedFlags | Failed! " + ex.Message.ToString());
+                return false;
+            }
+            return true;
+        }
+
+        public bool VibrationProfileSave(VibrationProfile Profile)
+        {
+            var xml = Profile;
+            try
+            {
+                var JSONStr = FeaturePropertyUtilJsonParser.VibrationProfileToJson(xml);
+                XElement xelement = PCBehaviorXMLUtility.GetXElement("VibrationProfile", JSONStr);
+                _XRoot.Add(new object[] { xelement });
+            }
+            catch (Exception ex)
+            {
+                LOGGER.Trace(LOG_LEVEL.ERROR, "PCXmlFileWheelSettings::PreLoadLedFlags | Failed! " + ex.Message.ToString());
+                return false;
+            }
+            return true;
+        }
+
+        public bool FFBProfileSave(FeaturePropertyDynamicFFB Profile)
+        {
+            var xml = Profile;
+            try
+            {
+                var JSONStr = FeaturePropertyUtilJsonParser.FFBProfileToJson(xml);
+                XElement xelement = PCBehaviorXMLUtility.GetXElement("FFBProfile", JSONStr);
+                _XRoot.Add(new object[] { xelement });
+            }
+            catch (Exception ex)
+            {
+                LOGGER.Trace(LOG_LEVEL.ERROR, "PCXmlFileWheelSettings::PreLoadLedFlags | Failed! " + ex.Message.ToString());
+                return false;
+            }
+            return true;
+        }
+
+        public ITMProfile ITMProfileLoad()
+        {
+            // This element name must match the spelling ITMProfileSave uses exactly, since XML
+            // names are case-sensitive. Game ids are not filled in for this profile.
+            var PovoFromJson = FeaturePropertyUtilJsonParser.ITMProfileFromJSON(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "ITMPRofile"));
+
+            return PovoFromJson;
+        }
+        public bool ITMProfileSave(ITMProfile Profile)
+        {
+            var xml = Profile;
+            try
+            {
+                var JSONStr = FeaturePropertyUtilJsonParser.ITMProfileToJson(xml);
+                XElement xelement = PCBehaviorXMLUtility.GetXElement("ITMPRofile", JSONStr);
+                _XRoot.Add(new object[] { xelement });
+            }
+            catch (Exception ex)
+            {
+                LOGGER.Trace(LOG_LEVEL.ERROR, "PCXmlFileWheelSettings::PreLoadLedFlags | Failed! " + ex.Message.ToString());
+                return false;
+            }
+            return true;
+        }
+        /// <summary>
+        /// saves the profile for a custom game with all sub profiles disabled
+        /// </summary>
+        /// <param name="Profile"></param>
+        /// <returns></returns>
+        public bool ITMProfileSaveCustomGame(ITMProfile Profile)
+        {
+            // The caller's profile is changed in place before it is saved.
+            var xml = Profile;
+            xml.IsEnabled = false;
+            xml.BaseProfile.IsEnabled = false;
+            xml.BmeProfile.IsEnabled = false;
+            xml.BentleyProfile.IsEnabled = false;
+            xml.GtswxProfile.IsEnabled = false;
+
+            // generate force registered custom profile on specified page with value 1
+            if (xml.BaseProfile.PageAnalysisIDX < 0)
+            {
+                // Only a negative index is replaced. A value of 0 or more is kept as given.
+                xml.BaseProfile.PageAnalysisIDX = 1;
+            }
+            // reset other pages
+            xml.BaseProfile.PageIDX = -1;
+            xml.BaseProfile.PageFavIDX = -1;
+            xml.BmeProfile.PageIDX = -1;
+            xml.BmeProfile.PageFavIDX = -1;
+            // BaseProfile is the only sub-profile forced to have an analysis page. The Bentley and
+            // Gtswx analysis indexes are left as given.
+            xml.BmeProfile.PageAnalysisIDX = -1;
+            xml.BentleyProfile.PageIDX = -1;
+            xml.BentleyProfile.PageFavIDX = -1;
+            xml.GtswxProfile.PageIDX = -1;
+            xml.GtswxProfile.PageFavIDX = -1;
+
+            try
+            {
+                var JSONStr = FeaturePropertyUtilJsonParser.ITMProfileToJson(xml);
+                XElement xelement = PCBehaviorXMLUtility.GetXElement("ITMPRofile", JSONStr);
+                _XRoot.Add(new object[] { xelement });
+            }
+            catch (Exception ex)
+            {
+                LOGGER.Trace(LOG_LEVEL.ERROR, "PCXmlFileWheelSettings::PreLoadLedFlags | Failed! " + ex.Message.ToString());
+                return false;
+            }
+            return true;
+        }
+        /// <summary>
+        /// Name becomes the element name and must be a valid XML name. A null or invalid name
+        /// throws inside the try and returns false. Read it back with RevLedProfileLoad using the
+        /// same name.
+        /// </summary>
+        public bool RevLedSave(RevLedProfile Profile, string Name)
+        {
+            var xml = Profile;
+            try
+            {
+                var JSONStr = FeaturePropertyUtilJsonParser.RevLedsToJson(xml);
+                XElement xelement = PCBehaviorXMLUtility.GetXElement(Name, JSONStr);
+                _XRoot.Add(new object[] { xelement });
+            }
+            catch (Exception ex)
+            {
+                LOGGER.Trace(LOG_LEVEL.ERROR, "PCXmlFileWheelSettings::PreLoadLedFlags | Failed! " + ex.Message.ToString());
+                return false;
+            }
+            return true;
+        }
+        /// <summary>
+        /// Same as FlagLedsSave, but under an element name chosen by the caller.
+        /// </summary>
+        public bool FlagLedSave(FlagLedsProfile Profile, string Name)
+        {
+            var xml = Profile;
+            try
+            {
+                var JSONStr = FeaturePropertyUtilJsonParser.FlagLedsToJson(xml);
+                XElement xelement = PCBehaviorXMLUtility.GetXElement(Name, JSONStr);
+                _XRoot.Add(new object[] { xelement });
+            }
+            catch (Exception ex)
+            {
+                LOGGER.Trace(LOG_LEVEL.ERROR, "PCXmlFileWheelSettings::PreLoadLedFlags | Failed! " + ex.Message.ToString());
+                return false;
+            }
+            return true;
+        }
+        /// <summary>
+        /// Reads the first element with this name. If there is no match, an empty string is passed
+        /// to the parser.
+        /// </summary>
+        public RevLedProfile RevLedProfileLoad(string name)
+        {
+            var PovoFromJson = FeaturePropertyUtilJsonParser.RevLedProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, name));
+            GetGameIdFromXml(PovoFromJson);
+            return PovoFromJson;
+        }
+    }
+}

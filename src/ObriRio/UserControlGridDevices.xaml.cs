@@ -1,0 +1,65 @@
+using System.Windows;
+using System.Windows.Controls;
+using MahApps.Metro.Controls;
+using ObriRio.PCUi.PCController;
+
+namespace ObriRio
+{
+    public partial class UserControlGridDevices : UserControl
+    {
+        public UserControlGridDevices()
+        {
+            InitializeComponent();
+            // Every instance of this control binds to the same singleton. Each tab's
+            // Content="{Binding}" passes it into that tab's DataTemplate.
+            DataContext = PCUiUserControlGridDevices.Instance;
+        }
+
+        /// <summary>
+        /// The XAML wires these handlers by name from Click attributes inside the tab templates, so
+        /// renaming one here breaks the XAML.
+        /// </summary>
+        private void Button_Click_Pedal_Select(object sender, RoutedEventArgs e)
+        {
+            PCUiUserControlGridDevices.Instance.WheelPedalShowDialogSelection();
+        }
+
+        private void USB_Pedal_Select_Click(object sender, RoutedEventArgs e)
+        {
+            PCUiUserControlGridDevices.Instance.UsbPedalShowDialogSelection();
+        }
+
+        /// <summary>
+        /// Each wheel tab calls its own dialog method, so a new rim needs both a tab and a handler.
+        /// </summary>
+        private void Button_Click_RFormulaV2_Picture_Select(object sender, RoutedEventArgs e)
+        {
+            PCUiUserControlGridDevices.Instance.WheelRimFormV2ShowDialogSelection();
+        }
+
+        private void Button_Click_RFormulaV1_Picture_Select(object sender, RoutedEventArgs e)
+        {
+            PCUiUserControlGridDevices.Instance.WheelRimFormV1ShowDialogSelection();
+        }
+
+        private void Button_Click_CSLRP1X_Picture_Select(object sender, RoutedEventArgs e)
+        {
+            PCUiUserControlGridDevices.Instance.WheelRimCSLP1XShowDialogSelection();
+        }
+
+        private void Button_Click_CSLRP1PS4_Picture_Select(object sender, RoutedEventArgs e)
+        {
+            PCUiUserControlGridDevices.Instance.WheelRimCSLP1PS4ShowDialogSelection();
+        }
+
+        private void Button_Click_CSUHV2_Picture_Select(object sender, RoutedEventArgs e)
+        {
+            PCUiUserControlGridDevices.Instance.WheelRimCSUHV2ShowDialogSelection();
+        }
+
+        private void Button_Click_CSLUHUBX_Picture_Select(object sender, RoutedEventArgs e)
+        {
+            PCUiUserControlGridDevices.Instance.WheelRimCSLUHUBXShowDialogSelection();
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows;
+
+namespace ObriRio
+{
+    /// <summary>
+    /// Interaction logic for UserControlTabSaveLoad.xaml
+    /// </summary>
+    public partial class UserControlTabSaveLoad : UserControl
+    {
+        
+        public UserControlTabSaveLoad()
+        {
+
+            InitializeComponent();
+
+            // Every instance of this control binds to the same shared view model.
+            this.DataContext             = PCUiUserControlTabSaveLoad.Instance;
+
+            // The resources exist only after InitializeComponent has run. Each new control
+            // instance overwrites the dialog references held by the shared view model.
+            PCUiUserControlTabSaveLoad.Instance.CustomDialogDeviceMismatch       = (MahApps.Metro.Controls.Dialogs.CustomDialog)this.Resources["DialogDeviceMismatchWarning"];
+            PCUiUserControlTabSaveLoad.Instance.CustomDialogProfileAlreadyExists = (MahApps.Metro.Controls.Dialogs.CustomDialog)this.Resources["DialogProfileAlreadyExists"];
+            PCUiUserControlTabSaveLoad.Instance.CustomDialogCarProfileRelation   = (MahApps.Metro.Controls.Dialogs.CustomDialog)this.Resources["DialogCarProfileRelation"];
+            PCUiUserControlTabSaveLoad.Instance.CustomDialogProfileInUse         = (MahApps.Metro.Controls.Dialogs.CustomDialog)this.Resources["DialogProfileInUse"];
+            PCUiUserControlTabSaveLoad.Instance.CustomDialogProfileAddCustom     = (MahApps.Metro.Controls.Dialogs.CustomDialog)this.Resources["DialogProfileAddCustom"];
+
+
+            return;
+
+        }
+
+
+        private void TextBoxDefaultProfileName_GotFocus(object sender, RoutedEventArgs e)
+        {
+            // Clears the "New Profile" placeholder on focus. A name the user typed that equals it
+            // exactly is cleared too.
+            if (true == string.Equals(TextBoxDefaultProfileName.Text, "New Profile"))
+            {
+                TextBoxDefaultProfileName.Text = string.Empty;
+            }
+        }
+
+        private void TextBoxDefaultProfileName_LostFocus(object sender, RoutedEventArgs e)
+        {
+            // Only an exactly empty box gets the placeholder back. Whitespace is kept.
+            if (true == string.Equals(TextBoxDefaultProfileName.Text, ""))
+            {
+                TextBoxDefaultProfileName.Text = "New Profile";
+            }
+        }
+
+        private void TextBoxDefaultProfileName_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            if (e.Key == System.Windows.Input.Key.Return)
+            {
+            
+                if (null != PCUiUserControlTabSaveLoad.Instance.CommandSave)
+                {
+                    // Execute is called with a null parameter and without checking CanExecute.
+                    PCUiUserControlTabSaveLoad.Instance.CommandSave.Execute(null);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Both list boxes share this handler through PreviewKeyDown, so Delete runs the same
+        /// command whichever list has focus.
+        /// </summary>
+        private void ListBox_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Delete)
+            {
+                if (null != PCUiUserControlTabSaveLoad.Instance.CommandDelete)
+                {
+                    PCUiUserControlTabSaveLoad.Instance.CommandDelete.Execute(null);
+                }
+            }
+        }
+        
+    }
+}

@@ -7,5 +7,10 @@ namespace ObriRio
     /// </summary>
     public partial class App : Application
     {
+        public App()
+        {
+            // The weaver's module initializer used to attach the embedded-assembly resolver first.
+            Costura.AssemblyLoader.Attach();
+        }
     }
 }

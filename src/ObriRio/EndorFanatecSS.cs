@@ -101,6 +101,7 @@ namespace ObriRio
     public delegate bool DelegateSdkEventDataArrival();
     public delegate bool DelegateSdkItmEventDataArrival(UInt16 DeviceId);
     public delegate void DelegateEventUnitChanged();
+    public delegate void DelegateRimChangeDetected();
     
     /// <summary>
     /// Codes run from 0 to 11 with no gaps. MaxEvent is one past the highest code and equals the

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Xml.Linq;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
+using PCCOLORS = ObriRio.COLORIDX;
 
 
 namespace ObriRio

@@ -1,4 +1,3 @@
-using ObriRio.Helper;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

@@ -33,9 +33,9 @@ namespace ObriRio
         }
 
         /// <summary>
-        /// Resets every row whose key starts with KeyPrefix.
+        /// Resets every row whose key starts with KeyPrefix (all rows without one).
         /// </summary>
-        public void DefaultValuesApply(string KeyPrefix)
+        public void DefaultValuesApply(string KeyPrefix = "")
         {
             foreach (var Setting in this.Where(Setting => Setting.Key.StartsWith(KeyPrefix)))
             {

@@ -41,6 +41,11 @@ namespace ObriRio
         private bool    m_IsPaletteOpen9;
         private bool    m_IsPaletteOpen10;
         private bool    m_IsPaletteOpen11;
+        private bool[]  m_IsPaletteFlashOpen = new bool[12];
+        private int     m_Interval;
+        private bool    m_HasInterval;
+        private bool    m_HasRevLedInterval;
+        private int     m_Brightness;
 
         private ICommand m_LedDisabled;
         private ICommand m_RpmValuesDisabled;
@@ -90,12 +95,16 @@ namespace ObriRio
             IsPaletteOpen9      = Copy.IsPaletteOpen9;
             IsPaletteOpen10     = Copy.IsPaletteOpen10;
             IsPaletteOpen11     = Copy.IsPaletteOpen11;
+            Interval            = Copy.Interval;
+            HasInterval         = Copy.HasInterval;
+            HasRevLedInterval   = Copy.HasRevLedInterval;
+            Brightness          = Copy.Brightness;
         }
         /// <summary>
         /// Reads the disabled flag from the current user's registry at construction. Colours are
         /// loaded separately, by LedColorSetUsingDefaultOrRegistry.
         /// </summary>
-        public PCLedRevAndFlagControlBindingValue(string key, string label, string xmlParentNode, string hint, bool isTelemetryAvailable, string registrySubkey, int order, bool isDisabledDefault, string[] requiredTelemetry, bool isOnTelemetryList = true, int iSingleColor = 0)
+        public PCLedRevAndFlagControlBindingValue(string key, string label, string xmlParentNode, string hint, bool isTelemetryAvailable, string registrySubkey, int order, bool isDisabledDefault, string[] requiredTelemetry, int iSingleColor = 0, bool isOnTelemetryList = true)
             : base(-1, typeof (System.Int64), key, xmlParentNode, label, CBVDisplayType.LED_REVANDFLAG, registrySubkey, key)
         {
             Key                  = key;
@@ -114,7 +123,7 @@ namespace ObriRio
 
             // Parameters for this command are 1-based (1-9). LedPressedDown and LedPressedUp take
             // 0-based indices (0-8).
-            Command              = new PCUiCommandRelay((param) => { PrivateGenericLedColorSet(Convert.ToInt32(param)); });
+            SetCommand();
 
             bool LedDisabled    = false;
             bool RegRetVal = PCUtilRegistry.GetRegistryValueCurrentUser(RegistrySubkey, Key + "_IsDisabled", ref LedDisabled);
@@ -122,6 +131,24 @@ namespace ObriRio
             // The setter writes the value back, so a missing "_IsDisabled" entry gets stored with
             // the default unless the setter's guards skip the write.
             IsDisabled = (true == RegRetVal) ? LedDisabled : IsDisabledByDefault;
+        }
+
+        /// <summary>
+        /// Same as above; hasInterval tells the view that the row has a blink interval.
+        /// </summary>
+        public PCLedRevAndFlagControlBindingValue(string key, string label, string xmlParentNode, string hint, bool isTelemetryAvailable, bool hasInterval, string registrySubkey, int order, bool isDisabledDefault, string[] requiredTelemetry, int iSingleColor, bool isOnTelemetryList)
+            : this(key, label, xmlParentNode, hint, isTelemetryAvailable, registrySubkey, order, isDisabledDefault, requiredTelemetry, iSingleColor, isOnTelemetryList)
+        {
+            HasInterval = hasInterval;
+        }
+
+        /// <summary>
+        /// Sets Command, which toggles one LED: parameters are 1-based (1-9). Rows made with the
+        /// empty constructor get it here.
+        /// </summary>
+        public void SetCommand()
+        {
+            Command = new PCUiCommandRelay((param) => { PrivateGenericLedColorSet(Convert.ToInt32(param)); });
         }
 
         /// <summary>
@@ -296,6 +323,27 @@ namespace ObriRio
         public bool IsPaletteOpen10 { get { return m_IsPaletteOpen10; } set { m_IsPaletteOpen10 = value; OnPropertyChanged("IsPaletteOpen10"); } }
         public bool IsPaletteOpen11 { get { return m_IsPaletteOpen11; } set { m_IsPaletteOpen11 = value; OnPropertyChanged("IsPaletteOpen11"); } }
 
+        public bool IsPaletteFlashOpen0 { get { return m_IsPaletteFlashOpen[0]; } set { PrivatePaletteFlashOpenSet(0, value); } }
+        public bool IsPaletteFlashOpen1 { get { return m_IsPaletteFlashOpen[1]; } set { PrivatePaletteFlashOpenSet(1, value); } }
+        public bool IsPaletteFlashOpen2 { get { return m_IsPaletteFlashOpen[2]; } set { PrivatePaletteFlashOpenSet(2, value); } }
+        public bool IsPaletteFlashOpen3 { get { return m_IsPaletteFlashOpen[3]; } set { PrivatePaletteFlashOpenSet(3, value); } }
+        public bool IsPaletteFlashOpen4 { get { return m_IsPaletteFlashOpen[4]; } set { PrivatePaletteFlashOpenSet(4, value); } }
+        public bool IsPaletteFlashOpen5 { get { return m_IsPaletteFlashOpen[5]; } set { PrivatePaletteFlashOpenSet(5, value); } }
+        public bool IsPaletteFlashOpen6 { get { return m_IsPaletteFlashOpen[6]; } set { PrivatePaletteFlashOpenSet(6, value); } }
+        public bool IsPaletteFlashOpen7 { get { return m_IsPaletteFlashOpen[7]; } set { PrivatePaletteFlashOpenSet(7, value); } }
+        public bool IsPaletteFlashOpen8 { get { return m_IsPaletteFlashOpen[8]; } set { PrivatePaletteFlashOpenSet(8, value); } }
+        public bool IsPaletteFlashOpen9 { get { return m_IsPaletteFlashOpen[9]; } set { PrivatePaletteFlashOpenSet(9, value); } }
+        public bool IsPaletteFlashOpen10 { get { return m_IsPaletteFlashOpen[10]; } set { PrivatePaletteFlashOpenSet(10, value); } }
+        public bool IsPaletteFlashOpen11 { get { return m_IsPaletteFlashOpen[11]; } set { PrivatePaletteFlashOpenSet(11, value); } }
+
+        /// <summary>
+        /// Blink interval of the row in ms (pit lane, pit limiter, flags).
+        /// </summary>
+        public int Interval { get { return m_Interval; } set { m_Interval = value; OnPropertyChanged("Interval"); } }
+        public bool HasInterval { get { return m_HasInterval; } set { m_HasInterval = value; OnPropertyChanged("HasInterval"); } }
+        public bool HasRevLedInterval { get { return m_HasRevLedInterval; } set { m_HasRevLedInterval = value; OnPropertyChanged("HasRevLedInterval"); } }
+        public int Brightness { get { return m_Brightness; } set { m_Brightness = value; OnPropertyChanged("Brightness"); } }
+
         public ICommand LedDisabled
         {
             get
@@ -454,6 +502,12 @@ namespace ObriRio
                     IsPaletteOpen8 = false;
                 }
             }
+        }
+
+        private void PrivatePaletteFlashOpenSet(int Idx, bool Value)
+        {
+            m_IsPaletteFlashOpen[Idx] = Value;
+            OnPropertyChanged("IsPaletteFlashOpen" + Idx);
         }
 
         private void PrivateLedDisabled()

@@ -1947,7 +1947,7 @@ public class PCUiUserControlTabSaveLoad : PCUiModelBase
         foreach (PCUiUserControlListboxGames.GameListItem GameItem in m_GameList)
         {
             if ((bSelected && (GameItem.GameListItemTitle == strTitle)) ||
-                    (!bSelected && GameItem.GameListItemIsEnabled && (GameItem.GameListItemIsHidden == false) && !GameItem.IsSeparator))
+                    (!bSelected && GameItem.GameListItemIsEnabled && (GameItem.GameListItemIsHidden == Visibility.Visible) && !GameItem.IsSeparator))
             {
                 GameListSelectedItem = GameItem;
                 OnPropertyChanged("GameListSelectedItem");

@@ -208,13 +208,13 @@ namespace ObriRio
             m_FanalabVersion = APP.APP_VERSION;
             m_IconTelemetryWarningVisibility = Visibility.Hidden;
         }
-        public String FanalabVersion
+        public String VelvalioVersion
         {
             get { return m_FanalabVersion; }
             set
             {
                 m_FanalabVersion = value;
-                OnPropertyChanged("FanalabVersion");
+                OnPropertyChanged("VelvalioVersion");
             }
         }
         public Visibility IconTelemetryWarningVisibility

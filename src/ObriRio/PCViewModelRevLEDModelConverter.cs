@@ -64,7 +64,7 @@ namespace ObriRio
         /// This is the inverse of ColorStripSet. It builds a fresh nine-LED strip from the nine
         /// colour indexes on the binding value.
         /// </summary>
-        public static LedColorStrip ColorStripGet2(PCLedRevAndFlagControlBindingValue RevLedAndFlagValue)
+        public static LedColorStrip ColorStripGet2(this PCLedRevAndFlagControlBindingValue RevLedAndFlagValue)
         {
             LedColorStrip colors = new LedColorStrip(9);
             colors.LedColorSet(0, new LedColor(RevLedAndFlagValue.LedColorIndex1));
@@ -82,7 +82,7 @@ namespace ObriRio
         /// This reads LED slots 0 to 8 of the strip, so the strip needs at least nine LEDs. Slots
         /// after the ninth are not copied.
         /// </summary>
-        public static void ColorStripSet(PCLedRevAndFlagControlBindingValue RevLedAndFlagValue, LedColorStrip colour)
+        public static void ColorStripSet(this PCLedRevAndFlagControlBindingValue RevLedAndFlagValue, LedColorStrip colour)
         {
             RevLedAndFlagValue.LedColorIndex1 = colour.LedColorGet(0).ColorIndex;
             RevLedAndFlagValue.LedColorIndex2 = colour.LedColorGet(1).ColorIndex;

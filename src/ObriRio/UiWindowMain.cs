@@ -22,6 +22,11 @@ namespace ObriRio
         //
         public static UiWindowMain Instance = new UiWindowMain();
 
+        /// <summary>
+        /// Window pages; a page's tab Index is one lower (ItmSettings - 1 is MAIN_TAB.ITM).
+        /// </summary>
+        public enum PageIndex { MainPage = MAIN_TAB.HOME, ItmSettings = MAIN_TAB.ITM + 1 }
+
 
         //=====================================================================
         //  Private Members

@@ -67,12 +67,12 @@ namespace ObriRio
         public static PCUiUserControlTabDynamicFfbMenu Instance = new PCUiUserControlTabDynamicFfbMenu();
 
         private string m_FanalabVersion;
-        public string FanalabVersion { 
+        public string VelvalioVersion { 
             get { return m_FanalabVersion; }
             set
             {
                 m_FanalabVersion = value;
-                OnPropertyChanged("FanalabVersion");
+                OnPropertyChanged("VelvalioVersion");
             }
         }
 

@@ -1,7 +1,4 @@
 using System.Windows.Controls;
-using ObriRio.PCControlBase;
-using ObriRio.PCUi;
-using ObriRio.PCUi.PCController;
 
 namespace ObriRio
 {

@@ -1,5 +1,3 @@
-using WelmeniaDebugTools;
-using VelvalioTelemetry;
 using System;
 using System.ComponentModel;
 using System.Windows;

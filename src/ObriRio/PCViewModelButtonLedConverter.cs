@@ -1,9 +1,7 @@
-using Google.Protobuf;
 
 using System.Collections.Generic;
 using System.Linq;
 
-using static ObriRio.PCViewModelJalnerioWheelConverter;
 
 namespace ObriRio
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using static FeatureControl.Constants;
-using static ObriRio.PCConstants;
 
 namespace ObriRio
 {

@@ -2,7 +2,6 @@ namespace ObriRio
 {
   using System;
   using System.Windows.Input;
-  using DeviceIOWheel.Device;
   using EndorFanatecSdkDll.EndorFanatecSdkLibAdaptor;
   using FeatureControl;
   using GameTelemetry;

@@ -14,7 +14,6 @@ using System.Timers;
 using EndorFanatecSdkDll;
 using DeviceControl;
 using FeatureControl;
-using FeatureValue;
 
 using ICC = ObriRio.PCControlBindingValueContainer;
 using System.Security.Policy;
@@ -108,7 +107,7 @@ namespace ObriRio
                 return;
 
             m_PCUiUserControlTabTuningMenu.DeviceName = PCUtilDevice.WheelBaseNameGet(DeviceWheel.Properties.BaseType, DeviceWheel.Properties.WheelType);
-            m_PCUiUserControlTabTuningMenu.BaseType = (int)DeviceWheel.Properties.BaseType;
+            m_PCUiUserControlTabTuningMenu.BaseType = (short)DeviceWheel.Properties.BaseType;
             m_PCUiUserControlTabTuningMenu.HasSteeringWheel =
                 (DeviceWheel.Properties.SteeringWheelType != (int)EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.UNINITIALIZED) &&
                 (DeviceWheel.Properties.SteeringWheelType != (int)EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.UNKNOWN);

@@ -12,7 +12,6 @@ using static ObriRio.PCUiUserControlTabSaveLoad;
 using static ObriRio.PCXmlFileGameConfig;
 using static ObriRio.PCXmlFileWheelSettings;
 using static ObriRio.PCXmlFileWheelSettings.FileWheelSetting;
-using static ObriRio.PodiumSetting;
 
 namespace ObriRio
 {

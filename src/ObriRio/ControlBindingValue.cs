@@ -274,7 +274,7 @@ namespace ObriRio
         }
 
         /// <summary>
-        /// Stores the converted value, raises the four value properties and writes the registry.
+        /// Stores the converted value, raises PropertyChanged and writes the registry.
         /// An unchanged value does nothing.
         /// </summary>
         private void PrivateSet(object Value)
@@ -285,10 +285,9 @@ namespace ObriRio
                 return;
             }
             m_Value = NewValue;
-            OnPropertyChanged("IntValue");
-            OnPropertyChanged("BoolValue");
-            OnPropertyChanged("DoubleValue");
-            OnPropertyChanged("LongValue");
+            // One event with an empty name refreshes all four value views; the view models push a
+            // whole profile per event, so one event per change is enough.
+            OnPropertyChanged(string.Empty);
 
             if (m_IsClone || RegistrySubkey == "" || RegistryName == "" || NewValue == null)
             {

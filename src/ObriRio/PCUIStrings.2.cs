@@ -36,7 +36,7 @@ namespace ObriRio
 
         public async Task<bool> LanguageSet(int Idx)
         {
-            if (Idx < 0 || Idx >= Application.Current.Resources.MergedDictionaries.Count)
+            if (Idx < 0 || Idx >= m_LanguageFiles.Length)
             {
                 return false;
             }

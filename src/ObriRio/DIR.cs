@@ -65,6 +65,8 @@ namespace ObriRio
 		// Token: 0x040014D9 RID: 5337
 		public static string APPDATASETTINGSFOLDER = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\Jalnerio\\VelvaLio\\settings";
 
+		public const string REGPATHSOFTWAREGAMES = REGISTRY.SUBKEY.GAMES;
+
 		// Token: 0x02000400 RID: 1024
 		public struct GAMES
 		{

@@ -10,6 +10,9 @@ namespace FeatureControl
         {
         }
 
+        public enum E_MARKER_PHASE { OFF = 0, SINE = 1, NEW_SINE = 2 }
+        public enum E_FFB_STRENGTH { STANDARD = 0, HIGH = 1 }
+
         public bool IsInStandardMode = true;
         public byte SetupIDX;
         public byte SEN;

@@ -65,7 +65,7 @@ namespace FeatureControl
         {
             return new LedColorStrip(Colors.Count)
             {
-                Colors = BCUtility.DeepCopy(Colors)
+                Colors = BCUtility.BCUtility.DeepCopy(Colors)
             };
         }
 

@@ -1,9 +1,4 @@
-using EndorFanatecSdkDll;
-using GameTelemetryLib;
-using MahApps.Metro.Controls.Dialogs;
-using Google.Protobuf;
 using ObriRio;
-using Sim_Dashboard;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

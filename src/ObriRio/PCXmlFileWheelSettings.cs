@@ -1,4 +1,5 @@
 using EndorFanatecSdkDll;
+using FeatureControl;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -9,9 +9,8 @@ namespace ProfileUpdater
     {
         public static int Update(string File, string Version,string CurrentVersionUsed)
         {
-            // A non-numeric version string throws FormatException here, before any check. A null
-            // string converts to 0 and is reported as -1.
-            decimal currVersion = Convert.ToDecimal(Version, System.Globalization.CultureInfo.InvariantCulture);
+            // A null or non-numeric version string reads as 0 and is reported as -1.
+            decimal.TryParse(Version, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out decimal currVersion);
             decimal appVersion = Convert.ToDecimal(CurrentVersionUsed, System.Globalization.CultureInfo.InvariantCulture);
             // A file marked 2.2 is reported as current whatever version the app uses. This is
             // checked before any upgrade branch, and no step produces or consumes 2.2.

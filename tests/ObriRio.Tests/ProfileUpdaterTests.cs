@@ -76,6 +76,7 @@ public class ProfileUpdaterTests
         Assert.Equal(1, PWSProfile.Update(file, "4.9", "4.8"));
         Assert.Equal(-1, PWSProfile.Update(file, "4.7", "4.8"));
         Assert.Equal(-1, PWSProfile.Update(file, null, "4.8"));
+        Assert.Equal(-1, PWSProfile.Update(file, "abc", "4.8"));
         Assert.Equal("no xml", File.ReadAllText(file));
     }
 

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using MahApps.Metro.Controls;
-using ObriRio.PCUi.PCController;
 
 namespace ObriRio
 {

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 
-using FanatecSDK;
 using System.Windows.Input;
 using System.Windows.Controls.Primitives;
 using System.ComponentModel;

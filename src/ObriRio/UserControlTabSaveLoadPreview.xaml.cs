@@ -1,4 +1,3 @@
-using ObriRio.Resources;
 using System.Windows.Controls;
 
 namespace ObriRio

@@ -1,4 +1,3 @@
-using FanaLabSdk;
 using MahApps.Metro.Controls;
 using System.Windows;
 using System.Windows.Controls;

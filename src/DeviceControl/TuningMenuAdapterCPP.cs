@@ -11,6 +11,7 @@ using static ObriRio.LOG_FORMAT;
 //Library use
 using WelmeniaJalnerioSdkDll;
 using static WelmeniaJalnerioSdkDll.WelmeniaJalnerioSdkLibAdaptor;
+using ERROR = WelmeniaJalnerioSdkDll.WelmeniaJalnerioSdkLibAdaptor.ERROR;
 using System.Runtime.InteropServices;
 using FeatureControl;
 

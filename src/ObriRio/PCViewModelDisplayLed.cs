@@ -3,7 +3,7 @@ namespace ObriRio
   using System;
   using System.Windows.Input;
   using DeviceIOWheel.Device;
-  using EndorFanatecSdkDll.EndorFanatecSdkLibAdaptor;
+  using static EndorFanatecSdkDll.EndorFanatecSdkLibAdaptor;
   using FeatureControl;
   using GameTelemetry;
 

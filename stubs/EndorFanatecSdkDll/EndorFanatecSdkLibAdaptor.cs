@@ -162,7 +162,7 @@ namespace EndorFanatecSdkDll
         public static int EffectForceFeedbackDownload(IntPtr h, uint effectType, IntPtr pEffect, uint dlFlags, ref IntPtr effectHandle)
         {
             if (Kind(h) != "ForceFeedback" || pEffect == IntPtr.Zero) return ERROR.NOT_INITIALIZED;
-            if (effectHandle == IntPtr.Zero) effectHandle = HandleNew("Effect");
+            if (Kind(effectHandle) != "Effect") effectHandle = HandleNew("Effect");
             Send(effectHandle, "EffectForceFeedbackDownload", effectType, Marshal.PtrToStructure(pEffect, typeof(FFB_EFFECT)), dlFlags);
             if ((dlFlags & DL_FLAG.START) != 0) Keep(effectHandle, "Status", FFB_EFFECT_STATUS.PLAYING);
             return ERROR.SUCCESS;

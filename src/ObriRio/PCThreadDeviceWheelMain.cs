@@ -33,13 +33,13 @@ namespace ObriRio
         PCGameTelemetryDataJsonShared m_TelemetryDataJsonShared;
         bool m_GameDetected;
         public static PCThreadDeviceWheelMain Instance = null;
-        private static FanalabService _FanalabService;
-        public static FanalabService FanalabService { get { return _FanalabService; } }
-        public static IFanalabProfileHandler _FanalabProfileHandler;
+        private static VelvalioService _FanalabService;
+        public static VelvalioService FanalabService { get { return _FanalabService; } }
+        public static IVelvalioProfileHandler _FanalabProfileHandler;
 
         public PCThreadDeviceWheelMain() : base()
         {
-            _FanalabService = new FanalabService();
+            _FanalabService = new VelvalioService();
             _FanalabService.Construct();
             _FanalabService.ControllerCollectionGet();
             _FanalabProfileHandler = _FanalabService.GetProfileHandler();
@@ -101,7 +101,7 @@ namespace ObriRio
                 LOGGER.Trace(LOG_LEVEL.ERROR, "PCThreadDeviceWheelMain::Start() failed!");
             }
             m_TelemetryDataJsonShared = TelemetryDataJsonShared;
-            _FanalabService.StartFanalabService();
+            _FanalabService.StartVelvalioService();
             _FanalabService.StartSDKEventThread();
             _ViewModelFFB.Initialize(m_TelemetryDataJsonShared);
             _ViewModelVibration.Initialize(m_TelemetryDataJsonShared);
@@ -145,7 +145,7 @@ namespace ObriRio
                     _ViewModelVibration.Uninitialize();
                     if (_FanalabService != null)
                     {
-                        _FanalabService.StopFanalabServiceSync();
+                        _FanalabService.StopVelvalioServiceSync();
                         _FanalabService.StopSDKEventHandlerSync();
                         _FanalabService = null;
                     }
@@ -246,7 +246,7 @@ namespace ObriRio
             // The service is stopped and cleared before exit is signalled, and Run sees null and
             // skips a second stop. Game and telemetry calls use _FanalabService without a null
             // check, so they must not arrive after this.
-            _FanalabService.StopFanalabServiceSync();
+            _FanalabService.StopVelvalioServiceSync();
             _FanalabService.StopSDKEventHandlerSync();
             _FanalabService = null;
             m_EventExit.Set();

@@ -29,7 +29,7 @@ namespace ObriRio
     private bool _bIsConstantEmpty = false;
     private bool m_FirstTime = true;
     private float _LastShowFuel = 0;
-    private IFanalabProfileHandler _FanlabProfileHandler;
+    private IVelvalioProfileHandler _FanlabProfileHandler;
 
     /// <summary>
     /// 0 is shown as "N" and negative values are reverse gears. This value is always kept inside
@@ -41,7 +41,7 @@ namespace ObriRio
     /// Initializes a new instance of the <see cref="PCViewModelDisplayLed" /> class
     /// </summary>
     /// <param name="profileHandler">Handles the Profile</param>
-    public PCViewModelDisplayLed(IFanalabProfileHandler profileHandler)
+    public PCViewModelDisplayLed(IVelvalioProfileHandler profileHandler)
     {
       this._FanlabProfileHandler = profileHandler;
       this._FanlabProfileHandler.RegisterPropertyChanged(this.UpdateViewFromSettings);

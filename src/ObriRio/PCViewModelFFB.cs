@@ -15,7 +15,7 @@ namespace ObriRio
         private PCUiUserControlFlyoutSettings m_PCUiUserControlFlyoutSettings = PCUiUserControlFlyoutSettings.Instance;
         private PCGameTelemetryDataJsonShared m_TelemetryDataJsonShared;
 
-        private IFanalabProfileHandler _ProfileHandler = null;
+        private IVelvalioProfileHandler _ProfileHandler = null;
         private bool m_IsWheelArrived = false;
         /// <summary>
         /// Set while profile values are written into the tab. The PropertyChanged events those
@@ -23,7 +23,7 @@ namespace ObriRio
         /// </summary>
         private bool _IsUpdatingView = false;
 
-        public PCViewModelFFB(IFanalabProfileHandler profileHandler)
+        public PCViewModelFFB(IVelvalioProfileHandler profileHandler)
         {
             _ProfileHandler = profileHandler;
             _ProfileHandler.RegisterPropertyChanged(PropertyChangedHandler);

@@ -9,7 +9,7 @@ namespace ObriRio
 {
     public class PCViewModelFlagLed
     {
-        private IFanalabProfileHandler _ProfileHandler;
+        private IVelvalioProfileHandler _ProfileHandler;
 
         private FlagLedsProfile _FlagLedsPropertys = new FlagLedsProfile();
 
@@ -25,7 +25,7 @@ namespace ObriRio
 
         PCUiUserControlTabLed _PCUiUserControlTabLed = PCUiUserControlTabLed.Instance;
 
-        public PCViewModelFlagLed(IFanalabProfileHandler profileHandler)
+        public PCViewModelFlagLed(IVelvalioProfileHandler profileHandler)
         {
             _ProfileHandler = profileHandler;
 

@@ -63,7 +63,7 @@ namespace ObriRio
         int _PageGtswx = -1;
         int _PageAnalysis = -1;
 
-        private FeatureControl.IFanalabProfileHandler _FanalabProfileHandler;
+        private FeatureControl.IVelvalioProfileHandler _FanalabProfileHandler;
         private FeatureControl.FeatureControllerITM _ITMController;
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace ObriRio
         /// PropertyChanged handlers are attached last, in SetupBinding, so this first fill cannot
         /// write back.
         /// </summary>
-        public PCViewModelITM(FeatureControl.IFanalabProfileHandler fanalabProfileHandler, DeviceEventDispatcherThread threadSdkEventHandler, FeatureControl.FeatureControllerITM ItmController)
+        public PCViewModelITM(FeatureControl.IVelvalioProfileHandler fanalabProfileHandler, DeviceEventDispatcherThread threadSdkEventHandler, FeatureControl.FeatureControllerITM ItmController)
         {
             _ITMController = ItmController;
             _ThreadSdkEventHandler = threadSdkEventHandler;

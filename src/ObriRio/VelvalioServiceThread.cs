@@ -4,7 +4,6 @@ using System.Threading;
 using GameTelemetry;
 using System.Timers;
 using DeviceControl;
-using static DeviceControl.Constants;
 using static FeatureControl.Constants;
 
 namespace ObriRio

@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using System.Net.NetworkInformation;
 using EndorFanatecSdkDll;
-using FanaLab.HalDevice;
 using FeatureControl;
-using LiveTelemetry.DataModel.V1;
 using ObriRio;
 using static EndorFanatecSdkDll.EndorFanatecSdkLibAdaptor;
 

@@ -2,7 +2,6 @@ using EndorFanatecSdkDll;
 using FeatureControl;
 using System;
 using static EndorFanatecSdkDll.EndorFanatecSdkLibAdaptor;
-using static FeatureControl.C_XML_DATA;
 
 namespace DeviceControl
 {

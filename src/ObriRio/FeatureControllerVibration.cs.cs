@@ -173,7 +173,7 @@ namespace ObriRio
             float cBL = gTData.SuspensionTravelDeltaFrontLeft;//Fr_Left
             float cBR = gTData.SuspensionTravelDeltaFrontRight;//Fr_right
 
-            float cLimit = Profile.SuspensionTravelThreshhold;
+            double cLimit = Profile.SuspensionTravelThreshhold;
 
             // Fires at full strength when any delta reaches the threshold.
             if (cTL >= cLimit || cTR >= cLimit || cBL >= cLimit || cBR >= cLimit)
@@ -318,7 +318,7 @@ namespace ObriRio
             float cBL = gTData.SuspensionTravelDeltaFrontLeft;//Fr_Left
             float cBR = gTData.SuspensionTravelDeltaFrontRight;//Fr_right
 
-            float cLimit = Profile.SuspensionTravelThreshhold;
+            double cLimit = Profile.SuspensionTravelThreshhold;
 
             int vStreng = 100;
 
@@ -565,7 +565,7 @@ namespace ObriRio
             float cBL = gTData.SuspensionTravelDeltaFrontLeft;//Fr_Left
             float cBR = gTData.SuspensionTravelDeltaFrontRight;//Fr_right
 
-            float cLimit = Profile.SuspensionTravelThreshhold;
+            double cLimit = Profile.SuspensionTravelThreshhold;
 
 
             if(cTL >= cLimit || cTR>= cLimit||cBL>= cLimit || cBR >=cLimit)

@@ -9,7 +9,6 @@ using System.Threading;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using System.Diagnostics.Eventing.Reader;
-using static JalnerioDrvSimLib.Constants.FRSDeviceConstants;
 
 namespace ObriRio
 {

@@ -32,7 +32,7 @@ namespace ObriRio
             }
             for(int j = 0; j< RevLedPropertys.BackwardGearsCount; j++)
             {
-                gearsBackwards.Add(FromRevLedGearProperty(RevLedPropertys.RPMGearProfileGet(-(j-1), false)));
+                gearsBackwards.Add(FromRevLedGearProperty(RevLedPropertys.RPMGearProfileGet(-(j+1), false)));
             }
             CurrentDisplayLedPropertys.ShiftBracketsItem.GearsForward = gearsFawrds;
             CurrentDisplayLedPropertys.ShiftBracketsItem.GearsBackward = gearsBackwards;

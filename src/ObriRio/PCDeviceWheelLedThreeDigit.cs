@@ -68,12 +68,12 @@ namespace ObriRio {
       m_PCUiUserControlTabLed.DeviceWheelLedBrightnessSupported = DeviceWheel.Properties.IsTuningMenuSupported;
 
       m_PCUiUserControlTabLed.DeviceWheelHasRevLeds = PCUtilDevice.IsRevLedSteeringWheelSupported(
-        DeviceWheel.Properties.SteeringWheelType, DeviceWheel.Properties.IsWheelRimButtonModuleEnduranceConnected) ? true : false;
+        DeviceWheel.Properties.SteeringWheelType, DeviceWheel.Properties.WheelModuleType) ? true : false;
       // Only the CSLE and CSLEPS4 base types report rev LEDs on the base.
       m_PCUiUserControlTabLed.DeviceWheelBaseHasRevLeds = 
         DeviceWheel.Properties.WheelType == EndorFanatecSdkLibAdaptor.WHEEL_TYPE.CSLE ||
         DeviceWheel.Properties.WheelType == EndorFanatecSdkLibAdaptor.WHEEL_TYPE.CSLEPS4;
-      m_PCUiUserControlTabLed.DeviceWheelHasBacklightButtons = PCUtilDevice.IsWheelRimButtonLedSupported(DeviceWheel.Properties.SteeringWheelType);
+      m_PCUiUserControlTabLed.DeviceWheelHasBacklightButtons = PCUtilDevice.IsWheelRimButtonLedSupported(DeviceWheel.Properties.SteeringWheelType, DeviceWheel.Properties.WheelModuleType);
 
 
 

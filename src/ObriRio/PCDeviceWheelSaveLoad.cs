@@ -14,8 +14,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using static ObriRio.PCUiControl;
-using ObriRio.Resources.gui;
 using System.Text.RegularExpressions;
 
 namespace ObriRio
@@ -147,7 +145,7 @@ namespace ObriRio
             m_IsAutoSetupAvailable = m_TuningMenu.TuningMenuIsAutoSetupAvailable();
 
             m_UiSaveLoad.TextblockWarning            = "Wheel device detected";
-            m_UiSaveLoad.IsDevicePresent                  = true;
+            m_UiSaveLoad.IsDeviceWheelPresent                 = true;
             m_UiSaveLoad.ProfileListBuild("");
             m_UiSaveLoad.CarListBuild();
             
@@ -172,7 +170,7 @@ namespace ObriRio
             m_TuningMenu.Release();
 
             m_UiSaveLoad.TextblockWarning             = "No wheel device detected. Loading/Saving setting is disabled";
-            m_UiSaveLoad.IsDevicePresent                   = false;
+            m_UiSaveLoad.IsDeviceWheelPresent                  = false;
             m_UiSaveLoad.WheelDeviceProperties        = null;
             m_UiSaveLoad.SaveCheckboxEnabledWheelUpdate();
             m_UiSaveLoad.SaveLoadButtonEnabledSet();
@@ -1412,7 +1410,8 @@ namespace ObriRio
 
                 newcarListCustom.Add(carListCustomAdd);
 
-                PCXmlFileWheelSettings.SaveCarsListCustomAdd(newcarListCustom, MajorId, MinorId);
+                string fileName = "";
+                PCXmlFileWheelSettings.SaveCarsListCustomAdd(newcarListCustom, MajorId, MinorId, ref fileName);
 
                 m_UiSaveLoad.CarListBuild();
             }
@@ -1519,7 +1518,8 @@ namespace ObriRio
                     newListItem = new PCUiUserControlTabSaveLoad.ProfileCarListItem(carId, profileName, carName, false);
                     newListOldCar.Add(newListItem);
                 }
-                Result = PCXmlFileWheelSettings.SaveProfileCarsListChange(newListOldCar, MajorId, MinorId);
+                string fileName = "";
+                Result = PCXmlFileWheelSettings.SaveProfileCarsListChange(newListOldCar, MajorId, MinorId, ref fileName);
                 // Clearing m_IsLoaded lets the telemetry loop auto-load the changed binding.
                 m_IsLoaded = false;
 
@@ -1527,7 +1527,8 @@ namespace ObriRio
             // The car had no binding yet, so it is appended instead.
             if (done == false)
             {
-                Result = PCXmlFileWheelSettings.SaveProfileCarsListAdd(CarId, ProfileName, CarName, MajorId, MinorId);
+                string fileName = "";
+                Result = PCXmlFileWheelSettings.SaveProfileCarsListAdd(CarId, ProfileName, CarName, MajorId, MinorId, ref fileName);
                 m_IsLoaded = false;
             }
 
@@ -1592,7 +1593,8 @@ namespace ObriRio
             }
 
 
-            if (PCXmlFileWheelSettings.SaveProfileCarsListRemove(newListOldCar, MajorId, MinorId))
+            string fileName = "";
+            if (PCXmlFileWheelSettings.SaveProfileCarsListRemove(newListOldCar, MajorId, MinorId, ref fileName))
             {
                 m_UiSaveLoad.CarListBuild();
                 m_UiSaveLoad.ProfileListBuild(m_UiSaveLoad.TextboxFileName);
@@ -1617,7 +1619,8 @@ namespace ObriRio
             string WheelType = EndorFanatecSdkLibAdaptor.WHEEL_TYPE.UNINITIALIZED.ToString();
             string SWType = EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.UNINITIALIZED.ToString();
             string PedalType = EndorFanatecSdkLibAdaptor.PEDAL_TYPE.UNINITIALIZED.ToString();
-            string IsRimButtonModuleEnduranceConnected = "False";
+            string ButtonModuleType = EndorFanatecSdkLibAdaptor.BUTTON_MODULE_TYPE.UNINITIALIZED.ToString();
+            string ButtonLedType = EndorFanatecSdkLibAdaptor.BUTTONLED_TYPE.UNINITIALIZED.ToString();
             string IsRimAdvancedPaddleConnected = "False";
             if (null != m_DeviceWheel)
             {
@@ -1627,7 +1630,8 @@ namespace ObriRio
                 // A standalone pedal takes precedence over the pedal type reported by the wheel;
                 // both device checks compare the same way.
                 PedalType = (null != m_DevicePedal) ? m_DevicePedal.Properties.PedalType.ToString() : m_DeviceWheel.Properties.WheelPedalType.ToString();
-                IsRimButtonModuleEnduranceConnected = m_DeviceWheel.Properties.IsWheelRimButtonModuleEnduranceConnected.ToString();
+                ButtonModuleType = m_DeviceWheel.Properties.WheelModuleType.ToString();
+                ButtonLedType = m_DeviceWheel.Properties.ButtonLedType.ToString();
                 IsRimAdvancedPaddleConnected = m_DeviceWheel.Properties.IsWheelRimAdvancedPaddleConnected.ToString();
 
                 
@@ -1635,13 +1639,13 @@ namespace ObriRio
             
             bool Result = PCXmlFileWheelSettings.Save(m_UiSaveLoad.GameSettingsDir,
                                                        m_UiSaveLoad.TextboxFileNameWithExtension,
-                                                       BaseType, WheelType, SWType, PedalType, IsRimButtonModuleEnduranceConnected, IsRimAdvancedPaddleConnected,
+                                                       BaseType, WheelType, SWType, PedalType, ButtonModuleType, ButtonLedType, IsRimAdvancedPaddleConnected,
                                                        m_UiSaveLoad.CheckboxIsTuningMenuSaveChecked && m_UiSaveLoad.CheckboxIsTuningMenuSaveEnabled,
                                                        m_UiSaveLoad.CheckboxIsDynamicFfbSaveChecked && m_UiSaveLoad.CheckboxIsDynamicFfbSaveEnabled,
                                                        m_UiSaveLoad.CheckboxIsVibrationSaveChecked && m_UiSaveLoad.CheckboxIsVibrationSaveEnabled,
                                                        m_UiSaveLoad.CheckboxIsLedSaveChecked && m_UiSaveLoad.CheckboxIsLedSaveEnabled,
                                                        m_UiSaveLoad.CheckboxIsItmSaveChecked && m_UiSaveLoad.CheckboxIsItmSaveEnabled,
-                                                       GameMajorId, GameMinorId, m_IsAutoSetupAvailable, ref FileNamePath);
+                                                       GameMajorId, GameMinorId, m_IsAutoSetupAvailable, false, ref FileNamePath);
 
             return Result;
         }
@@ -1704,7 +1708,7 @@ namespace ObriRio
         /// </summary>
         private void PrivateLoad(string Dir, string FileName, int MajorId, int MinorId, bool IsLoadTuningMenu, bool IsLoadDynamicFfb, bool IsLoadVibration, bool IsLoadLed, bool IsLoadItm)
         {
-            if (!PCXmlFileWheelSettings.Load(Dir + @"\" + FileName, IsLoadTuningMenu, IsLoadDynamicFfb, IsLoadVibration, IsLoadLed, IsLoadItm, m_IsAutoSetupAvailable))
+            if (!PCXmlFileWheelSettings.Load(Dir + @"\" + FileName, IsLoadTuningMenu, IsLoadDynamicFfb, IsLoadVibration, IsLoadLed, IsLoadItm, m_IsAutoSetupAvailable, (null != m_DeviceWheel) ? m_DeviceWheel.Properties.ButtonLedType : EndorFanatecSdkLibAdaptor.BUTTONLED_TYPE.UNINITIALIZED))
             {
                 LOGGER.Trace(LOG_LEVEL.ERROR, "PCDeviceWheelSaveLoad::PrivateLoad PCXmlFileWheelSettings.Load Failed!");
                 return;
@@ -2260,7 +2264,7 @@ namespace ObriRio
             {
                 // Only IsLoadLed is true, so the tuning menu, dynamic FFB, vibration and ITM are
                 // left untouched.
-                if (!PCXmlFileWheelSettings.Load(FileName, false, false, false, true, false, m_IsAutoSetupAvailable))
+                if (!PCXmlFileWheelSettings.Load(FileName, false, false, false, true, false, m_IsAutoSetupAvailable, (null != m_DeviceWheel) ? m_DeviceWheel.Properties.ButtonLedType : EndorFanatecSdkLibAdaptor.BUTTONLED_TYPE.UNINITIALIZED))
                 {
                     LOGGER.Trace(LOG_LEVEL.ERROR, "PCDeviceWheelSaveLoad::PrivateLoad PCXmlFileWheelSettings.Load Failed!");
                 }

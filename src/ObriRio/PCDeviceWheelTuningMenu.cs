@@ -271,7 +271,7 @@ namespace ObriRio
         {
 
             m_PCUiUserControlTabTuningMenu.hasOldMultiPositionSwitch = PCUtilDevice.HasOldMultiPositionSwitch(DeviceWheelProperties.SteeringWheelType); // Old Multipositionswitch support
-            m_PCUiUserControlTabTuningMenu.hasMultiPositionSwitch = PCUtilDevice.HasMultiPositionSwitch(DeviceWheelProperties.SteeringWheelType , DeviceWheelProperties.IsWheelRimButtonModuleEnduranceConnected);
+            m_PCUiUserControlTabTuningMenu.hasMultiPositionSwitch = PCUtilDevice.HasMultiPositionSwitch(DeviceWheelProperties.SteeringWheelType , DeviceWheelProperties.WheelModuleType);
             m_PCUiUserControlTabTuningMenu.hasAdvancePaddleModule = PCUtilDevice.HasAdvancePaddleModule(DeviceWheelProperties.SteeringWheelType, DeviceWheelProperties.IsWheelRimAdvancedPaddleConnected);
             m_PCUiUserControlTabTuningMenu.IsPedalSupported       = PCUtilDevice.IsPedalSupportedInTuningMenu(DeviceWheelProperties.WheelPedalType);
 #pragma warning disable 0612

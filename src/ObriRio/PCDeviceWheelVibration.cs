@@ -52,7 +52,7 @@ namespace ObriRio
 
             m_IsWheelArrived = true;
 
-            short alternativeRimId = PCUtilDevice.WheelRimAlternativeTypeGet(DeviceWheel.Properties.SteeringWheelType, DeviceWheel.Properties.IsWheelRimButtonModuleEnduranceConnected);
+            short alternativeRimId = PCUtilDevice.WheelRimAlternativeTypeGet(DeviceWheel.Properties.SteeringWheelType, DeviceWheel.Properties.WheelModuleType);
             
             m_PCUiUserControlTabVibration.DeviceSteeringWheelType = DeviceWheel.Properties.SteeringWheelType;
             m_PCUiUserControlTabVibration.DeviceSteeringWheelName = PCUtilDevice.WheelRimNameGet(DeviceWheel.Properties.SteeringWheelType, alternativeRimId);

@@ -1107,7 +1107,7 @@ namespace ObriRio
                     return false;
                 }
 
-                bool.TryParse(pXmlNodeList[0].Attributes["fanatecNativeSupport"].Value.ToString(), out IsFanatecNativeSupportEnabled);
+                bool.TryParse(pXmlNodeList[0].Attributes["jalnerioNativeSupport"].Value.ToString(), out IsFanatecNativeSupportEnabled);
             }
             catch (Exception e)
             {

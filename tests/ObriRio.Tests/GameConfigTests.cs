@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using Newtonsoft.Json;
 using ObriRio;
 using Xunit;
 
@@ -13,6 +16,24 @@ namespace ObriRio.Tests
             DIR.INSTALLATIONXMLFOLDER = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "xml");
             DIR.APPDATAXMLFOLDER = Path.Combine(Path.GetTempPath(), "gameconfig" + Path.GetRandomFileName());
             Directory.CreateDirectory(DIR.APPDATAXMLFOLDER);
+        }
+
+        // Game folders hang off Personal ($HOME under Mono, fixed at start-up): each test makes its own and removes it.
+        private static readonly string MyGames = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "My Games");
+
+        private static string GameFolder(string Relative)
+        {
+            string Folder = Path.Combine(MyGames, Relative);
+            Assert.False(Directory.Exists(Folder), Folder + " already exists");
+            Directory.CreateDirectory(Folder);
+            return Folder;
+        }
+
+        private static void GameFolderDelete(string Game)
+        {
+            Directory.Delete(Path.Combine(MyGames, Game), true);
+            if (!Directory.EnumerateFileSystemEntries(MyGames).Any())
+                Directory.Delete(MyGames);
         }
 
         private static void WriteCustomGame(int MajorId)
@@ -90,6 +111,67 @@ namespace ObriRio.Tests
             Assert.Equal("B2", Cars["car_b"]);
             Assert.Equal("fast.pws", Config.AssettoCorsaProfileCarListGet()["car_a"]);
             Assert.Empty(Config.rF2CarListGet());
+        }
+
+        [Fact]
+        public void Wrc23TelemetryWithItsPacketInPlaceMovesItToTheDefaultPortWithoutPrompt()
+        {
+            string UdpFolder = GameFolder(Path.Combine("WRC", "telemetry", "udp"));
+            string ConfigFile = Path.Combine(MyGames, "WRC", "telemetry", "Config.json");
+            try
+            {
+                DIR.INSTALLATIONXMLFOLDER = DIR.APPDATAXMLFOLDER;
+                File.WriteAllText(Path.Combine(DIR.APPDATAXMLFOLDER, "wrc_fanalab.json"), "{}");
+                File.WriteAllText(ConfigFile, "{\"udp\":{\"packets\":[{\"structure\":\"wrc\",\"port\":20777},{\"structure\":\"wrc_fanalab\",\"port\":1234,\"bEnabled\":true}]}}");
+                string Message = "";
+                Assert.True(PCGameFeatureTelemetry.Enable(16, 0, "", null, ref Message));
+                Assert.Equal("EA WRC: Config file setup success", Message);
+
+                var Packets = JsonConvert.DeserializeObject<Root>(File.ReadAllText(ConfigFile)).udp.packets;
+                Assert.Equal(new[] { 20777, 20888 }, Packets.Select(Packet => Packet.port));
+                Assert.True(Packets[1].bEnabled);
+                Assert.True(File.Exists(Path.Combine(UdpFolder, "wrc_fanalab.json")));
+                string Port = "", Foreward = "";
+                Assert.True(PCGameFeatureTelemetry.UdpPortDefaultLoad(16, 0, ref Port, ref Foreward));
+                Assert.Equal("20888/20889", Port + "/" + Foreward);
+            }
+            finally
+            {
+                GameFolderDelete("WRC");
+                PCUtilRegistry.DeleteRegistryValueCurrentUser("SOFTWARE\\Welmenia\\PodiumSuite\\Settings\\Port", "16_0");
+                PCUtilRegistry.DeleteRegistryValueCurrentUser("SOFTWARE\\Welmenia\\PodiumSuite\\Settings\\PortForeward", "16_0");
+            }
+        }
+
+        [Fact]
+        public void F1StatusReadsTelemetryAndTheNativeLedSwitch()
+        {
+            string XmlFile = Path.Combine(GameFolder(Path.Combine("F1 24", "hardwaresettings")), "hardware_settings_config.xml");
+            try
+            {
+                string Message = "";
+                Assert.False(PCGameFeatureTelemetry.Enable(4, 10, "", null, ref Message));
+                Assert.StartsWith("F1 24: Config file setup failed!", Message);
+
+                File.WriteAllText(XmlFile, "<hardware_settings_config><motion><udp enabled=\"false\" port=\"20777\" /></motion><led_display jalnerioNativeSupport=\"false\" /></hardware_settings_config>");
+                bool Telemetry = true, Native = true;
+                Assert.True(PCGameFeatureTelemetry.StatusGet(4, 10, ref Telemetry, ref Native));
+                Assert.False(Telemetry || Native);
+
+                Assert.True(PCGameFeatureNativeLed.Enable(4, 10, "", null, ref Message));
+                Assert.Equal("F1 24: Config file setup success", Message);
+                File.WriteAllText(XmlFile, File.ReadAllText(XmlFile).Replace("enabled=\"false\"", "enabled=\"TRUE\""));
+                Assert.True(PCGameFeatureTelemetry.StatusGet(4, 10, ref Telemetry, ref Native));
+                Assert.True(Telemetry && Native);
+
+                Telemetry = Native = false;
+                Assert.False(PCGameFeatureTelemetry.StatusGet(4, 11, ref Telemetry, ref Native));
+                Assert.False(Telemetry || Native);
+            }
+            finally
+            {
+                GameFolderDelete("F1 24");
+            }
         }
     }
 }

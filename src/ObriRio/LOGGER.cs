@@ -32,6 +32,12 @@ namespace ObriRio
                 try
                 {
                     Directory.CreateDirectory(DIR.LOGFOLDER);
+                    // The settings flyout's live log runs TailLog.bat from the log folder.
+                    string TailLog = Path.Combine(DIR.LOGFOLDER, "TailLog.bat");
+                    if (false == File.Exists(TailLog))
+                    {
+                        PCUtilDirectoriesAndFiles.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TailLog.bat"), TailLog, false);
+                    }
                     m_Writer = new StreamWriter(Path.Combine(DIR.LOGFOLDER, FILE.LOGFILENAME), true) { AutoFlush = true };
                 }
                 catch (Exception)

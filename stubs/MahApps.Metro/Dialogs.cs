@@ -23,7 +23,7 @@ namespace MahApps.Metro.Controls.Dialogs
         public string DefaultText { get; set; } = "";
     }
 
-    public abstract class BaseMetroDialog : ContentControl
+    public class CustomDialog : ContentControl
     {
         private TaskCompletionSource<bool> m_Hidden;
 
@@ -45,10 +45,6 @@ namespace MahApps.Metro.Controls.Dialogs
         }
     }
 
-    public class CustomDialog : BaseMetroDialog
-    {
-    }
-
     /// <summary>
     /// Finds the MetroWindow for a context (the window itself, or the view model set as its
     /// DataContext) and shows or hides dialogs on it, from any thread.
@@ -57,12 +53,12 @@ namespace MahApps.Metro.Controls.Dialogs
     {
         public static readonly DialogCoordinator Instance = new DialogCoordinator();
 
-        public Task ShowMetroDialogAsync(object context, BaseMetroDialog dialog)
+        public Task ShowMetroDialogAsync(object context, CustomDialog dialog)
         {
             return OnWindow(context, w => w.ShowMetroDialog(dialog));
         }
 
-        public Task HideMetroDialogAsync(object context, BaseMetroDialog dialog)
+        public Task HideMetroDialogAsync(object context, CustomDialog dialog)
         {
             return OnWindow(context, w => w.HideMetroDialog(dialog));
         }

@@ -39,7 +39,7 @@ namespace MahApps.Metro.Controls
             set { SetValue(ShowDialogsOverTitleBarProperty, value); }
         }
 
-        internal void ShowMetroDialog(BaseMetroDialog Dialog)
+        internal void ShowMetroDialog(CustomDialog Dialog)
         {
             if (Dialog.Parent != null)
                 return;
@@ -52,7 +52,7 @@ namespace MahApps.Metro.Controls
             Dialog.OnShown();
         }
 
-        internal void HideMetroDialog(BaseMetroDialog Dialog)
+        internal void HideMetroDialog(CustomDialog Dialog)
         {
             ApplyTemplate();
             Grid layer = (Grid)GetTemplateChild("PART_Dialogs");

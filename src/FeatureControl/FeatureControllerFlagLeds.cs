@@ -59,57 +59,61 @@ namespace FeatureControl
         /// Later checks override earlier ones: lights, flags, P2P, DRS active, DRS allowed,
         /// lock/spin/TC/ABS, pit, pit limiter (the last wins). Events not enabled are skipped.
         /// </summary>
-        private FlagLed EvaluateActiveEvent(FlagLedsProfile P, GTDataInfo D)
+        private FlagLed EvaluateActiveEvent(FlagLedsProfile Profile, GTDataInfo Data)
         {
             FlagLed Active = null;
-            void Check(FlagLed Event, bool IsOn)
-            {
-                if (IsOn && Event != null && Event.IsActive)
-                    Active = Event;
-            }
-            Check(P.IsLightsOn, D.HasLightsOn && D.IsLightsOn);
-            Check(P.IsRainLights, D.HasRainLights && D.IsRainLights);
-            Check(P.IsFlashinglights, D.HasFlashinglights && D.IsFlashinglights);
-            Check(P.IsDirectionLightsLeft, D.HasDirectionLightsLeft && D.IsDirectionLightsLeft);
-            Check(P.IsDirectionLightsRight, D.HasDirectionLightsRight && D.IsDirectionLightsRight);
+            CheckEvent(Profile.IsLightsOn, Data.HasLightsOn && Data.IsLightsOn, ref Active);
+            CheckEvent(Profile.IsRainLights, Data.HasRainLights && Data.IsRainLights, ref Active);
+            CheckEvent(Profile.IsFlashinglights, Data.HasFlashinglights && Data.IsFlashinglights, ref Active);
+            CheckEvent(Profile.IsDirectionLightsLeft, Data.HasDirectionLightsLeft && Data.IsDirectionLightsLeft, ref Active);
+            CheckEvent(Profile.IsDirectionLightsRight, Data.HasDirectionLightsRight && Data.IsDirectionLightsRight, ref Active);
 
-            Check(P.IsFlagOrange, D.HasIsFlagOrange && D.IsFlagOrange);
-            Check(P.IsFlagWhite, D.HasIsFlagWhite && D.IsFlagWhite);
-            Check(P.IsFlagGreen, D.HasIsFlagGreen && D.IsFlagGreen);
-            Check(P.IsFlagBlue, D.HasIsFlagBlue && D.IsFlagBlue);
-            Check(P.IsFlagYellow, D.HasIsFlagYellow && D.IsFlagYellow);
-            Check(P.IsFlagRed, D.HasIsFlagRed && D.IsFlagRed);
+            CheckEvent(Profile.IsFlagOrange, Data.HasIsFlagOrange && Data.IsFlagOrange, ref Active);
+            CheckEvent(Profile.IsFlagWhite, Data.HasIsFlagWhite && Data.IsFlagWhite, ref Active);
+            CheckEvent(Profile.IsFlagGreen, Data.HasIsFlagGreen && Data.IsFlagGreen, ref Active);
+            CheckEvent(Profile.IsFlagBlue, Data.HasIsFlagBlue && Data.IsFlagBlue, ref Active);
+            CheckEvent(Profile.IsFlagYellow, Data.HasIsFlagYellow && Data.IsFlagYellow, ref Active);
+            CheckEvent(Profile.IsFlagRed, Data.HasIsFlagRed && Data.IsFlagRed, ref Active);
 
-            Check(P.IsP2PAvailable, D.HasIsP2PAvailable && D.IsP2PAvailable);
-            Check(P.IsP2PActive, D.HasIsP2PActive && D.IsP2PActive);
-            Check(P.IsDrsInAction, D.HasIsDrsActive && D.IsDrsActive);
-            Check(P.IsDrsAllowed, D.HasIsDrsAllowed && D.IsDrsAllowed);
+            CheckEvent(Profile.IsP2PAvailable, Data.HasIsP2PAvailable && Data.IsP2PAvailable, ref Active);
+            CheckEvent(Profile.IsP2PActive, Data.HasIsP2PActive && Data.IsP2PActive, ref Active);
+            CheckEvent(Profile.IsDrsInAction, Data.HasIsDrsActive && Data.IsDrsActive, ref Active);
+            CheckEvent(Profile.IsDrsAllowed, Data.HasIsDrsAllowed && Data.IsDrsAllowed, ref Active);
 
-            Check(P.WheelLock, IsWheelLock(D));
-            Check(P.WheelSpin, IsWheelSpin(D));
-            Check(P.IsTCInAction, D.HasIsTcActive && D.IsTcActive);
-            Check(P.IsAbsInAction, D.HasIsAbsActive && D.IsAbsActive);
+            CheckEvent(Profile.WheelLock, IsWheelLock(Data), ref Active);
+            CheckEvent(Profile.WheelSpin, IsWheelSpin(Data), ref Active);
+            CheckEvent(Profile.IsTCInAction, Data.HasIsTcActive && Data.IsTcActive, ref Active);
+            CheckEvent(Profile.IsAbsInAction, Data.HasIsAbsActive && Data.IsAbsActive, ref Active);
 
-            Check(P.IsInPit, D.HasIsInPit && D.IsInPit);
-            Check(P.IsPitLimiterOn, D.HasIsPitLimiterOn && D.IsPitLimiterOn);
+            CheckEvent(Profile.IsInPit, Data.HasIsInPit && Data.IsInPit, ref Active);
+            CheckEvent(Profile.IsPitLimiterOn, Data.HasIsPitLimiterOn && Data.IsPitLimiterOn, ref Active);
             return Active;
+        }
+
+        /// <summary>
+        /// An enabled event that is on replaces the one found so far.
+        /// </summary>
+        private static void CheckEvent(FlagLed Event, bool IsOn, ref FlagLed Active)
+        {
+            if (IsOn && Event != null && Event.IsActive)
+                Active = Event;
         }
 
         /// <summary>
         /// A rear slip angle times the threshold above 1, or above 5 km/h a wheel faster than the
         /// car by more than the threshold.
         /// </summary>
-        private static bool IsWheelSpin(GTDataInfo D)
+        private static bool IsWheelSpin(GTDataInfo Data)
         {
-            if (!D.HasWheelSpinThreshold)
+            if (!Data.HasWheelSpinThreshold)
                 return false;
-            if (D.HasWheelSlipAngleFrontLeft && (D.WheelSlipAngleRearLeft * D.WheelSpinThreshold > 1.0 || D.WheelSlipAngleRearRight * D.WheelSpinThreshold > 1.0))
+            if (Data.HasWheelSlipAngleFrontLeft && (Data.WheelSlipAngleRearLeft * Data.WheelSpinThreshold > 1.0 || Data.WheelSlipAngleRearRight * Data.WheelSpinThreshold > 1.0))
                 return true;
-            if (!D.HasWheelAngularSpeedFrontLeft || !D.HasSpeedInKMH || D.SpeedInKMH <= 5)
+            if (!Data.HasWheelAngularSpeedFrontLeft || !Data.HasSpeedInKMH || Data.SpeedInKMH <= 5)
                 return false;
-            foreach (float Wheel in new[] { D.WheelAngularSpeedFrontLeft, D.WheelAngularSpeedFrontRight, D.WheelAngularSpeedRearLeft, D.WheelAngularSpeedRearRight })
+            foreach (float Wheel in new[] { Data.WheelAngularSpeedFrontLeft, Data.WheelAngularSpeedFrontRight, Data.WheelAngularSpeedRearLeft, Data.WheelAngularSpeedRearRight })
             {
-                if (Math.Abs(Math.Round(Wheel, 2)) - D.SpeedInKMH > D.WheelSpinThreshold)
+                if (Math.Abs(Math.Round(Wheel, 2)) - Data.SpeedInKMH > Data.WheelSpinThreshold)
                     return true;
             }
             return false;
@@ -118,10 +122,10 @@ namespace FeatureControl
         /// <summary>
         /// A front slip angle times the lock threshold above 1.
         /// </summary>
-        private static bool IsWheelLock(GTDataInfo D)
+        private static bool IsWheelLock(GTDataInfo Data)
         {
-            return D.HasWheelSlipAngleFrontLeft && D.HasWheelLockThreshold
-                && (D.WheelSlipAngleFrontLeft * D.WheelLockThreshold > 1.0 || D.WheelSlipAngleFrontRight * D.WheelLockThreshold > 1.0);
+            return Data.HasWheelSlipAngleFrontLeft && Data.HasWheelLockThreshold
+                && (Data.WheelSlipAngleFrontLeft * Data.WheelLockThreshold > 1.0 || Data.WheelSlipAngleFrontRight * Data.WheelLockThreshold > 1.0);
         }
     }
 }

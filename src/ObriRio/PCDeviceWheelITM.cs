@@ -251,9 +251,9 @@ namespace ObriRio
                 m_PCUiUserControlTabITM.VisibilityItmRim = Visibility.Collapsed;
                 UiWindowMain.Instance.ItmVisibility = Visibility.Collapsed;
                 // If the ITM tab is open when the wheel leaves, the main window switches to MAIN.
-                if (MAIN_TAB.ITM == UiWindowMain.Instance.Index)
+                if ((int)EItmCateory.ITM == UiWindowMain.Instance.Index)
                 {
-                    UiWindowMain.Instance.Index = MAIN_TAB.HOME;
+                    UiWindowMain.Instance.Index = (int)EMainCategory.MAIN;
                 }
             }
         }

@@ -71,43 +71,6 @@ namespace EndorFanatecSdkDll
         public bool ButtonModuleRefresh() => Cmd("ButtonModuleRefresh");
     }
 
-    public class EfsdITM : EfsdWheelFeature
-    {
-        internal override IntPtr HandleOf(EfsdDeviceWheel w) => w.ItmInterface;
-        /// <summary>Binds the wheel and subscribes the page callbacks; a null wheel unsubscribes and unbinds.</summary>
-        public void DeviceWheelAndCallbacksSet(EfsdDeviceWheel DeviceWheel, CallbackItmPageSet wbPageSetDone, CallbackItmPageSet swPageSetDone,
-            CallbackItmPageChanged pageChanged, CallbackAnalysisPageChanged analysisPageChanged)
-        {
-            ItmParamsChangedEventSubscribe(m_Handle, null);
-            ItmAnalysisPageChangedEventSubscribe(m_Handle, null);
-            Bind(DeviceWheel);
-            Cmd("PageSetDoneSubscribe", wbPageSetDone, swPageSetDone);
-            ItmParamsChangedEventSubscribe(m_Handle, pageChanged);
-            ItmAnalysisPageChangedEventSubscribe(m_Handle, analysisPageChanged);
-        }
-        public bool Enable(bool enable) => ItmEnable(m_Handle, enable);
-        public bool PageAnalysisSet(int page) => ItmPageAnalysisSet(m_Handle, page);
-        public int PageAnalysisGet() => ItmPageAnalysisGet(m_Handle);
-        public bool PageSetStart(int displayDevice, int page, int durationMs) => Cmd("PageSetStart", displayDevice, page, durationMs);
-        public bool PageSetStop(int displayDevice) => Cmd("PageSetStop", displayDevice);
-        public bool ParameterSet(int id, float value, DateTime stamp, double minIntervalMs) => Cmd("ParameterSet", id, value, stamp, minIntervalMs);
-        public bool ParameterSubmitAll() => ItmParameterSubmitAll(m_Handle);
-        public bool UnitSet(int id, int unit, int totalValue, bool submitNow = false) => ItmUnitSet(m_Handle, id, unit, totalValue, submitNow);
-        public bool UnitSubmitAll() => ItmUnitSubmitAll(m_Handle);
-        public bool SubscribedParamsGet(ref ITM_SUBSCRIBED_DATA data)
-        {
-            IntPtr buf = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ITM_SUBSCRIBED_DATA)));
-            try
-            {
-                if (!ItmSubscribedParamsGet(m_Handle, buf, 16)) return false;
-                data = data ?? new ITM_SUBSCRIBED_DATA();
-                Marshal.PtrToStructure(buf, data);
-                return true;
-            }
-            finally { Marshal.FreeHGlobal(buf); }
-        }
-    }
-
     public class EfsdTuningMenu : EfsdWheelFeature
     {
         internal override IntPtr HandleOf(EfsdDeviceWheel w) => w.TuningMenuInterface;

@@ -14,7 +14,6 @@ namespace EndorFanatecSdkDll
         public delegate void CallbackDeviceRemoved(string DeviceName, int Type);
         public delegate void CallbackItmPageChanged(ushort DeviceId);
         public delegate void CallbackAnalysisPageChanged();
-        public delegate void CallbackItmPageSet(int FavoritePageIdx, bool IsFavorite);
         public delegate void CallbackTmDataChanged();
 
         public static class WHEEL_TYPE { public const short UNINITIALIZED = 0, CSLE = 1, CSLEPS4 = 2, CSW = 3, CSWV2 = 4, CSWV25 = 5, DD10 = 6, DD10_PS4 = 7, DD20 = 8, DDCSL = 9, DD_GT = 10; }

@@ -8,14 +8,24 @@ using Xunit;
 
 namespace ObriRio.Tests
 {
-    public class GameConfigTests
+    public class GameConfigTests : IDisposable
     {
+        private readonly RegistryBackup[] m_Registry = { new RegistryBackup(REGISTRY.SUBKEY.GAMES),
+            new RegistryBackup("SOFTWARE\\Welmenia\\PodiumSuite\\Settings\\Port"), new RegistryBackup("SOFTWARE\\Welmenia\\PodiumSuite\\Settings\\PortForeward") };
+        private readonly bool m_MyGamesExisted = Directory.Exists(MyGames);
+
         public GameConfigTests()
         {
             // The test host's base directory has no trailing separator, unlike the program's.
             DIR.INSTALLATIONXMLFOLDER = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "xml");
             DIR.APPDATAXMLFOLDER = Path.Combine(Path.GetTempPath(), "gameconfig" + Path.GetRandomFileName());
             Directory.CreateDirectory(DIR.APPDATAXMLFOLDER);
+        }
+
+        public void Dispose()
+        {
+            foreach (RegistryBackup Backup in m_Registry)
+                Backup.Dispose();
         }
 
         // Game folders hang off Personal ($HOME under Mono, fixed at start-up): each test makes its own and removes it.
@@ -29,10 +39,10 @@ namespace ObriRio.Tests
             return Folder;
         }
 
-        private static void GameFolderDelete(string Game)
+        private void GameFolderDelete(string Game)
         {
             Directory.Delete(Path.Combine(MyGames, Game), true);
-            if (!Directory.EnumerateFileSystemEntries(MyGames).Any())
+            if (!m_MyGamesExisted && !Directory.EnumerateFileSystemEntries(MyGames).Any())
                 Directory.Delete(MyGames);
         }
 
@@ -138,8 +148,6 @@ namespace ObriRio.Tests
             finally
             {
                 GameFolderDelete("WRC");
-                PCUtilRegistry.DeleteRegistryValueCurrentUser("SOFTWARE\\Welmenia\\PodiumSuite\\Settings\\Port", "16_0");
-                PCUtilRegistry.DeleteRegistryValueCurrentUser("SOFTWARE\\Welmenia\\PodiumSuite\\Settings\\PortForeward", "16_0");
             }
         }
 

@@ -34,6 +34,7 @@ namespace ObriRio.Tests
             string Library = Path.Combine(Root, "library");
             MakeManifest(Library, "244210", "assettocorsa");
             MakeManifest(Library, "805550", "acc");
+            using var Backup = new RegistryBackup(REGISTRY.SUBKEY.STEAM);
             MakeSteam(Root, Path.Combine(Root, "missing"), Library);
 
             var Steam = new PCGameSteamFiles();

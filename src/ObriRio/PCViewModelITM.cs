@@ -615,6 +615,11 @@ namespace ObriRio
 
         private void PrivateParamSmallOLEDValueChanged(object value)
         {
+            var profile = _ITMProfile.DeepCopy();
+
+            profile.SmallOledProfile = PrivateParamValueChanged(profile.SmallOledProfile, value);
+
+            SetProperty(profile);
         }
 
         private void PrivateParamBentleyValueChanged(object value)
@@ -655,6 +660,11 @@ namespace ObriRio
 
         private void PrivateParamSmallOLEDThresholdChanged(object value)
         {
+            var profile = _ITMProfile.DeepCopy();
+
+            profile.SmallOledProfile = PrivateParamThresholdChanged(profile.SmallOledProfile, value);
+
+            SetProperty(profile);
         }
 
         private void PrivateParamBentleyThresholdChanged(object value)

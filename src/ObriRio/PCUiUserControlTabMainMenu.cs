@@ -42,7 +42,7 @@ namespace ObriRio
             // being built.
             m_OpacityGameStatus                       = 0.3;
             m_GameBannerTitle                         = "No game running";
-            m_GameBannerImage                         = @"image\no_game.png";
+            m_GameBannerImage                         = "pack://application:,,,/image/no_game.png";
             m_IconTelemetryWarningVisibility   = Visibility.Hidden;
 
             if (true == MomoMode)
@@ -66,7 +66,7 @@ namespace ObriRio
 
             if ("" == GameExeName)
             {
-                GameBannerImage = @"image\no_game.png";
+                GameBannerImage = "pack://application:,,,/image/no_game.png";
                 GameBannerTitle = "No Game Running";
                 GameBannerMajorId = -1;
                 GameBannerMinorId = -1;
@@ -83,7 +83,9 @@ namespace ObriRio
                 // One index is used for four lists, so ImageLogoList, TitleList, MajorIdList and
                 // MinorIdList must stay in step.
                 gameListIndex = game_list.GameIndexGet("exe", GameExeName);
-                GameBannerImage = game_list.ImageLogoList[gameListIndex];
+                // A custom game's picture is a file path; a listed game's is a built-in resource,
+                // addressed by pack URI because a relative path resolves against the page's folder.
+                GameBannerImage = game_list.IsCustomGameList[gameListIndex] ? game_list.ImageLogoList[gameListIndex] : "pack://application:,,,/" + game_list.ImageLogoList[gameListIndex];
                 GameBannerTitle = game_list.TitleList[gameListIndex];
                 GameBannerMajorId = game_list.MajorIdList[gameListIndex];
                 GameBannerMinorId = game_list.MinorIdList[gameListIndex];

@@ -539,7 +539,7 @@ namespace ObriRio
 
         }
         /// <summary>
-        /// When checked, this writes the running program's path only if no VelvaLio entry
+        /// When checked, this writes BaseDirectory + "VelvaLio.exe" only if no VelvaLio entry
         /// exists yet. When unchecked, it deletes the entry.
         /// </summary>
         private void PrivateLaunchAtWindowsStartUp()
@@ -551,7 +551,7 @@ namespace ObriRio
                 {
                     return;
                 }
-                velvalio_exe = System.Windows.Forms.Application.ExecutablePath;
+                velvalio_exe = AppDomain.CurrentDomain.BaseDirectory + "VelvaLio.exe";
                 PCUtilRegistry.SetRegistryValueCurrentUser("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", "VelvaLio", velvalio_exe);
             }
             else

@@ -201,6 +201,8 @@ namespace ObriRio
 
         public void EventProfileChanged()
         {
+            CbpUpdate();
+            TorqueModeUpdate(m_DeviceWheelProperties.BaseType, m_DeviceWheelProperties.SteeringWheelType);
         }
 
         public void CbpUpdate()
@@ -208,6 +210,8 @@ namespace ObriRio
             int Cbp = -1;
             lock (_DeviceLocker)
             {
+                // The Get calls return the adapter's cache, so the device is read first.
+                _TMDeviceAdapter.AquireCBP();
                 Cbp = _TMDeviceAdapter.TuningMenuDataGet().CBP;
             }
 
@@ -228,6 +232,8 @@ namespace ObriRio
 
             lock(_DeviceLocker)
             {
+                _TMDeviceAdapter.AquireTorqueMode();
+                _TMDeviceAdapter.AquireFFS();
                 TuningMenu = _TMDeviceAdapter.TuningMenuDataGet();
                 TorqueMode = _TMDeviceAdapter.TorqueModeGet();
                 _TMDeviceAdapter.MaximumTorqueGet();

@@ -15,6 +15,23 @@ namespace ObriRio
         }
 
         /// <summary>
+        /// Runs the selection command only when the user moves from one device tab to another.
+        /// Adding, removing or replacing a device also moves the selection, from or to nothing;
+        /// the device thread sets the active device itself then.
+        /// </summary>
+        private void Tab_Control_Wheel_Devices_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.RemovedItems.Count > 0 && e.AddedItems.Count > 0)
+                PCUiUserControlGridDevices.Instance.CommandTabSelectionChangedWheel.Execute(null);
+        }
+
+        private void Tab_Control_Pedal_Devices_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.RemovedItems.Count > 0 && e.AddedItems.Count > 0)
+                PCUiUserControlGridDevices.Instance.CommandTabSelectionChangedPedal.Execute(null);
+        }
+
+        /// <summary>
         /// The XAML wires these handlers by name from Click attributes inside the tab templates, so
         /// renaming one here breaks the XAML.
         /// </summary>

@@ -268,7 +268,7 @@ namespace ObriRio
                     if(!IsAutoSetupAvailable)
                         PrivateTryConvertOldToNewFWValues(ref TMData);
 
-                    features.TuningMenuSave(PCThreadDeviceWheelMain.Instance.TuningMenuDataGet());
+                    features.TuningMenuSave(TMData);
                     PCUiUserControlTabTuningMenu.ItemSettings.XmlBuildFromSettings();
                 }
 

@@ -64,6 +64,30 @@ namespace ObriRio
             }
         }
 
+        private void ListBoxGames_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            PCUiUserControlTabSaveLoad.Instance.CommandGameSelectionChanged.Execute(null);
+            // The window selects its first game before PCViewModelSaveLoad.Initialize has handed
+            // the telemetry data over, so only a shown page tells the telemetry part.
+            if (IsLoaded && (null != PCUiUserControlTabSaveLoad.Instance.CommandGameSelectionChangedTelemetry))
+            {
+                PCUiUserControlTabSaveLoad.Instance.CommandGameSelectionChangedTelemetry.Execute(null);
+            }
+        }
+
+        /// <summary>
+        /// The profile and car commands read the whole selection as an IList.
+        /// </summary>
+        private void ListBoxProfiles_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            PCUiUserControlTabSaveLoad.Instance.CommandProfileSelectionChanged.Execute(ListBoxProfiles.SelectedItems);
+        }
+
+        private void ListBoxCar_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            PCUiUserControlTabSaveLoad.Instance.CommandCarsSelectionChanged.Execute(ListBoxCar.SelectedItems);
+        }
+
         /// <summary>
         /// Both list boxes share this handler through PreviewKeyDown, so Delete runs the same
         /// command whichever list has focus.

@@ -69,7 +69,7 @@ namespace ObriRio
             PCUiUserControlTabSaveLoad.Instance.CommandGameSelectionChanged.Execute(null);
             // The window selects its first game before PCViewModelSaveLoad.Initialize has handed
             // the telemetry data over, so only a shown page tells the telemetry part.
-            if (IsLoaded && (null != PCUiUserControlTabSaveLoad.Instance.CommandGameSelectionChangedTelemetry))
+            if (IsLoaded)
             {
                 PCUiUserControlTabSaveLoad.Instance.CommandGameSelectionChangedTelemetry.Execute(null);
             }

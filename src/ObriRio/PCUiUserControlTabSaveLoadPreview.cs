@@ -543,6 +543,8 @@ namespace ObriRio
             this.IsTuningMenuSupported = false;
             this.IsDynamicFfbSupported = false;
             this.IsLedFlagSupported = false;
+            this.IsItmBentleySupported = false;
+            this.IsItmGtswxSupported = false;
             this.IsVibrationPedalThrottleSupported = false;
             this.IsVibrationPedalBrakeSupported = false;
             this.IsSteeringRumbleSupported = false;

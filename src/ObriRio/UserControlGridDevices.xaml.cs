@@ -1,5 +1,9 @@
+using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Media;
 using MahApps.Metro.Controls;
 
 namespace ObriRio
@@ -12,6 +16,30 @@ namespace ObriRio
             // Every instance of this control binds to the same singleton. Each tab's
             // Content="{Binding}" passes it into that tab's DataTemplate.
             DataContext = PCUiUserControlGridDevices.Instance;
+            PCUiUserControlGridDevices.Instance.PropertyChanged += GridDevices_PropertyChanged;
+        }
+
+        /// <summary>
+        /// The alternate rim and pedal choices rename items of the same list and raise its name.
+        /// The items raise no change of their own, so the tab headers and the selected tab's names
+        /// are read again here; the selection is left as it is.
+        /// </summary>
+        private void GridDevices_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            DependencyObject Tabs = e.PropertyName == "DeviceWheelBaseAndComponentList" ? TabControlWheelDevices :
+                                    e.PropertyName == "DevicePedalList" ? TabControlPedalDevices : null;
+            if (Tabs != null)
+                Dispatcher.BeginInvoke(new Action(() => TextBindingsUpdate(Tabs)));
+        }
+
+        private static void TextBindingsUpdate(DependencyObject Parent)
+        {
+            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(Parent); i++)
+            {
+                DependencyObject Child = VisualTreeHelper.GetChild(Parent, i);
+                BindingOperations.GetBindingExpression(Child, TextBlock.TextProperty)?.UpdateTarget();
+                TextBindingsUpdate(Child);
+            }
         }
 
         /// <summary>

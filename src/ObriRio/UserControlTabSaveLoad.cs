@@ -64,8 +64,15 @@ namespace ObriRio
             }
         }
 
+        /// <summary>
+        /// A rebuilt game list drops the selection, and separators carry no game ids, so the game
+        /// commands run only when a game row is selected.
+        /// </summary>
         private void ListBoxGames_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            PCUiUserControlListboxGames.GameListItem Game = ListBoxGames.SelectedItem as PCUiUserControlListboxGames.GameListItem;
+            if (Game == null || Game.IsSeparator || Game.IsAddGameButton)
+                return;
             PCUiUserControlTabSaveLoad.Instance.CommandGameSelectionChanged.Execute(null);
             // The window selects its first game before PCViewModelSaveLoad.Initialize has handed
             // the telemetry data over, so only a shown page tells the telemetry part.

@@ -18,7 +18,8 @@ static int g_Count;
 static bool g_WaitForStop;
 static CallbackGameDetectorStringParam g_Callback;
 
-/* The first name of the list that a running process has, compared without case; NULL if none. */
+/* The list's name for the first process in the snapshot whose exe is on the list, compared without
+ * case; NULL if none. */
 static const wchar_t *RunningNameGet(void)
 {
     const wchar_t *Found = NULL;

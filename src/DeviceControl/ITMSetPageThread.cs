@@ -67,61 +67,78 @@ namespace DeviceControl
             {
                 // Inlock as short and simple to minimize blocking access by other threads
                 // Inlock get  Interace Handle and Requested Page
+                Dictionary<int, int> Sent = null;
                 lock (_PagesQueue)
                 {
-                    // The lock is held during every device write and pause, so SetPage callers can
-                    // wait for a whole pass.
                     if ((_hInterface != IntPtr.Zero) && (_PagesQueue.Count != 0))
                     {
-                        foreach (var Page in _PagesQueue)
-                        {
-                            if (EndorFanatecSdkLibAdaptor.ItmPageSet(_hInterface, Page.Key, Page.Value) == false)
-                            {
-                                LOGGER.Trace(LOG_LEVEL.ERROR, "Failed Set ITM Page");
-                            }
-                            // Leaves 100 ms between page writes to the device.
-                            System.Threading.Thread.Sleep(100);
-                        }
-
-                        if (_fStopSetBaseStartup)
-                        {
-                            _PagesQueue.Clear();
-                            // Skips the removals below. With the queue now empty, the loop only
-                            // idles.
-                            continue;
-                        }
-
-                        // For Japan: Datacommunication Base/Screen may already enable Screens by its own
-                        // So if there is a page setting listed don't bother setting it since it will fail
-                        // this is espacially true for the BME-Page into Datacommunication mode
-
-                        if (_PagesQueue.ContainsKey(ITMCONST.BMEID))
-                        {
-                            // Id 3 is also GTSWXID, so a GT SW X request is dropped here as well.
-                            // A base entry stays and is resent every pass until
-                            // StopSetBaseStartup.
-                            _PagesQueue.Remove(ITMCONST.BMEID);
-                        }
-                        if (_PagesQueue.ContainsKey(ITMCONST.BENTLEYID))
-                        {
-                            _PagesQueue.Remove(ITMCONST.BENTLEYID);
-                        }
-
-                        // So if there is a page setting listed don't bother setting it since it will fail
-                        // this is espacially true for the BME-Page into Datacommunication mode
-
-                        if (_PagesQueue.ContainsKey(ITMCONST.BMEID))
-                        {
-                            _PagesQueue.Remove(ITMCONST.BMEID);
-                        }
+                        Sent = new Dictionary<int, int>(_PagesQueue);
                     }
-                    else
-                    {
-                        // New requests are picked up within about 10 ms while the queue is empty.
-                        System.Threading.Thread.Sleep(10);
-                    }
-
                 }
+                if (Sent == null)
+                {
+                    // New requests are picked up within about 10 ms while the queue is empty.
+                    System.Threading.Thread.Sleep(10);
+                    continue;
+                }
+                // Device writes and pauses run outside the lock, so SetPage callers are not blocked.
+                foreach (var Page in Sent)
+                {
+                    if (EndorFanatecSdkLibAdaptor.ItmPageSet(_hInterface, Page.Key, Page.Value) == false)
+                    {
+                        LOGGER.Trace(LOG_LEVEL.ERROR, "Failed Set ITM Page");
+                    }
+                    // Leaves 100 ms between page writes to the device.
+                    System.Threading.Thread.Sleep(100);
+                }
+                lock (_PagesQueue)
+                {
+                    if (_fStopSetBaseStartup)
+                    {
+                        foreach (var Page in Sent)
+                        {
+                            RemoveSentPage(Sent, Page.Key);
+                        }
+                        // Skips the removals below. With the sent entries removed, the loop
+                        // idles unless new requests arrived.
+                        continue;
+                    }
+
+                    // For Japan: Datacommunication Base/Screen may already enable Screens by its own
+                    // So if there is a page setting listed don't bother setting it since it will fail
+                    // this is espacially true for the BME-Page into Datacommunication mode
+
+                    if (_PagesQueue.ContainsKey(ITMCONST.BMEID))
+                    {
+                        // Id 3 is also GTSWXID, so a GT SW X request is dropped here as well.
+                        // A base entry stays and is resent every pass until
+                        // StopSetBaseStartup.
+                        RemoveSentPage(Sent, ITMCONST.BMEID);
+                    }
+                    if (_PagesQueue.ContainsKey(ITMCONST.BENTLEYID))
+                    {
+                        RemoveSentPage(Sent, ITMCONST.BENTLEYID);
+                    }
+
+                    // So if there is a page setting listed don't bother setting it since it will fail
+                    // this is espacially true for the BME-Page into Datacommunication mode
+
+                    if (_PagesQueue.ContainsKey(ITMCONST.BMEID))
+                    {
+                        RemoveSentPage(Sent, ITMCONST.BMEID);
+                    }
+                }
+            }
+        }
+
+        // Removes a device entry only if it still holds the page that was just sent.
+        private void RemoveSentPage(Dictionary<int, int> Sent, int Device)
+        {
+            int SentPage;
+            int CurrentPage;
+            if (Sent.TryGetValue(Device, out SentPage) && _PagesQueue.TryGetValue(Device, out CurrentPage) && (CurrentPage == SentPage))
+            {
+                _PagesQueue.Remove(Device);
             }
         }
 

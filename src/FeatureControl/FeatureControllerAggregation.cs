@@ -228,7 +228,7 @@ namespace FeatureControl
                 _DisplayLed.DisplayLedProfile = _Profile.DisplayLedCopyGet;
             }
 
-            if (_Profile.HasVibration)
+            if (_Profile.HasDisplayLed)
             {
                 _DisplayLed.DisplayLedProfile = _Profile.DisplayLedCopyGet;
             }

@@ -296,7 +296,7 @@ namespace FeatureControl
             }
             // A gear change shows the gear even when the item is not constant.
             var IsConstantGear = (IsConstant(Profile.Gear) || Telemetry.HasIGearChanged);
-            if (IsConstantGear)
+            if (IsConstantGear && sGear.Length >= 2)
             {
                 // Only the second character of sGear is shown, so sGear needs at least two
                 // characters here.

@@ -97,7 +97,9 @@ namespace FeatureControl{
             }
         }
       // Listeners are called after the lock is released, with only the applied sections.
-      _PropertyChangedDelegate(_NewProfile);
+      var Handler=_PropertyChangedDelegate;
+      if(Handler!=null)
+        Handler(_NewProfile);
     }
     public FeaturePropertyAggregation FeaturePropertyGet(){
       var Profile=new FeaturePropertyAggregation(null,null,null,null,null,null,null);

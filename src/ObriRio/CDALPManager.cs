@@ -105,7 +105,9 @@ namespace ObriRio
         public void SetForceCDALPMode(bool forceCDALP)
         {
             LOGGER.Trace(LOG_LEVEL.CDALP, "CDALPManager::SetForceCDALPMode(): " + forceCDALP.ToString());
-            _Evaluator.ForceCDALP = forceCDALP;
+            ICDALPGameTelemetryEvaluator evaluator = _Evaluator;
+            if (evaluator != null)
+                evaluator.ForceCDALP = forceCDALP;
         }
 
         /// <summary>

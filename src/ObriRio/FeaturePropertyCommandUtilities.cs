@@ -28,7 +28,7 @@ namespace ObriRio
         {
             var x = this;
             x.BLEDState = FromColorList(bLEDState);
-            x.Save = true;
+            x.Save = Save;
         }
 
         /// <summary>

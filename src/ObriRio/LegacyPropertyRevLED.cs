@@ -166,6 +166,8 @@ namespace ObriRio
 			if (PropertyFlashColorList == null)
 			{
 				LOGGER.Trace(LOG_LEVEL.ERROR, LegacyPropertyXMLHelper.ErrorMessage(Node, "FlashColorStripe"));
+				// Same value as the m_RevLedFlashColorList initializer.
+				PropertyFlashColorList = new LegacyPropertyRevLEDColorStrip(RevLedConstants.DefaultLedColors);
 			}
 			uint? MinRpmRaw;
 			uint? MaxRpmRaw;
@@ -334,8 +336,8 @@ namespace ObriRio
 			IsInRawMode = true;
 			IsPitLaneEnabled = true;
 			IsPitLimiterEnabled = true;
-			PitLaneColorStrip = LegacyPropertyRevLED.WheelIsPitLimiterOnDefault();
-			PitLimiterColor = WheelIsInPitRevLedDefault();
+			PitLaneColorStrip = LegacyPropertyRevLED.WheelIsInPitRevLedDefault();
+			PitLimiterColor = WheelIsPitLimiterOnDefault();
 			m_RevLedFlashColorList = LegacyPropertyRevLED.WheelRevLedFlashSetting();
 		}
 

@@ -141,7 +141,8 @@ namespace ObriRio
 
             // The list length is taken from the file as is. GetMaxRevRawValue and
             // GetMinRevRawValue need at least 9 entries.
-            var xmlRevRaw = LegacyPropertyXMLHelper.StructTypeFromXMLElementList<int>(LegacyPropertyXMLHelper.GetNode(ChildNodes, "RPMRaw"));
+            var xmlRevRawNode = LegacyPropertyXMLHelper.GetNode(ChildNodes, "RPMRaw");
+            var xmlRevRaw = xmlRevRawNode == null ? null : LegacyPropertyXMLHelper.StructTypeFromXMLElementList<int>(xmlRevRawNode);
             if (xmlRevRaw == null) { LOGGER.Trace(LOG_LEVEL.ERROR, LegacyPropertyXMLHelper.ErrorMessage(Node, "RPMRaw")); return null; }
             else
             {
@@ -149,7 +150,8 @@ namespace ObriRio
             }
 
 
-            var xmlRevPercentage = LegacyPropertyXMLHelper.StructTypeFromXMLElementList<double>(LegacyPropertyXMLHelper.GetNode(ChildNodes, "RPMPercentage"));
+            var xmlRevPercentageNode = LegacyPropertyXMLHelper.GetNode(ChildNodes, "RPMPercentage");
+            var xmlRevPercentage = xmlRevPercentageNode == null ? null : LegacyPropertyXMLHelper.StructTypeFromXMLElementList<double>(xmlRevPercentageNode);
             if (xmlRevPercentage == null) { LOGGER.Trace(LOG_LEVEL.ERROR, LegacyPropertyXMLHelper.ErrorMessage(Node, "RPMPercentage")); return null; }
             else
             {

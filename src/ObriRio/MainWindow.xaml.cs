@@ -714,9 +714,9 @@ namespace ObriRio
             {
                 return false;
             }
-            // An ordinal comparison works character by character. For example, "453" and "460"
-            // meet the minimum, while "452" does not.
-            if (string.CompareOrdinal(453.ToString(), m_DriverVersion) <= 0)
+            // The version text is parsed and compared as a number. For example, 453 and 1000
+            // meet the minimum, while 452 does not.
+            if (int.TryParse(m_DriverVersion, out int installedDriverVersion) && installedDriverVersion >= 453)
             {
                 IsMinDriverVersionInstalled = true;
             }
@@ -856,6 +856,7 @@ namespace ObriRio
 
             // Logging is shut down only after the save, so errors from saving are still traced.
             LOGGER.Uninitialize();
+            Closing -= PrivateHandleClosingAsync;
             base.OnClosing(e);
         }
 

@@ -151,7 +151,6 @@ namespace ObriRio
             {
                 Container["FFS"].IntValue = TMData.FFS;
             }
-            Container["FFS"].IntValue = (TorqueMode == 15) ? TMData.FFS : 0;
             // SHO is shown as either 0 or 100. Any nonzero stored value such as 37 shows as 100,
             // and saving writes 100 back, so values in between are not kept on a round trip.
             Container["SHO"].IntValue = (TMData.SHO != 0) ? 100 : 0;

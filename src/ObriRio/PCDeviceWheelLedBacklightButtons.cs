@@ -180,6 +180,7 @@ namespace ObriRio
       m_DeviceRevLed.DeviceWheelSet(DeviceWheel, m_IsRevLedSteeringWheel);
 
       // This is set last, so the setters gated on it run only after both SDK objects are bound.
+      m_SkipTelemetry = false;
       m_IsWheelArrived = true;
     }
 
@@ -651,10 +652,10 @@ namespace ObriRio
 
       var bright = PCUiUserControlTabLed.ItemSettingsBacklightButtons[strBrightnessNormal].IntValue * 8.34f;
 
-      // Without an RGB base the brightness sent is fixed at 12, whatever the setting holds, and is
-      // not multiplied by 8.34.
+      // Without an RGB base the brightness sent is fixed at 12 (full scale after ×8.34), whatever
+      // the setting holds.
       if (!m_PCUiUserControlTabLed.DeviceWheelBaseSupportsRGBLeds)
-        bright = 12;
+        bright = 12 * 8.34f;
 
       var red = 0; var green = 0; var blue = 0;
       var redF = 0f; var greenF = 0f; var blueF = 0f;
@@ -703,7 +704,7 @@ namespace ObriRio
         bright = 100;
 
       // The registry receives the flag's 0/15 channel values, not the slot's configured colour.
-      // Brightness is stored from the setting even when a fixed 12 was sent.
+      // Brightness is stored from the setting even when a fixed full brightness was sent.
       if (m_DeviceLedBacklightButtons.SetColor1(buttonNr-1, (int)redF, (int)greenF, (int)blueF))
       {
         PCUtilRegistry.SetRegistryValueCurrentUser(REGISTRY_PATH_LED_BACKLIGHT_BUTTONS, strRedNormal, red);

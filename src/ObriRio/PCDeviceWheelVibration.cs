@@ -352,7 +352,7 @@ namespace ObriRio
 
             if (m_IsPedalRumbleViaWheelSupported && m_IsPedalViaWheelActive)
             {
-                m_RumbleMotorWheelPedal.VibrationSetOn(m_BrakeVibrationStrength, m_ThrottleVibrationStrength, m_ThrottleVibrationSustain);
+                m_RumbleMotorWheelPedal.VibrationSetOn(m_BrakeVibrationStrength, m_ThrottleVibrationStrength, m_BrakeVibrationSustain);
             }
         }
 

@@ -465,7 +465,7 @@ namespace ObriRio
                 string WRC_TELEMETRY = "WRC.Telemetry.TelemetryRate = 60;";
 
                 // these will be our inmutable options
-                string WRC_TELEMETRY_ADDRESS = "WRC.Telemetry.TelemetryAdress = \"127.0.1.1\";";
+                string WRC_TELEMETRY_ADDRESS = "WRC.Telemetry.TelemetryAdress = \"127.0.0.1\";";
                 string WRC_TELEMETRY_ENABLED = "WRC.Telemetry.EnableTelemetry = true;";
                 // The port line is built from the validated text. For example, port 20888 gives
                 // "WRC.Telemetry.TelemetryPort = 20888;".
@@ -1372,7 +1372,16 @@ namespace ObriRio
             // copy below.
             if (!Directory.Exists(PluginDirectory))
             {
-                System.IO.Directory.CreateDirectory(PluginDirectory);
+                try
+                {
+                    System.IO.Directory.CreateDirectory(PluginDirectory);
+                }
+                catch (Exception e)
+                {
+                    Message = "rFactor 2: Plugin directory creation failed! (" + e.Message.ToString() + ")";
+                    LOGGER.Trace(LOG_LEVEL.ERROR, "PCGameFeatureTelemetry::PrivateRFactor2Setup | " + e.Message.ToString());
+                    return false;
+                }
             }
 
             // Source plugin

@@ -386,7 +386,7 @@ namespace ObriRio
                 }
 
                 string pUdpFreq = "WRC.Telemetry.TelemetryRate = 60;";
-                string pUdpIp = "WRC.Telemetry.TelemetryAdress = \"127.0.1.1\";";
+                string pUdpIp = "WRC.Telemetry.TelemetryAdress = \"127.0.0.1\";";
                 string pUdpEnable = "WRC.Telemetry.EnableTelemetry = true;";
                 string pUdpPortSetting = "WRC.Telemetry.TelemetryPort = " + pUdpPort + ";";
                 foreach (string pLine in pConfigLines)
@@ -1280,17 +1280,16 @@ namespace ObriRio
             // Bin64\plugins is created when missing, so this copy does not depend on the folder
             // already existing.
             string directoryPath = Directory + "\\common\\" + InstallDir + "\\Bin64\\plugins";
-            if (!System.IO.Directory.Exists(directoryPath))
-            {
-                System.IO.Directory.CreateDirectory(directoryPath);
-            }
-
             string sourcePath = "plugin\\PodiumrFactor2Plugin64.dll";
             // Overwrite is on, so a rerun replaces the 64-bit plugin already in place.
             string targetPath = Directory + "\\common\\" + InstallDir + "\\Bin64\\plugins\\PodiumrFactor2Plugin64.dll";
 
             try
             {
+                if (!System.IO.Directory.Exists(directoryPath))
+                {
+                    System.IO.Directory.CreateDirectory(directoryPath);
+                }
                 System.IO.File.Copy(sourcePath, targetPath, true);
                 Message = "rFactor 2: Plugin copy success";
             }
@@ -1325,17 +1324,16 @@ namespace ObriRio
             // The plugin goes into <installdir>\plugins, not into Bin64 as for
             // PrivateRFactor2Setup.
             string directoryPath = Directory + "\\common\\" + InstallDir + "\\" + "\\plugins";
-            if (!System.IO.Directory.Exists(directoryPath))
-            {
-                System.IO.Directory.CreateDirectory(directoryPath);
-            }
-
             // Same 64-bit plugin file as PrivateRFactor2Setup.
             string sourcePath = "plugin\\PodiumrFactor2Plugin64.dll";
             string targetPath = Directory + "\\common\\" + InstallDir + "\\" + "\\plugins\\PodiumrFactor2Plugin64.dll";
 
             try
             {
+                if (!System.IO.Directory.Exists(directoryPath))
+                {
+                    System.IO.Directory.CreateDirectory(directoryPath);
+                }
                 System.IO.File.Copy(sourcePath, targetPath, true);
                 Message = "Le Mans Ultimate: Plugin copy success";
             }

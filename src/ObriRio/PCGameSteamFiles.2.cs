@@ -73,10 +73,10 @@ namespace ObriRio
             // Iterate the AppManifestFileNameList to get the right manifest file
             foreach (var nameValuePair in AppManifestFileNameList)
             {
-                // Id is matched as a substring of the manifest path, and the first entry in list
-                // order wins. Path receives the SteamApps folder holding the manifest, not the
-                // manifest file.
-                if (nameValuePair.Value.Contains(Id))
+                // Id is matched against the manifest file name appmanifest_(Id).acf, and the first
+                // entry in list order wins. Path receives the SteamApps folder holding the manifest,
+                // not the manifest file.
+                if (string.Equals(System.IO.Path.GetFileName(nameValuePair.Value), "appmanifest_" + Id + ".acf", StringComparison.OrdinalIgnoreCase))
                 {
                     // Remove extra '\' characters and assign the path to the reference variable
                     Path = nameValuePair.Key.Replace("\\\\", "\\");
@@ -100,7 +100,7 @@ namespace ObriRio
             // Iterate the AppManifestFileNameList to get the right manifest file
             foreach (var pair in AppManifestFileNameList)
             {
-                if (pair.Value.Contains(Id))
+                if (string.Equals(System.IO.Path.GetFileName(pair.Value), "appmanifest_" + Id + ".acf", StringComparison.OrdinalIgnoreCase))
                 {
                     // The read result is not checked, and the contents are parsed as returned.
                     PCUtilDirectoriesAndFiles.ReadFileContentToString(pair.Value, ref fileContents);

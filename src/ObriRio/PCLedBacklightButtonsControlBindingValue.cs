@@ -2664,7 +2664,7 @@ namespace ObriRio
         /// </summary>
         public void LedBacklightButtonsColorSetUsingDefaultOrRegistry()
         {
-            long Value  = 0;
+            long Value  = -1;
             // The read must come first, because on a miss PrivateRegistryPropertyGet also creates
             // the entry before it returns false.
             if ((this.PrivateRegistryPropertyGet(this.RegistrySubkey, this.Key, ref Value)) && (Value != -1))
@@ -2685,7 +2685,7 @@ namespace ObriRio
         /// </summary>
         public int LedBacklightButtonsColorSetUsingDefaultOrRegistry(string key, int value)
         {
-            long Value = 0;
+            long Value = -1;
             if ((this.PrivateRegistryPropertyGet(this.RegistrySubkey, key, ref Value)) && (Value != -1))
             {
                 // In the default unchecked context this cast keeps only the low 32 bits of a

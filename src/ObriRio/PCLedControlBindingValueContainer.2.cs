@@ -108,10 +108,9 @@ namespace ObriRio
                             else
                             {
                                 SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().Value = Setting.Value.GetValueAsString();
-                                // The existing element must already carry a Disabled attribute. If
-                                // it has none, Attribute returns null, the assignment throws and
-                                // the whole save ends with false.
-                                SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().Attribute("Disabled").Value = PreLedValue.IsDisabled.ToString();
+                                // The Disabled attribute is set, and added if the existing element
+                                // has none.
+                                SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().SetAttributeValue("Disabled", PreLedValue.IsDisabled.ToString());
                             }
                         }
                     }
@@ -227,9 +226,9 @@ namespace ObriRio
                                     SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().Value = Setting.Value.GetValueAsString();
                                 }
 
-                                // Same Disabled precondition as in XmlBuildFromSettings; it is
+                                // Disabled is handled as in XmlBuildFromSettings; it is
                                 // written after the value and the other attribute.
-                                SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().Attribute("Disabled").Value = PreLedValue.IsDisabled.ToString();
+                                SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().SetAttributeValue("Disabled", PreLedValue.IsDisabled.ToString());
                             }
                         }
                     }
@@ -362,8 +361,8 @@ namespace ObriRio
                                 // GetValueAsString is called on the same object whose indexes were
                                 // just adjusted, so this must stay after the normalisation above.
                                 SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().Value = Setting.Value.GetValueAsString();
-                                // Same Disabled precondition as in XmlBuildFromSettings.
-                                SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().Attribute("Disabled").Value = PreLedValue.IsDisabled.ToString();
+                                // Disabled is handled as in XmlBuildFromSettings.
+                                SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().SetAttributeValue("Disabled", PreLedValue.IsDisabled.ToString());
                             }
                         }
                     }

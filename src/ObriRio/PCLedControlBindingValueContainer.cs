@@ -104,10 +104,9 @@ namespace ObriRio
                             else
                             {                                
                                 SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().Value = Setting.Value.GetValueAsString();
-                                // An existing element without a Disabled attribute makes Attribute
-                                // return null here. The exception is caught below, and the method
-                                // then returns false.
-                                SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().Attribute("Disabled").Value = PCLedRevAndFlagControlBindingValue.IsDisabled.ToString();
+                                // The Disabled attribute is set, and added if the existing element
+                                // has none.
+                                SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().SetAttributeValue("Disabled", PCLedRevAndFlagControlBindingValue.IsDisabled.ToString());
                             }
                         }
                     }
@@ -200,9 +199,9 @@ namespace ObriRio
                                     SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().Value = Setting.Value.GetValueAsString();
                                 }
 
-                                // Disabled is set after the value and attribute. It throws if the
-                                // existing element lacks it, which makes the method return false.
-                                SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().Attribute("Disabled").Value = PCLedRevAndFlagControlBindingValue.IsDisabled.ToString();
+                                // Disabled is set after the value and attribute, and added if the
+                                // existing element lacks it.
+                                SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().SetAttributeValue("Disabled", PCLedRevAndFlagControlBindingValue.IsDisabled.ToString());
                             }
                         }
                     }
@@ -316,7 +315,7 @@ namespace ObriRio
                                 // Written after the color adjustment, so the stored string is
                                 // taken from the adjusted setting.
                                 SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().Value = Setting.Value.GetValueAsString();
-                                SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().Attribute("Disabled").Value = PCLedRevAndFlagControlBindingValue.IsDisabled.ToString();
+                                SettingXmlParentNode.Descendants(Setting.Value.XmlKey).Last().SetAttributeValue("Disabled", PCLedRevAndFlagControlBindingValue.IsDisabled.ToString());
                             }
                         }
                     }
@@ -520,7 +519,7 @@ namespace ObriRio
 
                     }
                 }
-                else if (SettingDictionary.GetType() == typeof(PCLedRevAndFlagControlBindingValue))
+                else if (SettingDictionary.Value.GetType() == typeof(PCLedRevAndFlagControlBindingValue))
                 {
                     ((PCLedRevAndFlagControlBindingValue)this[SettingDictionary.Key]).LedDefaultColorApply();
                 }
@@ -643,7 +642,7 @@ namespace ObriRio
                         catch { }
                     }
                 }
-                else if (SettingDictionary.GetType() == typeof(PCLedBacklightButtonsControlBindingValue))
+                else if (SettingDictionary.Value.GetType() == typeof(PCLedBacklightButtonsControlBindingValue))
                 {
                     ((PCLedBacklightButtonsControlBindingValue)this[SettingDictionary.Key]).LedDefaultColorApply();
                 }

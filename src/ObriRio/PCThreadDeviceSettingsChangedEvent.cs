@@ -38,6 +38,7 @@ namespace ObriRio
             else if((IsRunning()) && (DeviceWheel != null))
             {
                 m_hEventDeviceConnected.Set();
+                m_hEventSettingsUpdate.Set();
             }
         }
 
@@ -65,16 +66,18 @@ namespace ObriRio
 
                 // Checked again because another thread may have replaced or cleared the wheel
                 // during the wait.
-                if (m_DeviceWheel != null)
+                EfsdDeviceWheel waitedWheel = m_DeviceWheel;
+                if (waitedWheel != null)
                 {
-                    if (m_DeviceWheel.IsRimChangeDetected())
+                    if (waitedWheel.IsRimChangeDetected())
                     {
                         // A handler must be attached first, because Invoke is called without a
                         // null check.
                         RimChangeDetected.Invoke();
 
-                        if ((m_DeviceWheel != null) &&
-                            ((EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.CSWRUHX == m_DeviceWheel.Properties.SteeringWheelType) || (EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.PRHUB == m_DeviceWheel.Properties.SteeringWheelType)))
+                        EfsdDeviceWheel deviceWheel = m_DeviceWheel;
+                        if ((deviceWheel != null) &&
+                            ((EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.CSWRUHX == deviceWheel.Properties.SteeringWheelType) || (EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.PRHUB == deviceWheel.Properties.SteeringWheelType)))
                         {
                             // For these two wheel types the event is raised a second time, 500 ms
                             // after the first.

@@ -299,19 +299,20 @@ namespace ObriRio
         public void GameRemoved(int MajorId, int MinorId)
         {
             // Any exception thrown by a step ends the sequence there and is discarded. Later
-            // listeners are then not told, and m_GameDetected keeps its value. Reading Properties
-            // on a null active wheel is one such case.
+            // listeners are then not told, and m_GameDetected keeps its value. Without an active
+            // wheel only the rev LED steps are skipped.
             try
             {
                 _ViewModelFlagLeds.EventGameRemoved();
                 m_DeviceWheelLedBacklightButtons.EventGameRemoved();
                 // The base and wheel rev LED view models are notified only when the active wheel
                 // reports support for them.
-                if (m_DeviceCollection.ActiveWheelGet().Properties.IsRevLedBaseSupported)
+                EfsdDeviceWheel activeWheel = m_DeviceCollection.ActiveWheelGet();
+                if (null != activeWheel && activeWheel.Properties.IsRevLedBaseSupported)
                 {
-                    _ViewModelRevLedBase.EventWheelRemoved();
+                    _ViewModelRevLedBase.EventGameRemoved();
                 }
-                if (m_DeviceCollection.ActiveWheelGet().Properties.IsRevLedSupported)
+                if (null != activeWheel && activeWheel.Properties.IsRevLedSupported)
                 {
                     _ViewModelRevLedWheel.EventGameRemoved();
                 }
@@ -739,6 +740,7 @@ namespace ObriRio
             _ViewModelDisplayLed.EventWheelRemoved();
             _ViewModelFlagLeds.EventWheelRemoved();
             _ViewModelRevLedWheel.EventWheelRemoved();
+            _ViewModelRevLedBase.EventWheelRemoved();
             _FanalabService.WheelRemoved(bRimChangedOnly);
             m_DeviceWheelLedBacklightButtons.EventWheelRemoved();
             _ViewModelFFB.EventWheelRemoved();

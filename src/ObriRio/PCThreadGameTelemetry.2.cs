@@ -248,6 +248,7 @@ namespace ObriRio
 					m_GameExeNameList.Add(Exe);
 				}
 			}
+			m_GameExeNameList.Add("GEIT.exe");
 
 			if(m_IsGameRunning == true)
 			{
@@ -357,7 +358,7 @@ namespace ObriRio
 					int GameRunningIndex = m_XmlGameConfig.GameIndexGet("exe", m_GameRunningExeName);
 
 					LOGGER.Trace(uint.MaxValue, "==========================Game Removed===========================");
-					LOGGER.Trace(uint.MaxValue, m_XmlGameConfig.TitleList[GameRunningIndex] + "[" + m_GameRunningExeName + "]");
+					LOGGER.Trace(uint.MaxValue, (GameRunningIndex >= 0 ? m_XmlGameConfig.TitleList[GameRunningIndex] : "") + "[" + m_GameRunningExeName + "]");
 					LOGGER.Trace(uint.MaxValue, "=================================================================");
 
 					PCUiUserControlListboxGames.Instance.IsGameDetected = false;
@@ -375,7 +376,7 @@ namespace ObriRio
 					if (PrivateIsGEITRunning(m_GameRunningExeName) == true)
 					{
 						// GEIT uses fixed ids 99 and 0.
-						GteDllExtractStart(99, 0, m_CallbackTelemetryExtracted);
+						m_IsInitialized = GteDllExtractStart(99, 0, m_CallbackTelemetryExtracted);
 					}
 					else
 					{

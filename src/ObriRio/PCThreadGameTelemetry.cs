@@ -210,7 +210,7 @@ namespace ObriRio
                     m_IsGameRunning = false;
                     int GameIndex = m_XmlGameConfig.GameIndexGet("exe", m_GameRunningExeName);
                     LOGGER.Trace(LOG_LEVEL.ALWAYS, "==========================Game Removed===========================");
-                    LOGGER.Trace(LOG_LEVEL.ALWAYS, m_XmlGameConfig.TitleList[GameIndex] + "[" + m_GameRunningExeName + "]");
+                    LOGGER.Trace(LOG_LEVEL.ALWAYS, (0 > GameIndex ? "" : m_XmlGameConfig.TitleList[GameIndex]) + "[" + m_GameRunningExeName + "]");
                     LOGGER.Trace(LOG_LEVEL.ALWAYS, "=================================================================");
                     PCUiUserControlListboxGames.Instance.IsGameDetected = false;
                     // Re-arms launch detection with the current watch list.
@@ -224,7 +224,7 @@ namespace ObriRio
                 {
                     if (PrivateIsGEITRunning(m_GameRunningExeName))
                     {
-                        GteDllExtractStart(99 /*GEIT*/, 0, m_CallbackTelemetryExtracted);
+                        m_IsInitialized = GteDllExtractStart(99 /*GEIT*/, 0, m_CallbackTelemetryExtracted);
                     }
                     else
                     {
@@ -386,7 +386,6 @@ namespace ObriRio
             #region Get the Game Exe List
             m_XmlGameConfig.Initialize();
             m_GameExeNameList.Clear();
-            // Unlike Start, this rebuild does not append GEIT.exe.
             for (int i = 0; i < m_XmlGameConfig.Count; i++)
             {
                 foreach (String ExeName in m_XmlGameConfig.ExeNameListList[i])
@@ -394,6 +393,7 @@ namespace ObriRio
                     m_GameExeNameList.Add(ExeName);
                 }
             }
+            m_GameExeNameList.Add("GEIT.exe");
             #endregion
             // The detector that is re-armed matches the current state: stop detection while a game
             // runs, launch detection otherwise.

@@ -187,6 +187,10 @@ namespace ObriRio
                     {
                         PCUiPrompt.Instance.Show("No updates yet", "You have the latest FanaLab and Driver version", false, 2000);
                     }
+                    else if (retval < 0)
+                    {
+                        PCUiPrompt.Instance.Show("Update check failed", "The latest FanaLab and Driver version could not be checked", false, 2000);
+                    }
                 }
             }
         }
@@ -243,9 +247,9 @@ namespace ObriRio
 
                 LatestVersion = CurrentVersion;
 
-                // CompareTo compares strings, not numbers, so the order follows characters. An
+                // CompareVersions compares each dot-separated part as a number. An
                 // equal or lower result means no update and clears the link.
-                if (CurrentVersion.CompareTo(InstalledVersion) <= 0)
+                if (CompareVersions(CurrentVersion, InstalledVersion) <= 0)
                 {
                     UpdateZipLink = "";
                     return false;
@@ -298,7 +302,7 @@ namespace ObriRio
 
                 LatestVersion = CurrentVersion;
 
-                if (CurrentVersion.CompareTo(InstalledVersion) <= 0)
+                if (CompareVersions(CurrentVersion, InstalledVersion) <= 0)
                 {
                     UpdateZipLink = "";
                     return false;
@@ -314,6 +318,25 @@ namespace ObriRio
                 LOGGER.Trace(LOG_LEVEL.ERROR, "PCThreadVersionChecker::PrivateCheckLatestFanalabVersion | Message: " + e.Message.ToString() + " From: " + e.TargetSite?.ToString() + " HResult " + e.HResult.ToString());
                 return false;
             }
+        }
+
+        private static int CompareVersions(string a, string b)
+        {
+            string[] pa = a.TrimStart('V', 'v').Split('.');
+            string[] pb = b.TrimStart('V', 'v').Split('.');
+            for (int k = 0; k < Math.Max(pa.Length, pb.Length); k++)
+            {
+                string sa = k < pa.Length ? pa[k] : "0";
+                string sb = k < pb.Length ? pb[k] : "0";
+                int c;
+                if (long.TryParse(sa, out long na) && long.TryParse(sb, out long nb))
+                    c = na.CompareTo(nb);
+                else
+                    c = sa.CompareTo(sb);
+                if (c != 0)
+                    return c;
+            }
+            return 0;
         }
 
         private bool PrivateIsInternetConnectionActive()
@@ -338,7 +361,8 @@ namespace ObriRio
 
         /// <summary>
         /// Returns the same status code as VersionCheckFinished: 0 none, 1 app, 2 driver, 3 both.
-        /// Offline returns 0 before any download and without raising the event.
+        /// Offline returns -1 before any download and without raising the event. When no update
+        /// was found but a version could not be read, -1 is returned as well.
         /// </summary>
         private int PrivateCheckForUpdates()
         {
@@ -352,7 +376,7 @@ namespace ObriRio
             // server.
             if (!(PrivateIsInternetConnectionActive()))
             {
-                return 0;
+                return -1;
             }
             
             try
@@ -388,6 +412,11 @@ namespace ObriRio
             }
             catch (Exception)
             {
+            }
+
+            if (UpdateStatus == 0 && (LatestVersionFanaLab == "" || LatestVersionDriver == ""))
+            {
+                return -1;
             }
 
             return UpdateStatus;

@@ -34,6 +34,7 @@ namespace ObriRio
         private bool m_isBalloonMinimizedNotificationShown = false;
         private bool m_isBalloonVisible = false;
         private bool m_isIconOrBalloonClicked = false;
+        private WindowStyle m_SavedWindowStyle = WindowStyle.SingleBorderWindow;
         public bool IsInitialized { get; set; }
         /// <summary>
         /// -20 is the Win32 extended-style index. Adding WS_EX_TOOLWINDOW and removing
@@ -147,6 +148,7 @@ namespace ObriRio
             if (IsToMinimizeToTray)
             {
                 m_Window.ShowInTaskbar = false;
+                m_SavedWindowStyle = m_Window.WindowStyle;
                 m_Window.WindowStyle = WindowStyle.None;
                 IntPtr handle = new WindowInteropHelper(m_Window).Handle;
                 SetWindowLong(handle, GWL_EX_STYLE, (GetWindowLong(handle, GWL_EX_STYLE) | WS_EX_TOOLWINDOW) & ~WS_EX_APPWINDOW);
@@ -157,6 +159,12 @@ namespace ObriRio
                     m_isBalloonMinimizedNotificationShown = true;
                     ShowBalloonMessage("FanaLab", "FanaLab minimized to tray");
                 }
+            }
+            else
+            {
+                m_Window.WindowStyle = m_SavedWindowStyle;
+                IntPtr handle = new WindowInteropHelper(m_Window).Handle;
+                SetWindowLong(handle, GWL_EX_STYLE, (GetWindowLong(handle, GWL_EX_STYLE) & ~WS_EX_TOOLWINDOW) | WS_EX_APPWINDOW);
             }
         }
 
@@ -182,6 +190,9 @@ namespace ObriRio
             {
                 PrivateLaunchBrowserForUpdate(ni.Tag.ToString());
             }
+
+            // A click closes the balloon without raising the Closed event.
+            PrivateHandleNotifyBalloonClosed(sender, e);
         }
 
         private void PrivateHandleNotifyBalloonShown(object sender, EventArgs e)

@@ -146,8 +146,7 @@ namespace ObriRio
 
         /// <summary>
         /// Completes only when the dialog unloads, which happens after CommandDialogYesNoClose
-        /// stores the answer and hides the dialog. If showing fails, the answer left by the
-        /// previous yes/no prompt is returned.
+        /// stores the answer and hides the dialog. If showing fails, false is returned.
         /// </summary>
         public async Task<bool> Show(String Header, String Message, String AffirmativeButtonText, String NegativeButtonText)
         {
@@ -163,6 +162,7 @@ namespace ObriRio
             catch (Exception ex)
             {
                 LOGGER.Trace(LOG_LEVEL.ERROR, "PCUiPrompt::Show | DialogCoordinator ShowMetroDialogAsync Yes/No Failed()! " + ex.Message.ToString());
+                m_DialogYesNoResult = false;
             }
 
             // The custom yes/no dialog writes this same field, so the value is whichever of the
@@ -184,6 +184,7 @@ namespace ObriRio
             catch (Exception ex)
             {
                 LOGGER.Trace(LOG_LEVEL.ERROR, "PCUiPrompt::ShowCustomDialog | DialogCoordinator ShowMetroDialogAsync Yes/No Failed()! " + ex.Message.ToString());
+                m_DialogYesNoResult = false;
             }
 
             return m_DialogYesNoResult;
@@ -206,6 +207,7 @@ namespace ObriRio
             catch (Exception ex)
             {
                 LOGGER.Trace(LOG_LEVEL.ERROR, "PCUiPrompt::ShowCustomDialog | DialogCoordinator ShowMetroDialogAsync Yes/No Failed()! " + ex.Message.ToString());
+                m_DialogOkResult = false;
             }
 
             return m_DialogOkResult;
@@ -326,7 +328,7 @@ namespace ObriRio
 
         private async Task PrivateDialogCustomClose()
         {
-            if (m_Dialog.Visibility == Visibility.Visible)
+            if (m_DialogCustom.Visibility == Visibility.Visible)
             {
                 await DialogCoordinator.Instance.HideMetroDialogAsync(UiWindowMain.Instance, m_DialogCustom);
             }

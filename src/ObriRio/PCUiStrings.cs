@@ -28,6 +28,10 @@ namespace ObriRio
                     @"SOFTWARE\Welmenia\PodiumSuite\Settings", "Language", idx);
             }
 
+            if (idx < 0 || idx >= m_LanguageFiles.Length)
+            {
+                idx = 0;
+            }
             Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary() { Source = m_LanguageFiles[idx] });
         }
 

@@ -42,6 +42,7 @@ namespace ObriRio
             PrivateRegistryPropertyGet("AudioNotification", ref m_AudioNotificationsIsChecked);
             PrivateRegistryPropertyGet("MinimizeToTray", ref m_MinimizeToTrayIsChecked);
             PrivateRegistryPropertyGet("MinimizeToTrayAtStart", ref m_MinimizeToTrayAtStartIsChecked);
+            PrivateRegistryPropertyGet("MinimizeToTrayWhenClosed", ref m_MinimizeToTrayWhenClosedIsChecked);
             PrivateRegistryPropertyGet("DeviceMismatchRememberChoice", ref m_DeviceMismatchWarningIsChecked);
             PrivateRegistryPropertyGet("Language", ref m_LangIdx);
             // The startup flag is read into a local and assigned through the property setter. That

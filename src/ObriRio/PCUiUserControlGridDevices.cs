@@ -299,7 +299,14 @@ namespace ObriRio
         {
             Process FanaLabApp = new Process();
             FanaLabApp.StartInfo.FileName = @"C:\Program Files\Fanatec\Fanatec Wheel\UI\FanatecControlPanel.exe";
-            FanaLabApp.Start();
+            try
+            {
+                FanaLabApp.Start();
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                // The control panel is not installed at this path.
+            }
         }
 
         public void WheelBaseAndComponentsReplace(int Index, string DeviceName, EndorFanatecSdkDll.EfsdDeviceWheelProperties Properties)
@@ -490,17 +497,19 @@ namespace ObriRio
 
         public async Task WheelPedalAlternateSelected(short SelectedPedalType)
         {
+            short DisplayPedalType = SelectedPedalType;
+
             if (PEDAL_TYPE.MAX == SelectedPedalType) // auto detect which one
             {
-                SelectedPedalType = DeviceWheelBaseAndComponentList[TabSelectedIndexWheel].DeviceWheelPedalTypeDetected;
+                DisplayPedalType = DeviceWheelBaseAndComponentList[TabSelectedIndexWheel].DeviceWheelPedalTypeDetected;
             }
 
-            DeviceWheelBaseAndComponentList[TabSelectedIndexWheel].DeviceWheelPedalImage = PCUtilDevice.PedalsImageGet(SelectedPedalType);
-            DeviceWheelBaseAndComponentList[TabSelectedIndexWheel].DeviceWheelPedalName = PCUtilDevice.PedalsNameGet(SelectedPedalType) + " (via Base)";
+            DeviceWheelBaseAndComponentList[TabSelectedIndexWheel].DeviceWheelPedalImage = PCUtilDevice.PedalsImageGet(DisplayPedalType);
+            DeviceWheelBaseAndComponentList[TabSelectedIndexWheel].DeviceWheelPedalName = PCUtilDevice.PedalsNameGet(DisplayPedalType) + " (via Base)";
 
             OnPropertyChanged("DeviceWheelBaseAndComponentList");
 
-            PCUtilRegistry.SetRegistryValueCurrentUser("SOFTWARE\\Endor\\PodiumSuite\\Device", "Pedals", (int)SelectedPedalType);
+            PCUtilRegistry.SetRegistryValueCurrentUser("SOFTWARE\\Endor\\PodiumSuite\\Device", "Pedals", (PEDAL_TYPE.MAX == SelectedPedalType) ? 0 : (int)SelectedPedalType);
 
             if (PEDAL_TYPE.MAX == SelectedPedalType)
                 await PCUiPrompt.Instance.Show("Auto Detect", "FanaLab will auto detect the pedal connected", false, 2000);

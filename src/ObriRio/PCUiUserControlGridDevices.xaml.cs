@@ -18,8 +18,17 @@ namespace ObriRio
     {
         //------------------------------- Class for Tabs ------------------------------//
         #region Device Wheel item
-        public class DeviceWheelBaseAndComponentItem
+        public class DeviceWheelBaseAndComponentItem : System.ComponentModel.INotifyPropertyChanged
         {
+            public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+            internal void NotifyAllPropertiesChanged()
+            {
+                System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+                if (handler != null)
+                {
+                    handler(this, new System.ComponentModel.PropertyChangedEventArgs(string.Empty));
+                }
+            }
             /// <summary>
             /// This is the key the Remove methods match on.
             /// </summary>
@@ -306,14 +315,21 @@ namespace ObriRio
 
         /// <summary>
         /// This starts the control panel from a fixed install path. Process.Start throws
-        /// Win32Exception if that file does not exist, and nothing here catches it.
+        /// Win32Exception if that file does not exist; it is caught here and nothing is opened.
         /// </summary>
         private void PrivateOpenControlPanel(object Param)
         {
             Process process = new Process();
             process.StartInfo.FileName = "C:\\Program Files\\Fanatec\\Fanatec Wheel\\UI\\FanatecControlPanel.exe";
             
-            process.Start();
+            try
+            {
+                process.Start();
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                // The control panel is not installed at this path.
+            }
         }
 
         public void WheelBaseAndComponentsReplace(int Index,string DeviceName, EfsdDeviceWheelProperties Properties)
@@ -358,22 +374,24 @@ namespace ObriRio
         }
         public void WheelBaseAndComponentsRemove(string DeviceName)
         {
-            // Unlike the Add methods, this runs on the calling thread at once, without the
-            // dispatcher. A matching Add that is still queued is not in the list yet, so it is not
-            // removed.
-            foreach (DeviceWheelBaseAndComponentItem item in DeviceWheelBaseAndComponentList)
+            // Like the Add methods, the list change is posted to the dispatcher, so it runs after
+            // a matching Add that is already queued.
+            Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, (Action)(() =>
             {
-                if (DeviceName == item.DeviceName)
+                foreach (DeviceWheelBaseAndComponentItem item in DeviceWheelBaseAndComponentList)
                 {
-                    // The break after Remove is required. Changing the collection inside foreach
-                    // makes the next MoveNext throw InvalidOperationException. Only the first item
-                    // with this DeviceName is removed.
-                    DeviceWheelBaseAndComponentList.Remove(item);
-                    // The arrow rule matches the one in WheelBaseAndComponentsAdd.
-                    IsDeviceArrowVisible = DeviceWheelBaseAndComponentList.Count > 1 ? Visibility.Visible : Visibility.Collapsed;
-                    break;
+                    if (DeviceName == item.DeviceName)
+                    {
+                        // The break after Remove is required. Changing the collection inside foreach
+                        // makes the next MoveNext throw InvalidOperationException. Only the first item
+                        // with this DeviceName is removed.
+                        DeviceWheelBaseAndComponentList.Remove(item);
+                        // The arrow rule matches the one in WheelBaseAndComponentsAdd.
+                        IsDeviceArrowVisible = DeviceWheelBaseAndComponentList.Count > 1 ? Visibility.Visible : Visibility.Collapsed;
+                        break;
+                    }
                 }
-            }
+            }));
             // This is cleared whether or not a match was found and whether other wheel bases
             // remain in the list.
             DeviceWheelBaseFound = false;
@@ -488,7 +506,8 @@ namespace ObriRio
         public async System.Threading.Tasks.Task WheelPedalAlternateSelected(short SelectedPedalType)
         {
             // PEDAL_TYPE.MAX means autodetect. It is replaced by the type detected on the wheel
-            // item, so the image, name and stored value all use that type.
+            // item, so the image and name use that type.
+            short RequestedPedalType = SelectedPedalType;
             if (EndorFanatecSdkLibAdaptor.PEDAL_TYPE.MAX == SelectedPedalType) // <-- autodetect
             {
                 // TabSelectedIndexWheel must be a valid index into the list. Otherwise this throws
@@ -497,19 +516,20 @@ namespace ObriRio
             }
             DeviceWheelBaseAndComponentList[TabSelectedIndexWheel].DeviceWheelPedalImage = PCUtilDevice.PedalsImageGet(SelectedPedalType);
             DeviceWheelBaseAndComponentList[TabSelectedIndexWheel].DeviceWheelPedalName = PCUtilDevice.PedalsNameGet(SelectedPedalType);
-            // The item class raises no change notification of its own. The only signal raised here
-            // is for the whole list property.
+            // The item raises a change notification for all of its properties, and the list
+            // property is signalled as well.
             OnPropertyChanged("DeviceWheelBaseAndComponentList");
+            DeviceWheelBaseAndComponentList[TabSelectedIndexWheel].NotifyAllPropertiesChanged();
 
             // The type is stored as an int in the current user's registry, under the Device key as
             // value "Pedals".
             PCUtilRegistry.SetRegistryValueCurrentUser(
                 "SOFTWARE\\Endor\\PodiumSuite\\Device",
                 "Pedals",
-                (int)SelectedPedalType);
-            // This compares the value after the autodetect substitution above, not the value that
-            // was passed in.
-            if (EndorFanatecSdkLibAdaptor.PEDAL_TYPE.MAX == SelectedPedalType) // <-- autodetect
+                EndorFanatecSdkLibAdaptor.PEDAL_TYPE.MAX == RequestedPedalType ? 0 : (int)RequestedPedalType);
+            // This compares the value that was passed in, not the value after the autodetect
+            // substitution above.
+            if (EndorFanatecSdkLibAdaptor.PEDAL_TYPE.MAX == RequestedPedalType) // <-- autodetect
             {
                 await PCUiPrompt.Instance.Show("Auto Detect", "FanaLab will auto detect the pedal connected", false, 2000);
             }
@@ -544,6 +564,7 @@ namespace ObriRio
                 EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.CSWRFORMV2,
                 SelectedRFormV2Type);
             OnPropertyChanged("DeviceWheelBaseAndComponentList");
+            DeviceWheelBaseAndComponentList[TabSelectedIndexWheel].NotifyAllPropertiesChanged();
 
             PCUtilRegistry.SetRegistryValueCurrentUser(
                 "SOFTWARE\\Endor\\PodiumSuite\\Device",
@@ -573,6 +594,7 @@ namespace ObriRio
                 EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.CSWRFORM,
                 SelectedRFormV1Type);
             OnPropertyChanged("DeviceWheelBaseAndComponentList");
+            DeviceWheelBaseAndComponentList[TabSelectedIndexWheel].NotifyAllPropertiesChanged();
 
             PCUtilRegistry.SetRegistryValueCurrentUser(
                 "SOFTWARE\\Endor\\PodiumSuite\\Device",
@@ -616,6 +638,7 @@ namespace ObriRio
                 EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.CSLRP1X,
                 SelectedRP1XType);
             OnPropertyChanged("DeviceWheelBaseAndComponentList");
+            DeviceWheelBaseAndComponentList[TabSelectedIndexWheel].NotifyAllPropertiesChanged();
 
             PCUtilRegistry.SetRegistryValueCurrentUser(
                 "SOFTWARE\\Endor\\PodiumSuite\\Device",
@@ -636,6 +659,7 @@ namespace ObriRio
                 EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.CSLRP1PS4,
                 SelectedRP1PS4Type);
             OnPropertyChanged("DeviceWheelBaseAndComponentList");
+            DeviceWheelBaseAndComponentList[TabSelectedIndexWheel].NotifyAllPropertiesChanged();
 
             PCUtilRegistry.SetRegistryValueCurrentUser(
                 "SOFTWARE\\Endor\\PodiumSuite\\Device",
@@ -667,6 +691,7 @@ namespace ObriRio
                 EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.CSUHV2,
                 SelectedCSUHV2Type);
             OnPropertyChanged("DeviceWheelBaseAndComponentList");
+            DeviceWheelBaseAndComponentList[TabSelectedIndexWheel].NotifyAllPropertiesChanged();
 
             PCUtilRegistry.SetRegistryValueCurrentUser(
                 "SOFTWARE\\Endor\\PodiumSuite\\Device",

@@ -150,7 +150,7 @@ namespace ObriRio
 
                 foreach (GameListItem item in GameList)
                 {
-                    if (item.IsFavorite)
+                    if (item.IsFavorite && FavoriteGameListCount < GameFavNameList.Length)
                     {
                         GameFavNameList[FavoriteGameListCount] = item.GameListItemTitle;
                         GameFavConfigIndexList[FavoriteGameListCount] = item.GameListItemConfigIndex;
@@ -1043,20 +1043,33 @@ namespace ObriRio
             //DIALOG SHOW AND WAIT FOR USER INPUT
             if (await PCUiPrompt.Instance.ShowCustomDialog("Edit " + GameTitle, "", "Edit", "Cancel"))
             {
-                // Delete runs first, and the entry is then written again under the old major and
-                // minor ids. Those ids key the registry values and the profile update below.
-                PrivateDeleteCustomGame(Param);
-
                 bool EditedIsSteamGame = PCUserControlDialogAddCustomGame.Instance.IsSteamGame;
                 string EditedGameTitle = PCUserControlDialogAddCustomGame.Instance.GameTitle;
                 string EditedGameImagePath = PCUserControlDialogAddCustomGame.Instance.GameImagePath;
                 string EditedGameLaunchSteamIdOrExePath = PCUserControlDialogAddCustomGame.Instance.GameLaunchSteamIdOrExePath;
                 List<string> EditedGameExePathList = new List<string>(PCUserControlDialogAddCustomGame.Instance.GameExePathList);
 
+                if ((false == EditedIsSteamGame) &&
+                    (false == PCUtilDirectoriesAndFiles.FileExists(EditedGameLaunchSteamIdOrExePath)))
+                {
+                    PCUiPrompt.Instance.Show("Custom game edit failed", "Please check game exe path", true, 2000);
+                    PCUserControlDialogAddCustomGame.Instance.Reset();
+                    return false;
+                }
+
+                // The image is copied under a random name in the temp folder, and the entry stores
+                // that copy's path, as when adding.
+                string CacheFileName = System.IO.Path.GetTempPath() + System.IO.Path.GetRandomFileName();
+                PCUtilDirectoriesAndFiles.Copy(EditedGameImagePath, CacheFileName, true);
+
+                // Delete runs first, and the entry is then written again under the old major and
+                // minor ids. Those ids key the registry values and the profile update below.
+                PrivateDeleteCustomGame(Param);
+
                 PrivateEditCustomGameXmlEntry(MajorId,
                                               MinorId,
                                               EditedGameTitle,
-                                              EditedGameImagePath,
+                                              CacheFileName,
                                               EditedGameLaunchSteamIdOrExePath,
                                               EditedIsSteamGame,
                                               EditedGameExePathList);

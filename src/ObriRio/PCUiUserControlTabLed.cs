@@ -127,9 +127,8 @@ namespace ObriRio
         public void PrivateLedBacklightButtonsTelemetrySelectionDefaultSettingsSet()
         {
 
-            PCLedBacklightButtonsControlBindingValue stPCLedBacklightButtonsControlBindingValue = new PCLedBacklightButtonsControlBindingValue();
             //Set Telemetry items to default color.
-            stPCLedBacklightButtonsControlBindingValue.LedDefaultColorApply();
+            PrivateBacklightButtonsTelemetrySelectionDefaultSettingsSet();
         }
         /// <summary>
         /// Key must be "Button" followed by 1 to 12. The RPM range helpers rebuild keys in that
@@ -1474,7 +1473,7 @@ namespace ObriRio
 
             set
             {
-                BacklightButtonsTelemetryItemIdPrio0 = value;
+                OnPropertyChanged("BacklightButtonsTelemetryItemIdPrio0");
             }
         }
         public List<int> BacklightButtonsTelemetryItemIdListPrio1
@@ -2099,17 +2098,17 @@ namespace ObriRio
             Order = 0;
             // Percentage thresholds rise from 85.0 for LED1. LED8, LED9 and the flash threshold
             // all default to 99.0.
-            Container.TryAdd("RpmSlider1", new ControlBindingValue(85.0f, typeof(double), "RpmSlider1", XmlParentNode, "LED1", CBVDisplayType.RPM_PERCENTAGE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\Rev", "SliderLed1", null, Order++));
-            Container.TryAdd("RpmSlider2", new ControlBindingValue(86.5f, typeof(double), "RpmSlider2", XmlParentNode, "LED2", CBVDisplayType.RPM_PERCENTAGE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\Rev", "SliderLed2", null, Order++));
-            Container.TryAdd("RpmSlider3", new ControlBindingValue(89.5f, typeof(double), "RpmSlider3", XmlParentNode, "LED3", CBVDisplayType.RPM_PERCENTAGE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\Rev", "SliderLed3", null, Order++));
-            Container.TryAdd("RpmSlider4", new ControlBindingValue(91.0f, typeof(double), "RpmSlider4", XmlParentNode, "LED4", CBVDisplayType.RPM_PERCENTAGE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\Rev", "SliderLed4", null, Order++));
-            Container.TryAdd("RpmSlider5", new ControlBindingValue(92.5f, typeof(double), "RpmSlider5", XmlParentNode, "LED5", CBVDisplayType.RPM_PERCENTAGE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\Rev", "SliderLed5", null, Order++));
-            Container.TryAdd("RpmSlider6", new ControlBindingValue(94.0f, typeof(double), "RpmSlider6", XmlParentNode, "LED6", CBVDisplayType.RPM_PERCENTAGE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\Rev", "SliderLed6", null, Order++));
-            Container.TryAdd("RpmSlider7", new ControlBindingValue(95.5f, typeof(double), "RpmSlider7", XmlParentNode, "LED7", CBVDisplayType.RPM_PERCENTAGE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\Rev", "SliderLed7", null, Order++));
-            Container.TryAdd("RpmSlider8", new ControlBindingValue(99.0f, typeof(double), "RpmSlider8", XmlParentNode, "LED8", CBVDisplayType.RPM_PERCENTAGE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\Rev", "SliderLed8", null, Order++));
-            Container.TryAdd("RpmSlider9", new ControlBindingValue(99.0f, typeof(double), "RpmSlider9", XmlParentNode, "LED9", CBVDisplayType.RPM_PERCENTAGE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\Rev", "SliderLed9", null, Order++));
-            Container.TryAdd("RpmSliderFlash", new ControlBindingValue(99.0f, typeof(double), "RpmSliderFlash", XmlParentNode, "Flash", CBVDisplayType.RPM_PERCENTAGE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\Rev", "SliderFlash", null, Order++));
-            Container.TryAdd("RpmSliderFlashIntervall", new ControlBindingValue(200, typeof(int), "RpmSliderFlashIntervall", XmlParentNode, "Interval", CBVDisplayType.RPM_INTERVAL, "SOFTWARE\\Endor\\PodiumSuite\\Led\\Rev", "SliderFlashIntervall", null, Order++));
+            Container.TryAdd("RpmSlider1", new ControlBindingValue(85.0f, typeof(double), "RpmSlider1", XmlParentNode, "LED1", CBVDisplayType.RPM_PERCENTAGE, RegistrySubkey, "SliderLed1", null, Order++));
+            Container.TryAdd("RpmSlider2", new ControlBindingValue(86.5f, typeof(double), "RpmSlider2", XmlParentNode, "LED2", CBVDisplayType.RPM_PERCENTAGE, RegistrySubkey, "SliderLed2", null, Order++));
+            Container.TryAdd("RpmSlider3", new ControlBindingValue(89.5f, typeof(double), "RpmSlider3", XmlParentNode, "LED3", CBVDisplayType.RPM_PERCENTAGE, RegistrySubkey, "SliderLed3", null, Order++));
+            Container.TryAdd("RpmSlider4", new ControlBindingValue(91.0f, typeof(double), "RpmSlider4", XmlParentNode, "LED4", CBVDisplayType.RPM_PERCENTAGE, RegistrySubkey, "SliderLed4", null, Order++));
+            Container.TryAdd("RpmSlider5", new ControlBindingValue(92.5f, typeof(double), "RpmSlider5", XmlParentNode, "LED5", CBVDisplayType.RPM_PERCENTAGE, RegistrySubkey, "SliderLed5", null, Order++));
+            Container.TryAdd("RpmSlider6", new ControlBindingValue(94.0f, typeof(double), "RpmSlider6", XmlParentNode, "LED6", CBVDisplayType.RPM_PERCENTAGE, RegistrySubkey, "SliderLed6", null, Order++));
+            Container.TryAdd("RpmSlider7", new ControlBindingValue(95.5f, typeof(double), "RpmSlider7", XmlParentNode, "LED7", CBVDisplayType.RPM_PERCENTAGE, RegistrySubkey, "SliderLed7", null, Order++));
+            Container.TryAdd("RpmSlider8", new ControlBindingValue(99.0f, typeof(double), "RpmSlider8", XmlParentNode, "LED8", CBVDisplayType.RPM_PERCENTAGE, RegistrySubkey, "SliderLed8", null, Order++));
+            Container.TryAdd("RpmSlider9", new ControlBindingValue(99.0f, typeof(double), "RpmSlider9", XmlParentNode, "LED9", CBVDisplayType.RPM_PERCENTAGE, RegistrySubkey, "SliderLed9", null, Order++));
+            Container.TryAdd("RpmSliderFlash", new ControlBindingValue(99.0f, typeof(double), "RpmSliderFlash", XmlParentNode, "Flash", CBVDisplayType.RPM_PERCENTAGE, RegistrySubkey, "SliderFlash", null, Order++));
+            Container.TryAdd("RpmSliderFlashIntervall", new ControlBindingValue(200, typeof(int), "RpmSliderFlashIntervall", XmlParentNode, "Interval", CBVDisplayType.RPM_INTERVAL, RegistrySubkey, "SliderFlashIntervall", null, Order++));
         }
         private void PrivateLedRevTelemetrySelectionInitialize(PCLedControlBindingValueContainer Container, string XmlParentNode, string RegistrySubkey, int MajorId, int MinorId, ResourceDictionary Hints, bool IsBase)
         {
@@ -2357,19 +2356,19 @@ namespace ObriRio
             Order = 0;
             // Raw thresholds step by 200 RPM from 6500 to 8100, with flash at 8200. All lie inside
             // the default 1000 to 20000 range set by RpmMin and RpmMax.
-            Container.TryAdd("RpmSliderRaw1", new ControlBindingValue(6500, typeof(int), "RpmSliderRaw1", XmlParentNode, "LED1", CBVDisplayType.RPM_VALUE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\RevRaw", "SliderLedRaw1", null, Order++));
-            Container.TryAdd("RpmSliderRaw2", new ControlBindingValue(6700, typeof(int), "RpmSliderRaw2", XmlParentNode, "LED2", CBVDisplayType.RPM_VALUE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\RevRaw", "SliderLedRaw2", null, Order++));
-            Container.TryAdd("RpmSliderRaw3", new ControlBindingValue(6900, typeof(int), "RpmSliderRaw3", XmlParentNode, "LED3", CBVDisplayType.RPM_VALUE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\RevRaw", "SliderLedRaw3", null, Order++));
-            Container.TryAdd("RpmSliderRaw4", new ControlBindingValue(7100, typeof(int), "RpmSliderRaw4", XmlParentNode, "LED4", CBVDisplayType.RPM_VALUE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\RevRaw", "SliderLedRaw4", null, Order++));
-            Container.TryAdd("RpmSliderRaw5", new ControlBindingValue(7300, typeof(int), "RpmSliderRaw5", XmlParentNode, "LED5", CBVDisplayType.RPM_VALUE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\RevRaw", "SliderLedRaw5", null, Order++));
-            Container.TryAdd("RpmSliderRaw6", new ControlBindingValue(7500, typeof(int), "RpmSliderRaw6", XmlParentNode, "LED6", CBVDisplayType.RPM_VALUE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\RevRaw", "SliderLedRaw6", null, Order++));
-            Container.TryAdd("RpmSliderRaw7", new ControlBindingValue(7700, typeof(int), "RpmSliderRaw7", XmlParentNode, "LED7", CBVDisplayType.RPM_VALUE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\RevRaw", "SliderLedRaw7", null, Order++));
-            Container.TryAdd("RpmSliderRaw8", new ControlBindingValue(7900, typeof(int), "RpmSliderRaw8", XmlParentNode, "LED8", CBVDisplayType.RPM_VALUE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\RevRaw", "SliderLedRaw8", null, Order++));
-            Container.TryAdd("RpmSliderRaw9", new ControlBindingValue(8100, typeof(int), "RpmSliderRaw9", XmlParentNode, "LED9", CBVDisplayType.RPM_VALUE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\RevRaw", "SliderLedRaw9", null, Order++));
-            Container.TryAdd("RpmSliderRawFlash", new ControlBindingValue(8200, typeof(int), "RpmSliderRawFlash", XmlParentNode, "Flash", CBVDisplayType.RPM_VALUE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\RevRaw", "SliderRawFlash", null, Order++));
-            Container.TryAdd("RpmSliderRawFlashIntervall", new ControlBindingValue(200, typeof(int), "RpmSliderRawFlashIntervall", XmlParentNode, "Interval", CBVDisplayType.RPM_INTERVAL, "SOFTWARE\\Endor\\PodiumSuite\\Led\\RevRaw", "SliderRawFlashIntervall", null, Order++));
-            Container.TryAdd("RpmSliderRawRpmMax", new ControlBindingValue(20000, typeof(int), "RpmSliderRawRpmMax", XmlParentNode, "RPM Max", CBVDisplayType.RPM_VALUE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\RevRaw", "RpmMax", null, Order++));
-            Container.TryAdd("RpmSliderRawRpmMin", new ControlBindingValue(1000, typeof(int), "RpmSliderRawRpmMin", XmlParentNode, "RPM Min", CBVDisplayType.RPM_VALUE, "SOFTWARE\\Endor\\PodiumSuite\\Led\\RevRaw", "RpmMin", null, Order++));
+            Container.TryAdd("RpmSliderRaw1", new ControlBindingValue(6500, typeof(int), "RpmSliderRaw1", XmlParentNode, "LED1", CBVDisplayType.RPM_VALUE, RegistrySubkey, "SliderLedRaw1", null, Order++));
+            Container.TryAdd("RpmSliderRaw2", new ControlBindingValue(6700, typeof(int), "RpmSliderRaw2", XmlParentNode, "LED2", CBVDisplayType.RPM_VALUE, RegistrySubkey, "SliderLedRaw2", null, Order++));
+            Container.TryAdd("RpmSliderRaw3", new ControlBindingValue(6900, typeof(int), "RpmSliderRaw3", XmlParentNode, "LED3", CBVDisplayType.RPM_VALUE, RegistrySubkey, "SliderLedRaw3", null, Order++));
+            Container.TryAdd("RpmSliderRaw4", new ControlBindingValue(7100, typeof(int), "RpmSliderRaw4", XmlParentNode, "LED4", CBVDisplayType.RPM_VALUE, RegistrySubkey, "SliderLedRaw4", null, Order++));
+            Container.TryAdd("RpmSliderRaw5", new ControlBindingValue(7300, typeof(int), "RpmSliderRaw5", XmlParentNode, "LED5", CBVDisplayType.RPM_VALUE, RegistrySubkey, "SliderLedRaw5", null, Order++));
+            Container.TryAdd("RpmSliderRaw6", new ControlBindingValue(7500, typeof(int), "RpmSliderRaw6", XmlParentNode, "LED6", CBVDisplayType.RPM_VALUE, RegistrySubkey, "SliderLedRaw6", null, Order++));
+            Container.TryAdd("RpmSliderRaw7", new ControlBindingValue(7700, typeof(int), "RpmSliderRaw7", XmlParentNode, "LED7", CBVDisplayType.RPM_VALUE, RegistrySubkey, "SliderLedRaw7", null, Order++));
+            Container.TryAdd("RpmSliderRaw8", new ControlBindingValue(7900, typeof(int), "RpmSliderRaw8", XmlParentNode, "LED8", CBVDisplayType.RPM_VALUE, RegistrySubkey, "SliderLedRaw8", null, Order++));
+            Container.TryAdd("RpmSliderRaw9", new ControlBindingValue(8100, typeof(int), "RpmSliderRaw9", XmlParentNode, "LED9", CBVDisplayType.RPM_VALUE, RegistrySubkey, "SliderLedRaw9", null, Order++));
+            Container.TryAdd("RpmSliderRawFlash", new ControlBindingValue(8200, typeof(int), "RpmSliderRawFlash", XmlParentNode, "Flash", CBVDisplayType.RPM_VALUE, RegistrySubkey, "SliderRawFlash", null, Order++));
+            Container.TryAdd("RpmSliderRawFlashIntervall", new ControlBindingValue(200, typeof(int), "RpmSliderRawFlashIntervall", XmlParentNode, "Interval", CBVDisplayType.RPM_INTERVAL, RegistrySubkey, "SliderRawFlashIntervall", null, Order++));
+            Container.TryAdd("RpmSliderRawRpmMax", new ControlBindingValue(20000, typeof(int), "RpmSliderRawRpmMax", XmlParentNode, "RPM Max", CBVDisplayType.RPM_VALUE, RegistrySubkey, "RpmMax", null, Order++));
+            Container.TryAdd("RpmSliderRawRpmMin", new ControlBindingValue(1000, typeof(int), "RpmSliderRawRpmMin", XmlParentNode, "RPM Min", CBVDisplayType.RPM_VALUE, RegistrySubkey, "RpmMin", null, Order++));
         }
         private void PrivateLedRawRevTelemetrySelectionInitialize(PCLedControlBindingValueContainer Container, string XmlParentNode, string RegistrySubkey, int MajorId, int MinorId, ResourceDictionary Hints, bool IsBase)
         {
@@ -2649,7 +2648,7 @@ namespace ObriRio
 
             set
             {
-                TelemetryItemIdPrio0 = value;
+                OnPropertyChanged("TelemetryItemIdPrio0");
             }
         }
         public List<string> TelemetryItemIdListPrio1

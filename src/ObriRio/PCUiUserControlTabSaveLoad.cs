@@ -1169,6 +1169,9 @@ public class PCUiUserControlTabSaveLoad : PCUiModelBase
 
     private void PrivateRemoveCarToProfile()
     {
+        // Nothing is unbound without a selected profile.
+        if (SettingsListSelectedItem == null) { return; }
+
         ProfileListItem profileCarListItem = ProfileListSelectedItem;
         // Remove takes out the first occurrence of this exact instance, since ProfileListItem does
         // not override Equals, and does nothing if it is absent.
@@ -1843,11 +1846,11 @@ public class PCUiUserControlTabSaveLoad : PCUiModelBase
         GameMinorId = GameListSelectedItem.GameListItemMinorId;
         IsCustomGame = GameListSelectedItem.IsCustomGame;
 
+        // This runs before SaveCheckboxEnabledWheelUpdate. For vibration, LED and dynamic FFB, the
+        // device-based result, which already includes the custom-game flag, sets the final state.
+        PrivateSaveCheckBoxUpdateForCustomGame();
         SaveCheckboxEnabledWheelUpdate();
         PrivateLoadCheckboxUpdateForCustomGame();
-        // This runs after SaveCheckboxEnabledWheelUpdate. For vibration, LED and dynamic FFB, the
-        // custom-game flag therefore sets the final enabled state over the device-based result.
-        PrivateSaveCheckBoxUpdateForCustomGame();
 
         string strDefaultSetting = DefaultSettingGet();
         List<PCXmlFileWheelSettings.FileWheelSetting> myList = PCXmlFileWheelSettings.PwsFilesGet(GameSettingsDir, GameMajorId, GameMinorId);

@@ -463,11 +463,10 @@ namespace ObriRio
             // them.
             string UdpPortReceiveDefault = "20888";
             string UdpPortSendDefault = "20889";
-            string Placeholder = string.Empty;
 
             PCGameFeatureTelemetry.UdpPortDefaultLoad(MajorId, MinorId, ref UdpPortReceiveDefault, ref UdpPortSendDefault);
 
-            this.VelvaLioTelemetryUdpPort = Placeholder;
+            this.VelvaLioTelemetryUdpPort = UdpPortReceiveDefault + " / " + UdpPortSendDefault;
         }
 
         /// <summary>
@@ -475,6 +474,7 @@ namespace ObriRio
         /// </summary>
         public void PreviewClear()
         {
+            this.BaseType = 0;
             this.WheelType = 0;
             this.PedalType = 0;
             this.SteeringWheelType = 0;

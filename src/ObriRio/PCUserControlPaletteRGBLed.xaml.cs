@@ -18,11 +18,18 @@ namespace ObriRio
         {
             InitializeComponent();
             // IsMouseOver is read-only and has no changed event of its own, so a property
-            // descriptor is used to hear its changes. This line must come after
-            // InitializeComponent, which is what assigns PopupMain; any earlier and PopupMain is
-            // still null. The subscription watches PopupMain, not the UserControl, so only the
+            // descriptor is used to hear its changes. The descriptor holds its listeners strongly,
+            // so the subscription is kept only while the control is loaded and is renewed on each
+            // load. The subscription watches PopupMain, not the UserControl, so only the
             // panel's area counts as hovering.
-            DependencyPropertyDescriptor.FromProperty(UIElement.IsMouseOverProperty, typeof(FrameworkElement)).AddValueChanged(PopupMain, OnIsMouseOverChanged);
+            DependencyPropertyDescriptor isMouseOverDescriptor = DependencyPropertyDescriptor.FromProperty(UIElement.IsMouseOverProperty, typeof(FrameworkElement));
+            Loaded += (s, e) =>
+            {
+                isMouseOverDescriptor.RemoveValueChanged(PopupMain, OnIsMouseOverChanged);
+                isMouseOverDescriptor.AddValueChanged(PopupMain, OnIsMouseOverChanged);
+                OnIsMouseOverChanged(PopupMain, EventArgs.Empty);
+            };
+            Unloaded += (s, e) => isMouseOverDescriptor.RemoveValueChanged(PopupMain, OnIsMouseOverChanged);
         }
 
         public bool IsMouseHovering

@@ -136,7 +136,7 @@ namespace ObriRio
                 OldMin = Math.Max(OldFlash - 250, 0);
                 PCUiUserControlTabLed.ViewDisplayLedBehavior["RpmSliderRawRpmMin"].IntValue = OldMin;
             }
-            if (OldMax < (OldFlash + 250) || OldMax != 20000)
+            if (OldMax < (OldFlash + 250))
             {
                 // Example: flash 6000 gives max 6250; the result never exceeds 20000.
                 OldMax = Math.Min(OldFlash + 250, 20000);

@@ -147,6 +147,7 @@ namespace ObriRio
       }
       this._IsSupported = true;
       this._DisplayLedProfile = profile.DisplayLedCopyGet;
+      this._CurrentGear = ClampGearToBorder(this._DisplayLedProfile);
       // The flag is true only while the converter pushes the profile into the bindings. The
       // PropertyChanged events raised during that push are then not taken as user edits and
       // written back.

@@ -134,6 +134,10 @@ namespace ObriRio
 
         public void EventWheelArrived(EfsdDeviceWheel DeviceWheel)
         {
+            // A wheel counts as present only when its type is none of UNINITIALIZED, UNKNOWN and MAX.
+            _PCUiUserControlTabLed.DeviceSteeringWheelPresent = (DeviceWheel.Properties.SteeringWheelType != STEERINGWHEEL_TYPE.UNINITIALIZED)
+                                                                && (DeviceWheel.Properties.SteeringWheelType != STEERINGWHEEL_TYPE.UNKNOWN)
+                                                                && (DeviceWheel.Properties.SteeringWheelType != STEERINGWHEEL_TYPE.MAX);
             // A wheel without a flag-LED interface leaves the rim flags from the previous wheel
             // unchanged.
             if (IntPtr.Zero != DeviceWheel.LedFlagInterface)

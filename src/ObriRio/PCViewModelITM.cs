@@ -115,16 +115,16 @@ namespace ObriRio
         }
 
         /// <summary>
-        /// The enabled check runs before the swap, so its page and screen commands go to the
-        /// adapter that was set before this call.
+        /// The enabled check runs after the swap, so its page and screen commands go to the
+        /// adapter passed in this call.
         /// </summary>
         public void SetITMDevice(DeviceControl.IDeviceITMAdapter ITMDevice)
         {
-            PrivateItmEnabledCheck();
             lock (_DeviceLocker)
             {
                 _ITMDeviceAdapter = ITMDevice;
             }
+            PrivateItmEnabledCheck();
         }
 
         /// <summary>
@@ -908,7 +908,7 @@ namespace ObriRio
                     }
                 }
             }
-            UpdateViewFromSettings(_ITMProfile);
+            Application.Current.Dispatcher.Invoke(() => { UpdateViewFromSettings(_ITMProfile); });
             LOGGER.Trace(LOG_LEVEL.ITM, $"<< PCViewModelITM::PrivateUiAnalysisPageUpdate()");
             return true;
         }

@@ -656,7 +656,7 @@ namespace ObriRio
             }
             else
             {
-                Ret = Convert.ToInt32(GearString);
+                int.TryParse(GearString, out Ret);
             }
 
             return Ret;

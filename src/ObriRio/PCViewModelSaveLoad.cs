@@ -1328,7 +1328,7 @@ namespace ObriRio
             }
             else
             {// these games can have vib off 
-                Result = PCXmlFileWheelSettings.Save(m_UiSaveLoad.GameSettingsDir, m_UiSaveLoad.TextboxFileNameWithExtension, BaseType, WheelType, SWType, PedalType, ButtonType, ButtonledType, IsAdEnabled, m_UiSaveLoad.CheckboxIsTuningMenuSaveChecked && m_UiSaveLoad.CheckboxIsTuningMenuSaveEnabled, m_UiSaveLoad.CheckboxIsDynamicFfbSaveChecked && m_UiSaveLoad.CheckboxIsDynamicFfbSaveEnabled, m_UiSaveLoad.CheckboxIsVibrationSaveChecked && !m_UiSaveLoad.CheckboxIsVibrationSaveEnabled, m_UiSaveLoad.CheckboxIsLedSaveChecked && m_UiSaveLoad.CheckboxIsLedSaveEnabled, m_UiSaveLoad.CheckboxIsItmSaveChecked && m_UiSaveLoad.CheckboxIsItmSaveEnabled, GameMajorId, GameMinorId, m_IsAutoSetupAvailable, true, ref xmlCheckResult);
+                Result = PCXmlFileWheelSettings.Save(m_UiSaveLoad.GameSettingsDir, m_UiSaveLoad.TextboxFileNameWithExtension, BaseType, WheelType, SWType, PedalType, ButtonType, ButtonledType, IsAdEnabled, m_UiSaveLoad.CheckboxIsTuningMenuSaveChecked && m_UiSaveLoad.CheckboxIsTuningMenuSaveEnabled, m_UiSaveLoad.CheckboxIsDynamicFfbSaveChecked && m_UiSaveLoad.CheckboxIsDynamicFfbSaveEnabled, m_UiSaveLoad.CheckboxIsVibrationSaveChecked && m_UiSaveLoad.CheckboxIsVibrationSaveEnabled, m_UiSaveLoad.CheckboxIsLedSaveChecked && m_UiSaveLoad.CheckboxIsLedSaveEnabled, m_UiSaveLoad.CheckboxIsItmSaveChecked && m_UiSaveLoad.CheckboxIsItmSaveEnabled, GameMajorId, GameMinorId, m_IsAutoSetupAvailable, true, ref xmlCheckResult);
             }
 
             return Result;

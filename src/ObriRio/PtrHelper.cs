@@ -14,7 +14,7 @@ namespace ObriRio
         {
             var unmanagedMemSize = Marshal.SizeOf(typeof(T));
             IntPtr pData = Marshal.AllocHGlobal(unmanagedMemSize);
-            Marshal.StructureToPtr(Data, pData, true);
+            Marshal.StructureToPtr(Data, pData, false);
             return pData;
         }
 

@@ -23,9 +23,15 @@ namespace ObriRio
             InitializeComponent();
             
             
-            // Add to this property the value changed handler OnIsMouseOverChanged
-            DependencyPropertyDescriptor.FromProperty(Popup.IsMouseOverProperty, typeof(FrameworkElement)).
-                AddValueChanged(PopupMain, OnIsMouseOverChanged);
+            // Add to this property the value changed handler OnIsMouseOverChanged while the control is loaded
+            DependencyPropertyDescriptor isMouseOverDescriptor =
+                DependencyPropertyDescriptor.FromProperty(Popup.IsMouseOverProperty, typeof(FrameworkElement));
+            Loaded += (s, e) =>
+            {
+                isMouseOverDescriptor.RemoveValueChanged(PopupMain, OnIsMouseOverChanged);
+                isMouseOverDescriptor.AddValueChanged(PopupMain, OnIsMouseOverChanged);
+            };
+            Unloaded += (s, e) => isMouseOverDescriptor.RemoveValueChanged(PopupMain, OnIsMouseOverChanged);
         }
 
         private void OnMouseLeave(object sender, MouseEventArgs e)

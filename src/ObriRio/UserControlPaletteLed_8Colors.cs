@@ -27,8 +27,21 @@ namespace ObriRio
         public UserControlPaletteLed_8Colors()
         {
             InitializeComponent();
-            // Auto-refresh the IsMouseHovering property from the popup's IsMouseOver
-            System.ComponentModel.DependencyPropertyDescriptor.FromProperty(System.Windows.UIElement.IsMouseOverProperty, typeof(FrameworkElement)).AddValueChanged(PopupMain, OnIsMouseOverChanged);
+            // Auto-refresh the IsMouseHovering property from the popup's IsMouseOver while loaded
+            Loaded += OnLoadedAttachHover;
+            Unloaded += OnUnloadedDetachHover;
+        }
+
+        private void OnLoadedAttachHover(object sender, RoutedEventArgs e)
+        {
+            var descriptor = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(System.Windows.UIElement.IsMouseOverProperty, typeof(FrameworkElement));
+            descriptor.RemoveValueChanged(PopupMain, OnIsMouseOverChanged);
+            descriptor.AddValueChanged(PopupMain, OnIsMouseOverChanged);
+        }
+
+        private void OnUnloadedDetachHover(object sender, RoutedEventArgs e)
+        {
+            System.ComponentModel.DependencyPropertyDescriptor.FromProperty(System.Windows.UIElement.IsMouseOverProperty, typeof(FrameworkElement)).RemoveValueChanged(PopupMain, OnIsMouseOverChanged);
         }
 
         private void OnMouseLeave(object sender, MouseEventArgs e)

@@ -24,7 +24,7 @@ namespace ObriRio
         /// </summary>
         private static readonly DependencyPropertyKey IsMouseHoveringPropertyKey =
             DependencyProperty.RegisterReadOnly(
-                "IsMouseHoveringTelemetry",
+                "IsMouseHovering",
                 typeof(bool),
                 typeof(UserControlPaletteRGBLedRevLed),
                 new PropertyMetadata());

@@ -25,7 +25,14 @@ namespace ObriRio
             // the descriptor's AddValueChanged is how this control hears about hover changes. It
             // watches PopupMain, not the control itself, so only the StackPanel's area counts as
             // hovering.
-            DependencyPropertyDescriptor.FromProperty(IsMouseOverProperty, typeof(FrameworkElement)).AddValueChanged(PopupMain, OnIsMouseOverChanged);
+            // The handler is attached while the control is loaded and detached when it unloads.
+            Loaded += (s, e) =>
+            {
+                DependencyPropertyDescriptor descriptor = DependencyPropertyDescriptor.FromProperty(IsMouseOverProperty, typeof(FrameworkElement));
+                descriptor.RemoveValueChanged(PopupMain, OnIsMouseOverChanged);
+                descriptor.AddValueChanged(PopupMain, OnIsMouseOverChanged);
+            };
+            Unloaded += (s, e) => DependencyPropertyDescriptor.FromProperty(IsMouseOverProperty, typeof(FrameworkElement)).RemoveValueChanged(PopupMain, OnIsMouseOverChanged);
         }
 
         /// <summary>

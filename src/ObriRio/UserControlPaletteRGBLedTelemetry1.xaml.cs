@@ -36,11 +36,10 @@ namespace ObriRio
         /// <summary>
         /// Read-only registration. Calling SetValue with the public DependencyProperty instead of
         /// this key throws InvalidOperationException. The name given to the property system is
-        /// IsMouseHoveringTelemetry, not the wrapper's name, so lookups by registered name must use
-        /// that string.
+        /// IsMouseHovering, the same as the wrapper's name.
         /// </summary>
         private static readonly DependencyPropertyKey IsMouseHoveringPropertyKey =
-        DependencyProperty.RegisterReadOnly("IsMouseHoveringTelemetry", typeof(bool), typeof(UserControlPaletteRGBLedTelemetry1), new PropertyMetadata());
+        DependencyProperty.RegisterReadOnly("IsMouseHovering", typeof(bool), typeof(UserControlPaletteRGBLedTelemetry1), new PropertyMetadata());
         /// <summary>
         /// Public handle for reading and binding. It cannot be used to write the value.
         /// </summary>
@@ -494,11 +493,10 @@ namespace ObriRio
         new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         /// <summary>
-        /// Registered as ColorIndexTelemetry, while the wrapper property is named ColorIndex. Code
-        /// that looks the property up by its registered name must use ColorIndexTelemetry.
+        /// Registered as ColorIndex, the same name as the wrapper property.
         /// </summary>
         public static readonly DependencyProperty ColorIndexTelemetryProperty =
-    DependencyProperty.Register("ColorIndexTelemetry", typeof(int), typeof(UserControlPaletteRGBLedTelemetry1),
+    DependencyProperty.Register("ColorIndex", typeof(int), typeof(UserControlPaletteRGBLedTelemetry1),
         new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         public static readonly DependencyProperty RedTelemetry1Property =

@@ -740,14 +740,19 @@ namespace ObriRio {
         /// </summary>
         public UserControlPaletteRGBLedTelemetry3() {
             // InitializeComponent must run first. It loads the XAML and assigns PopupMain, which
-            // is null before that, so the subscription below would throw if the order were
-            // swapped.
+            // is null before that and must be set before the subscription below runs.
             InitializeComponent();
 
-            // Handle mouse over events
-            DependencyPropertyDescriptor
-                .FromProperty(IsMouseOverProperty, typeof(FrameworkElement))
-                .AddValueChanged(PopupMain, OnIsMouseOverChanged);
+            // Handle mouse over events while the control is loaded
+            Loaded += (s, e) => {
+                DescriptorIsMouseOver().RemoveValueChanged(PopupMain, OnIsMouseOverChanged);
+                DescriptorIsMouseOver().AddValueChanged(PopupMain, OnIsMouseOverChanged);
+            };
+            Unloaded += (s, e) => DescriptorIsMouseOver().RemoveValueChanged(PopupMain, OnIsMouseOverChanged);
+        }
+
+        private static DependencyPropertyDescriptor DescriptorIsMouseOver() {
+            return DependencyPropertyDescriptor.FromProperty(IsMouseOverProperty, typeof(FrameworkElement));
         }
 
         /// <summary>

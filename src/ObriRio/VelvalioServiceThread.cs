@@ -187,6 +187,7 @@ namespace ObriRio
                 else if (eventIndex == (int)THREAD_EVENT.THREAD_EVENT_TICK)
                 {
                     _BCControllerCollection.Tick(_LastTickTime.Millisecond, AbsoluteTimeMsecs, DeltaTime);
+                    _LastTickTime = TimeNow;
                 }
                 // The worker runs on any wakeup once more than 10 ms have passed, not only on
                 // TICK_WORKER; a timer event within 10 ms of the last work is consumed without

@@ -230,9 +230,9 @@ namespace ObriRio
 				return false;
 			}
 
-			// The versions are compared as text, ordinal and character by character, not as
-			// numbers. For two three-digit values this gives the same order as numeric comparison.
-			if (String.CompareOrdinal(442.ToString(), m_DriverVersion) <= 0)
+			// The versions are compared as numbers, so values with a different count of digits
+			// are ordered correctly.
+			if (Int32.TryParse(m_DriverVersion, out Int32 DriverVersionNumber) && (442 <= DriverVersionNumber))
 			{
 				IsMinDriverVersionInstalled = true;
 			}

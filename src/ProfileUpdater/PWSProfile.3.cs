@@ -44,10 +44,10 @@ namespace ProfileUpdater
                 }
                 Dictionary<string, XElement> rootDict = LegacyPropertyXMLHelper.Childrens2Dict(root);
                 // Get Revled Node
-                XElement revnode = LegacyPropertyXMLHelper.GetNode(rootDict, "RevLed");
+                XElement revnode = LegacyPropertyXMLHelper.GetNode(rootDict, PercentageName);
                 Dictionary<string, XElement> revdict = LegacyPropertyXMLHelper.Childrens2Dict(revnode);
                 // Get RevledRaw Node
-                XElement revrawnode = LegacyPropertyXMLHelper.GetNode(rootDict, "RevLedRaw");
+                XElement revrawnode = LegacyPropertyXMLHelper.GetNode(rootDict, RawName);
                 Dictionary<string, XElement> revrawdict = LegacyPropertyXMLHelper.Childrens2Dict(revrawnode);
                 LegacyPropertyRevLED legacyValue = new LegacyPropertyRevLED();
                 // Defaults are set before parsing so that values not read from the file keep them.

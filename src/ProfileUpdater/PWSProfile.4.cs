@@ -805,8 +805,8 @@ namespace ProfileUpdater
                     }
                     // The game id is read from the display profile even in the rev blocks, so both
                     // rev profiles follow the same support rule. If no display profile was parsed,
-                    // this dereference throws and the method returns "0" without saving the file.
-                    if (DisplaPs.GameMajorId == 16 || DisplaPs.GameMajorId == 17)
+                    // the rev profiles are marked supported and keep their enabled flag.
+                    if (DisplaPs != null && (DisplaPs.GameMajorId == 16 || DisplaPs.GameMajorId == 17))
                     {
                         RevWheelPs.IsEnabled = false;
                         RevWheelPs.IsSupported = false;
@@ -828,7 +828,7 @@ namespace ProfileUpdater
                     {
                         Node.Remove();
                     }
-                    if (DisplaPs.GameMajorId == 16 || DisplaPs.GameMajorId == 17)
+                    if (DisplaPs != null && (DisplaPs.GameMajorId == 16 || DisplaPs.GameMajorId == 17))
                     {
                         RevBasePs.IsEnabled = false;
                         RevBasePs.IsSupported = false;

@@ -329,6 +329,7 @@ namespace ProfileUpdater
             // attribute is read from the red element, the percentage from the green one and the
             // enabled flag from the blue one. Attribute names are matched by substring, and the
             // last match wins.
+            if (XmlRedRPM != null)
             foreach (XAttribute xAttribute in XmlRedRPM.Attributes())
             {
                 if (xAttribute.Name.ToString().Contains("RPMRaw"))
@@ -347,6 +348,7 @@ namespace ProfileUpdater
                 }
             }
 
+            if (XmlGreenRPM != null)
             foreach (XAttribute xAttribute in XmlGreenRPM.Attributes())
             {
                 if (xAttribute.Name.ToString().Contains("RPMPercentage"))
@@ -363,6 +365,7 @@ namespace ProfileUpdater
                 }
             }
 
+            if (XmlBlueRPM != null)
             foreach (XAttribute xAttribute in XmlBlueRPM.Attributes())
             {
                 if (xAttribute.Name.ToString().Contains("RevLedEnabled"))
@@ -425,6 +428,7 @@ namespace ProfileUpdater
 
             // The channel comes from any attribute on the red element whose name contains
             // "Telemetry". Its integer is cast directly, so "7" becomes (TelmetryChannel)7.
+            if (XmlRedTelemetry != null)
             foreach (XAttribute xAttribute in XmlRedTelemetry.Attributes())
             {
                 if (xAttribute.Name.ToString().Contains("Telemetry"))

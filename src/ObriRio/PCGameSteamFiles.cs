@@ -67,7 +67,7 @@ namespace ObriRio
         }
 
         /// <summary>
-        /// Takes the first entry, in list order, whose manifest path contains Id anywhere, so the
+        /// Takes the first entry, in list order, whose manifest file is appmanifest_(Id).acf, so the
         /// default library is checked first. Path receives the library directory, not the file,
         /// with doubled backslashes from the vdf text collapsed to single ones.
         /// </summary>
@@ -75,7 +75,7 @@ namespace ObriRio
         {
             foreach (var entry in AppManifestFileNameList)
             {
-                if (true == entry.Value.Contains(Id))
+                if (string.Equals(System.IO.Path.GetFileName(entry.Value), "appmanifest_" + Id + ".acf", System.StringComparison.OrdinalIgnoreCase))
                 {
                     Path = entry.Key.Replace(@"\\", @"\");
                     return true;
@@ -86,7 +86,7 @@ namespace ObriRio
         }
 
         /// <summary>
-        /// Parses the first manifest whose path contains Id and returns the Value of the first node
+        /// Parses the first manifest named appmanifest_(Id).acf and returns the Value of the first node
         /// with Key anywhere in it. Value is null when that key names a block, and it is left
         /// untouched on failure.
         /// </summary>
@@ -97,7 +97,7 @@ namespace ObriRio
 
             foreach (var entry in AppManifestFileNameList)
             {
-                if (true == entry.Value.Contains(Id))
+                if (string.Equals(System.IO.Path.GetFileName(entry.Value), "appmanifest_" + Id + ".acf", System.StringComparison.OrdinalIgnoreCase))
                 {
                     PCUtilDirectoriesAndFiles.ReadFileContentToString(entry.Value, ref ManifestContent);
                     IsFound = true;

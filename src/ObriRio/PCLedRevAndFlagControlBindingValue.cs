@@ -157,10 +157,10 @@ namespace ObriRio
         /// </summary>
         public void LedColorSetUsingDefaultOrRegistry()
         {
-            Int64 Regval = 0;
+            Int64 Regval = -1;
 
             // -1 counts as "no stored colours". On a miss, PrivateRegistryPropertyGet has already
-            // created the value with 0, the initial Regval.
+            // created the value with -1, the initial Regval.
             if (true == PrivateRegistryPropertyGet(RegistrySubkey, Key, ref Regval) && -1 != Regval)
             {
                 LedColorSet(Regval);

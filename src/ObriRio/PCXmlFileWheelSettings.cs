@@ -663,13 +663,14 @@ namespace ObriRio
             catch (Exception ex)
             {
                 LOGGER.Trace(LOG_LEVEL.ERROR, "PCXmlFileWheelSettings::SaveProfileCarsList | XDocument.Load Failed! " + ex.Message);
+                return false;
             }
             
             XDocument xDoc = XDocument.Load(ConfigFilename);
 
-            xDoc.Descendants("Setting")
-             .Select(node => new { node, attr = node.Attribute("name") })
-             .Where(a => a.attr != null && a.attr.Value == "File1")
+            xDoc.Root.Elements()
+             .Select(node => new { node, attr = node.Attribute("Profile") })
+             .Where(a => a.node.Name.LocalName == CarId && a.attr != null && (a.attr.Value == Profile || a.attr.Value == Profile + ".pws"))
              .Select(a => a.node)
              .ToList()
              .ForEach(x => x.Remove());

@@ -31,6 +31,10 @@ namespace ObriRio
                 PCUtilRegistry.CreateRegistryValueCurrentUser("SOFTWARE\\Welmenia\\PodiumSuite\\Settings", "Language", Lang);
             }
 
+            if (Lang < 0 || Lang >= m_LanguageFiles.Length)
+            {
+                Lang = 0;
+            }
             Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary() { Source = m_LanguageFiles[Lang] });
         }
 

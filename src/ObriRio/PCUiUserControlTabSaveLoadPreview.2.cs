@@ -1031,6 +1031,7 @@ namespace ObriRio
         public void PreviewClear()
         {
             // RESET DEVICES AND PERIPHARALS
+            BaseType = (int)EndorFanatecSdkLibAdaptor.BASE_TYPE.UNINITIALIZED;
             WheelType = (int)EndorFanatecSdkLibAdaptor.WHEEL_TYPE.UNINITIALIZED;
             PedalType = (int)EndorFanatecSdkLibAdaptor.PEDAL_TYPE.UNINITIALIZED;
             SteeringWheelType = (int)EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.UNINITIALIZED;

@@ -1123,6 +1123,10 @@ namespace ObriRio
             {
                 var s = PCUiUserControlTabLed.Instance;
 
+                // A wheel counts as present only when its type is none of UNINITIALIZED, UNKNOWN and MAX.
+                s.DeviceSteeringWheelPresent = (DeviceWheel.Properties.SteeringWheelType != EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.UNINITIALIZED)
+                                               && (DeviceWheel.Properties.SteeringWheelType != EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.UNKNOWN)
+                                               && (DeviceWheel.Properties.SteeringWheelType != EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.MAX);
                 s.SteeringWheelType = DeviceWheel.Properties.SteeringWheelType;
                 s.DeviceWheelRimRevLedSingle = PCUtilDevice.IsSteeringWheelRevLedSingle(DeviceWheel.Properties.SteeringWheelType);
                 s.DeviceWheelRimRevLedThree = DeviceWheel.Properties.SteeringWheelType == EndorFanatecSdkLibAdaptor.STEERINGWHEEL_TYPE.DDRGT;

@@ -62,11 +62,10 @@ namespace ObriRio
 
         /// <summary>
         /// The preset handler never assigns this property, so choosing a colour leaves the index
-        /// kept here unchanged. It is exposed through the ColorIndex wrapper rather than a wrapper
-        /// named after its registration.
+        /// kept here unchanged. It is registered as ColorIndex, the same name as its wrapper.
         /// </summary>
         public static readonly DependencyProperty ColorIndexTelemetryProperty = DependencyProperty.Register(
-            "ColorIndexTelemetry",//プロパティ名
+            "ColorIndex",//プロパティ名
             typeof(int),   //プロパティの型
             typeof(UserControlPaletteRGBLedRevLed),
             new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault)

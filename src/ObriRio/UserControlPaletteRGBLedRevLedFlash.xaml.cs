@@ -36,13 +36,12 @@ namespace ObriRio
         }
 
         /// <summary>
-        /// This is registered under the name "IsMouseHoveringTelemetry", not "IsMouseHovering", so
-        /// anything that resolves it by registered name must use that string. As a read-only
-        /// property it can be a binding source or be read in triggers, but it cannot be set from
+        /// This is registered under the name "IsMouseHovering", the same as its wrapper. As a
+        /// read-only property it can be a binding source or be read in triggers, but it cannot be set from
         /// XAML or through a binding that targets it. Empty PropertyMetadata leaves the default at
         /// false.
         /// </summary>
-        private static DependencyPropertyKey IsMouseHoveringPropertyKey = DependencyProperty.RegisterReadOnly("IsMouseHoveringTelemetry", typeof(bool), typeof(UserControlPaletteRGBLedRevLedFlash), new PropertyMetadata());
+        private static DependencyPropertyKey IsMouseHoveringPropertyKey = DependencyProperty.RegisterReadOnly("IsMouseHovering", typeof(bool), typeof(UserControlPaletteRGBLedRevLedFlash), new PropertyMetadata());
         public static DependencyProperty IsMouseHoveringProperty = IsMouseHoveringPropertyKey.DependencyProperty;
         public bool IsMouseHovering
         {
@@ -119,13 +118,11 @@ namespace ObriRio
 
         #region ColorIndexTelemetry dependency property
         /// <summary>
-        /// The registered name is "ColorIndexTelemetry" and the field is
-        /// ColorIndexTelemetryProperty, while the CLR wrapper below is called ColorIndex. Anything
-        /// that resolves the dependency property by name must use "ColorIndexTelemetry"; C# callers
-        /// use ColorIndex.
+        /// The registered name is "ColorIndex", the same as the CLR wrapper below; the field is
+        /// ColorIndexTelemetryProperty.
         /// </summary>
         public static readonly DependencyProperty ColorIndexTelemetryProperty = DependencyProperty.Register(
-           "ColorIndexTelemetry"
+           "ColorIndex"
        , typeof(Int32)
        , typeof(UserControlPaletteRGBLedRevLedFlash)
        , new FrameworkPropertyMetadata((Int32)0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));

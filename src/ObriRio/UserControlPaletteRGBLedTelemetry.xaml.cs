@@ -27,7 +27,7 @@ namespace ObriRio
         /// change on the pop-up.
         /// </summary>
         private static DependencyPropertyKey IsMouseHoveringPropertyKey = DependencyProperty.RegisterReadOnly(
-                            "IsMouseHoveringTelemetry", typeof(bool), typeof(UserControlPaletteRGBLedTelemetry2),
+                            "IsMouseHovering", typeof(bool), typeof(UserControlPaletteRGBLedTelemetry2),
                             new PropertyMetadata());
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace ObriRio
         /// same option with a default of 0, which equals the off preset.
         /// </summary>
         public static readonly DependencyProperty ColorTelemetry2Property = DependencyProperty.Register("ColorTelemetry2", typeof(int), typeof(UserControlPaletteRGBLedTelemetry2), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
-        public static readonly DependencyProperty ColorIndexTelemetryProperty = DependencyProperty.Register("ColorIndexTelemetry", typeof(int), typeof(UserControlPaletteRGBLedTelemetry2), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+        public static readonly DependencyProperty ColorIndexTelemetryProperty = DependencyProperty.Register("ColorIndex", typeof(int), typeof(UserControlPaletteRGBLedTelemetry2), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
         public static readonly DependencyProperty RedTelemetry2Property = DependencyProperty.Register("RedTelemetry2", typeof(int), typeof(UserControlPaletteRGBLedTelemetry2), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
         public static readonly DependencyProperty GreenTelemetry2Property = DependencyProperty.Register("GreenTelemetry2", typeof(int), typeof(UserControlPaletteRGBLedTelemetry2), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
         public static readonly DependencyProperty BlueTelemetry2Property = DependencyProperty.Register("BlueTelemetry2", typeof(int), typeof(UserControlPaletteRGBLedTelemetry2), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));

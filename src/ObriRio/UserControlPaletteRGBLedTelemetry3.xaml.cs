@@ -39,12 +39,11 @@ namespace ObriRio {
         );
 
         /// <summary>
-        /// This one is registered under the string "ColorIndexTelemetry", while its wrapper is
-        /// named ColorIndex, so the two names must be kept apart when renaming. It is two-way by
-        /// default with default 0. In this class nothing but the wrapper reads or writes it.
+        /// This one is registered under the string "ColorIndex", the same as its wrapper. It is
+        /// two-way by default with default 0. In this class nothing but the wrapper reads or writes it.
         /// </summary>
         public static readonly DependencyProperty ColorIndexTelemetryProperty = DependencyProperty.Register(
-            "ColorIndexTelemetry",
+            "ColorIndex",
             typeof(int),
             typeof(UserControlPaletteRGBLedTelemetry3),
             new FrameworkPropertyMetadata(
@@ -711,11 +710,11 @@ namespace ObriRio {
         /// <summary>
         /// The key is private, so only code inside this class can set the hover flag. Calling
         /// SetValue with the public IsMouseHoveringProperty throws instead. The registered name is
-        /// "IsMouseHoveringTelemetry", which differs from both the field names and the wrapper
-        /// IsMouseHovering. The empty PropertyMetadata gives the bool default, false.
+        /// "IsMouseHovering", the same as the wrapper. The empty PropertyMetadata gives the bool
+        /// default, false.
         /// </summary>
         private static DependencyPropertyKey IsMouseHoveringPropertyKey = DependencyProperty.RegisterReadOnly(
-            "IsMouseHoveringTelemetry",
+            "IsMouseHovering",
             typeof(bool),
             typeof(UserControlPaletteRGBLedTelemetry3),
             new PropertyMetadata()
@@ -786,7 +785,7 @@ namespace ObriRio {
         }
 
         /// <summary>
-        /// Wrapper for the property registered as "ColorIndexTelemetry". The palette handler does
+        /// Wrapper for the property registered as "ColorIndex". The palette handler does
         /// not touch it.
         /// </summary>
         public int ColorIndex {

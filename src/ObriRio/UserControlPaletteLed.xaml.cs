@@ -53,12 +53,17 @@ namespace ObriRio
             // Needed for controls initialization (from xaml file)
             InitializeComponent();
             // IsMouseOver raises no change event of its own, so a value-changed callback is
-            // attached through its property descriptor. This must come after InitializeComponent,
-            // since PopupMain is assigned there.
-            System.ComponentModel.
-            DependencyPropertyDescriptor.
-            FromProperty(UIElement.IsMouseOverProperty, typeof(FrameworkElement)).
-            AddValueChanged(PopupMain, OnIsMouseOverChanged);
+            // attached through its property descriptor.
+            // The descriptor holds its listeners strongly, so the callback is attached only
+            // while the control is loaded.
+            System.ComponentModel.DependencyPropertyDescriptor descriptor =
+                System.ComponentModel.DependencyPropertyDescriptor.FromProperty(UIElement.IsMouseOverProperty, typeof(FrameworkElement));
+            Loaded += (s, e) =>
+            {
+                descriptor.RemoveValueChanged(PopupMain, OnIsMouseOverChanged);
+                descriptor.AddValueChanged(PopupMain, OnIsMouseOverChanged);
+            };
+            Unloaded += (s, e) => descriptor.RemoveValueChanged(PopupMain, OnIsMouseOverChanged);
         }
         #endregion
 
@@ -174,12 +179,17 @@ namespace ObriRio
         {
             // Needed for controls initialization (from xaml file)
             InitializeComponent();
-            // Same hook as in UserControlPaletteLed, and it must likewise follow
-            // InitializeComponent.
-            System.ComponentModel.
-            DependencyPropertyDescriptor.
-            FromProperty(UIElement.IsMouseOverProperty, typeof(FrameworkElement)).
-            AddValueChanged(PopupMain, OnIsMouseOverChanged);
+            // Same hook as in UserControlPaletteLed.
+            // The descriptor holds its listeners strongly, so the callback is attached only
+            // while the control is loaded.
+            System.ComponentModel.DependencyPropertyDescriptor descriptor =
+                System.ComponentModel.DependencyPropertyDescriptor.FromProperty(UIElement.IsMouseOverProperty, typeof(FrameworkElement));
+            Loaded += (s, e) =>
+            {
+                descriptor.RemoveValueChanged(PopupMain, OnIsMouseOverChanged);
+                descriptor.AddValueChanged(PopupMain, OnIsMouseOverChanged);
+            };
+            Unloaded += (s, e) => descriptor.RemoveValueChanged(PopupMain, OnIsMouseOverChanged);
         }
         #endregion
 

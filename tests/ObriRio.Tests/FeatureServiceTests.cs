@@ -136,5 +136,17 @@ namespace ObriRio.Tests
             }
             finally { Service.StopVelvalioServiceSync(); Service.StopSDKEventHandlerSync(); }
         }
+
+        [Fact]
+        public void ProfileWithoutListenerAndConstantGearWithoutGearDataDoNotThrow()
+        {
+            var Service = new VelvalioService();
+            Service.Construct();
+            Service.GetProfileHandler().FeaturePropertySet(new FeaturePropertyAggregation());
+
+            var Display = new DisplayLedProfile { IsEnabled = true };
+            Display.Gear.Prio = LED_PRIORITY_LEVEL.PRIO_0;
+            Assert.Equal(LED_PRIORITY_LEVEL.PRIO_OFF, new FeatureControllerDisplayLED(null).GetGearCmd(Display, Frame(("RPM", 3000))).Prio);
+        }
     }
 }

@@ -68,6 +68,37 @@ public class ProfileUpdaterTests
         Assert.True(itm.BaseProfile.ShowLapChange);
     }
 
+    static XElement RevLedRaw(string Name, int Max) => new XElement(Name,
+        new XElement("RpmSliderRawRpmMin", 1000), new XElement("RpmSliderRawRpmMax", Max),
+        Enumerable.Range(1, 9).Select(i => new XElement("RpmSliderRaw" + i, 4000 + 100 * i)),
+        new XElement("RpmSliderRawFlash", 5500), new XElement("RpmSliderRawFlashIntervall", 200), new XElement("Rpm", new XAttribute("Disabled", "false"), 0));
+
+    [Fact]
+    public void Update21KeepsWheelAndBaseRevLedsApartWithoutDisplayLed()
+    {
+        var file = NewFile(new XElement("Settings", new XAttribute("Version", "2.1"), new XElement("Device"),
+            new XElement("Game", new XAttribute("MajorId", "5"), new XAttribute("MinorId", "1")), RevLedRaw("RevLedRaw", 9000), RevLedRaw("RevLedRawBase", 12000)));
+
+        Assert.Equal(0, PWSProfile.Update(file, "2.1", "4.8"));
+
+        var wheel = FeaturePropertyUtilJsonParser.RevLedProfileFromJson(Json(file, "RevLedProfileWheel"));
+        Assert.Equal(9000u, wheel.MaxRPMUI);
+        Assert.Equal(12000u, FeaturePropertyUtilJsonParser.RevLedProfileFromJson(Json(file, "RevLedProfileBase")).MaxRPMUI);
+        // The pit lane shows the blue in-pit pattern, not the red limiter one.
+        Assert.Equal(new[] { 1, 1, 0, 0, 0, 0, 0, 1, 1 }, wheel.PitLaneColorStrip.Colors.Select(c => c.ColorIndex));
+    }
+
+    [Fact]
+    public void Update39ConvertsButtonLedsThatLackSomeColours()
+    {
+        var file = NewFile(new XElement("Settings", new XAttribute("Version", "3.9"),
+            new XElement("LedBacklightButtons", new XElement("Enabled", "True"), new XElement("Button1_RedNormal", "5"))));
+
+        Assert.Equal(0, PWSProfile.Update(file, "3.9", "4.0"));
+
+        Assert.Null(XDocument.Load(file).Root.Element("LedBacklightButtons"));
+    }
+
     [Fact]
     public void UpdateReportsNewerAndUnreadableFiles()
     {

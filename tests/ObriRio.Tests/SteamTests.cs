@@ -49,5 +49,26 @@ namespace ObriRio.Tests
             Assert.False(Steam.AppManifestFileValueGet("999", "installdir", ref Value));
             Assert.Equal("acc", Value);
         }
+
+        [Fact]
+        public void ManifestIsFoundByItsWholeIdNotByDigitsInAnotherId()
+        {
+            string Root = Path.Combine(Path.GetTempPath(), "steamtest" + Path.GetRandomFileName());
+            string Library = Path.Combine(Root, "library");
+            MakeManifest(Path.Combine(Root, "steam"), "1244210", "decoy");
+            MakeManifest(Library, "244210", "assettocorsa");
+            using var Backup = new RegistryBackup(REGISTRY.SUBKEY.STEAM);
+            MakeSteam(Root, Library);
+
+            var Steam = new PCGameSteamFiles();
+            Assert.True(Steam.Initialize());
+
+            string Value = "";
+            Assert.True(Steam.AppManifestFileValueGet("244210", "installdir", ref Value));
+            Assert.Equal("assettocorsa", Value);
+            string Directory = "";
+            Assert.True(Steam.AppManifestFilePathGet("244210", ref Directory));
+            Assert.StartsWith(Library, Directory);
+        }
     }
 }

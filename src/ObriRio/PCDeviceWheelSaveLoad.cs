@@ -55,7 +55,7 @@ namespace ObriRio
         private string                                m_CurrentProfile       = "UNDEFINED";
         private string                                m_PrevProfile          = null;
         private string                                m_PrevProfileLong      = null;
-        //PCD-121 optimize iinterval
+        // optimize iinterval
         private int PrevFrameId = -1;
         private bool IsACCurrentGame = false;
         private bool IsACCCurrentGame = false;
@@ -89,7 +89,7 @@ namespace ObriRio
         public delegate void DelegateProfileState(int MajorId, int MinorId);
         public DelegateProfileState ProfileChanged { get; set; }
 
-        //PCD-423 tts
+        // tts
         static SpeechSynthesizer speaker;
 
         /// <summary>
@@ -154,7 +154,6 @@ namespace ObriRio
             m_UiSaveLoad.SaveCheckboxEnabledWheelUpdate();
             m_UiSaveLoad.SaveLoadButtonEnabledSet();
 
-            //PCD-293
             PrivateLedRevProfileSettingReload();
         }
 
@@ -203,7 +202,7 @@ namespace ObriRio
             m_UiSaveLoad.PedalDeviceProperties       = null;
             m_UiSaveLoad.SaveCheckboxEnabledWheelUpdate();
         }
-        //PCD-421 initial load on default
+        // initial load on default
         public async void EventGameDetected(int MajorId, int MinorId)
         {
             // Loads the game's default profile once per game session; m_IsLoadedDefault is cleared
@@ -294,7 +293,7 @@ namespace ObriRio
             }
         }
 
-        //PCD-421 AutoLoad
+        // AutoLoad
         public async void EventCarChangeDetected(int MajorId, int MinorId, string carId)
         {
 
@@ -351,7 +350,7 @@ namespace ObriRio
                 bool ItmIsSaved = (PCXmlFileWheelSettings.PreLoadWheelBaseITM(filename) != null) |
                                    (PCXmlFileWheelSettings.PreLoadWheelRimITM(filename) != null);
 
-                //PCD-421 initial load on default
+                // initial load on default
                 if (ProfileName == null && DefaultSetting == "")
                 {
 
@@ -451,7 +450,7 @@ namespace ObriRio
         /// </summary>
         public void EventGameRemoved()
         {
-            //PCD-421 initial load on default
+            // initial load on default
             m_IsLoadedDefault = false;
 
             int majorId = -1;
@@ -491,7 +490,7 @@ namespace ObriRio
 
         
 
-        //PCD-421 AutoLoad
+        // AutoLoad
         private bool CurrentCarBoundToCurrentProfile()
         {
             
@@ -540,7 +539,7 @@ namespace ObriRio
 
         }
 
-        //PCD-421 AutoLoad
+        // AutoLoad
         private bool CurrentCarBoundToCurrentProfilerF2()
         {
 
@@ -1237,7 +1236,7 @@ namespace ObriRio
 
             m_UiSaveLoad.ButtonDetectCarEnabled = false;
 
-            //PCD-296 - prevent detection of current car in gui, leave for output update to take care of it
+            // prevent detection of current car in gui, leave for output update to take care of it
             if (m_UiSaveLoad.GameListSelectedItem.GameListItemMajorId != majorId.ToString() || m_UiSaveLoad.GameListSelectedItem.GameListItemMinorId != minorId.ToString())
             {
                 return;
@@ -1346,7 +1345,7 @@ namespace ObriRio
 
             var dialog = new UserControlDialogAddCustomCar();
 
-            //PCD-687 Changes to add a custom car
+            // Changes to add a custom car
             m_UiSaveLoad.CarName = m_UiSaveLoad.CarId;
             string newCarId = m_UiSaveLoad.CarId;
             string newCarIdLong = m_UiSaveLoad.CarIdLong;
@@ -1418,7 +1417,7 @@ namespace ObriRio
                 
 
         }
-        //PCD-253 runtime remove of illegal charcters
+        // runtime remove of illegal charcters
         private static string filterContent(string content)
         {
             // Each of ~ # % & * { } ( ) / : < > ? | " - becomes a space, then all whitespace is
@@ -2053,7 +2052,6 @@ namespace ObriRio
             return true;
         }
 
-        //PCD-702
         private async Task<bool> PrivateIsDevicesMatchAutoLoad(string BaseType, string WheelType, string SWType, string PedalType)
         {
             // Auto-load variant. The answer to either prompt is stored as DeviceMismatchOk, which
@@ -2241,7 +2239,7 @@ namespace ObriRio
             }
         }
 
-        //PCD-293 need to reload (only) LED and RevLedProfile settings after recomendation load
+        // need to reload (only) LED and RevLedProfile settings after recomendation load
         private void PrivateLedRevProfileSettingReload()
         {
             // Runs when a wheel arrives and reapplies only the LED part of the active profile, and

@@ -62,21 +62,20 @@ namespace ObriRio
         public FlagLedsProfile FlagLedsLoad()
         {
             // A missing FlagLed element passes an empty string to the parser.
-            var PovoFromJson = FeaturePropertyUtilJsonParser.FlagLedsFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "FlagLed"));
-            GetGameIdFromXml(PovoFromJson);
-            return PovoFromJson;
+            var Profile = FeaturePropertyUtilJsonParser.FlagLedsFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "FlagLed"));
+            GetGameIdFromXml(Profile);
+            return Profile;
         }
         public FPButtonLedProfile ButtonLedProfileLoad()
         {
-            var PovoFromJson = FeaturePropertyUtilJsonParser.ButtonLedFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "ButtonLedProfile"));
-            GetGameIdFromXml(PovoFromJson);
-            return PovoFromJson;
+            var Profile = FeaturePropertyUtilJsonParser.ButtonLedFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "ButtonLedProfile"));
+            GetGameIdFromXml(Profile);
+            return Profile;
         }
         public FeaturePropertyTuningMenu TuningMenuLoad()
         {
             // Unlike most other loads, the game ids are not filled in here.
-            var PovoFromJson = FeaturePropertyUtilJsonParser.TuningMenuProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "TuningMenuProfile"));
-            return PovoFromJson;
+            return FeaturePropertyUtilJsonParser.TuningMenuProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "TuningMenuProfile"));
         }
 
         /// <summary>
@@ -272,21 +271,21 @@ namespace ObriRio
 
         public DisplayLedProfile DisplayLedProfileLoad()
         {
-            var povoFromJson = FeaturePropertyUtilJsonParser.DisplayLedProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "DisplayLedProfile"));
-            GetGameIdFromXml(povoFromJson);
-            return povoFromJson;
+            var profile = FeaturePropertyUtilJsonParser.DisplayLedProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "DisplayLedProfile"));
+            GetGameIdFromXml(profile);
+            return profile;
         }
         public VibrationProfile VibrationProfileLoad()
         {
-            var povoFromJson = FeaturePropertyUtilJsonParser.VibrationProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "VibrationProfile"));
-            GetGameIdFromXml(povoFromJson);
-            return povoFromJson;
+            var profile = FeaturePropertyUtilJsonParser.VibrationProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "VibrationProfile"));
+            GetGameIdFromXml(profile);
+            return profile;
         }
         public FeaturePropertyDynamicFFB FFBProfileLoad()
         {
-            var povoFromJson = FeaturePropertyUtilJsonParser.FFBProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "FFBProfile"));
-            GetGameIdFromXml(povoFromJson);
-            return povoFromJson;
+            var profile = FeaturePropertyUtilJsonParser.FFBProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "FFBProfile"));
+            GetGameIdFromXml(profile);
+            return profile;
         }
 
 
@@ -345,9 +344,7 @@ namespace ObriRio
         {
             // This element name must match the spelling ITMProfileSave uses exactly, since XML
             // names are case-sensitive. Game ids are not filled in for this profile.
-            var PovoFromJson = FeaturePropertyUtilJsonParser.ITMProfileFromJSON(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "ITMPRofile"));
-
-            return PovoFromJson;
+            return FeaturePropertyUtilJsonParser.ITMProfileFromJSON(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "ITMPRofile"));
         }
         public bool ITMProfileSave(ITMProfile Profile)
         {
@@ -458,9 +455,9 @@ namespace ObriRio
         /// </summary>
         public RevLedProfile RevLedProfileLoad(string name)
         {
-            var PovoFromJson = FeaturePropertyUtilJsonParser.RevLedProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, name));
-            GetGameIdFromXml(PovoFromJson);
-            return PovoFromJson;
+            var Profile = FeaturePropertyUtilJsonParser.RevLedProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, name));
+            GetGameIdFromXml(Profile);
+            return Profile;
         }
     }
 }

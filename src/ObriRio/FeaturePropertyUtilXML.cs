@@ -52,10 +52,10 @@ namespace ObriRio
                     // MinorId attributes. Otherwise this throws, and the load methods do not catch
                     // it.
                     var node = _XRoot.Element("Game");
-                    var mgid = node.Attribute("MajorId");
-                    var nigd = node.Attribute("MinorId");
-                    profile.GameMajorId = Convert.ToInt32(mgid.Value);
-                    profile.GameMinorId = Convert.ToInt32(nigd.Value);
+                    var majorIdAttribute = node.Attribute("MajorId");
+                    var minorIdAttribute = node.Attribute("MinorId");
+                    profile.GameMajorId = Convert.ToInt32(majorIdAttribute.Value);
+                    profile.GameMinorId = Convert.ToInt32(minorIdAttribute.Value);
                 }
             }
         }

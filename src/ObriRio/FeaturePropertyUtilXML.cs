@@ -85,10 +85,9 @@ namespace ObriRio
         /// </summary>
         public bool FlagLedsSave(FlagLedsProfile FlagLedsProps)
         {
-            var xml = FlagLedsProps;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.FlagLedsToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.FlagLedsToJson(FlagLedsProps);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("FlagLed", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -107,85 +106,82 @@ namespace ObriRio
         /// </summary>
         public bool FlagLedsSaveBentley(FlagLedsProfile FlagLedProps)
         {
-            var xml = FlagLedProps;
-
             int temp;
             int temp2;
 
             // Every listed strip needs at least six colours, and every member on the path must be
             // non-null. Failures here happen outside the try, so they propagate instead of
             // returning false.
-            temp = xml.IsAbsInAction.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsAbsInAction.ColorStrip.Colors[3].ColorIndex;
-            // xml and FlagLedProps are the same object, so both values are read into temps before
-            // either is overwritten. Example: [3]=2 and [5]=7 become [3]=7 and [5]=2.
+            temp = FlagLedProps.IsAbsInAction.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsAbsInAction.ColorStrip.Colors[3].ColorIndex;
+            // Both values are read into temps before either is overwritten. Example: [3]=2 and
+            // [5]=7 become [3]=7 and [5]=2.
             FlagLedProps.IsAbsInAction.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsAbsInAction.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsDrsAllowed.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsDrsAllowed.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsDrsAllowed.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsDrsAllowed.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsDrsAllowed.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsDrsAllowed.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsDrsInAction.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsDrsInAction.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsDrsInAction.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsDrsInAction.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsDrsInAction.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsDrsInAction.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsFlagBlue.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsFlagBlue.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsFlagBlue.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsFlagBlue.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsFlagBlue.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsFlagBlue.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsFlagGreen.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsFlagGreen.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsFlagGreen.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsFlagGreen.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsFlagGreen.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsFlagGreen.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsFlagRed.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsFlagRed.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsFlagRed.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsFlagRed.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsFlagRed.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsFlagRed.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsFlagWhite.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsFlagWhite.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsFlagWhite.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsFlagWhite.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsFlagWhite.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsFlagWhite.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsFlagYellow.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsFlagYellow.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsFlagYellow.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsFlagYellow.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsFlagYellow.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsFlagYellow.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsInPit.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsInPit.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsInPit.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsInPit.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsInPit.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsInPit.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsPitLimiterOn.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsPitLimiterOn.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsPitLimiterOn.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsPitLimiterOn.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsPitLimiterOn.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsPitLimiterOn.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsTCInAction.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsTCInAction.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsTCInAction.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsTCInAction.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsTCInAction.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsTCInAction.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.WheelSpin.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.WheelSpin.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.WheelSpin.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.WheelSpin.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.WheelSpin.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.WheelSpin.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.WheelLock.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.WheelLock.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.WheelLock.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.WheelLock.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.WheelLock.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.WheelLock.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            var xmlr = FlagLedProps;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.FlagLedsToJson(xmlr);
+                var JSONStr = FeaturePropertyUtilJsonParser.FlagLedsToJson(FlagLedProps);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("FlagLed", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -199,10 +195,9 @@ namespace ObriRio
 
         public bool ButtonLedProfileSave(FPButtonLedProfile Profile)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.ButtonLedProfileToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.ButtonLedProfileToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("ButtonLedProfile", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -218,10 +213,9 @@ namespace ObriRio
         /// </summary>
         public bool ButtonLedProfileSave(FPButtonLedProfile Profile, string ButtonLedType)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.ButtonLedProfileToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.ButtonLedProfileToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("ButtonLedProfile", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -238,10 +232,9 @@ namespace ObriRio
         /// </summary>
         public bool ButtonLedProfileSaveVariant1(FPButtonLedProfileVariant1 Profile)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.ButtonLedProfileToJsonVariant1(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.ButtonLedProfileToJsonVariant1(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("ButtonLedProfile", JSONStr);
                 _XRoot.Add(xelement);
             }
@@ -254,10 +247,9 @@ namespace ObriRio
         }
         public bool TuningMenuSave(FeaturePropertyTuningMenu TuningMenuProfile)
         {
-            var xml = TuningMenuProfile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.TuningMenuProfileToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.TuningMenuProfileToJson(TuningMenuProfile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("TuningMenuProfile", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -291,10 +283,9 @@ namespace ObriRio
 
         public bool DisplayLedProfileSave(DisplayLedProfile Profile)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.DisplayLedProfileToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.DisplayLedProfileToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("DisplayLedProfile", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -308,10 +299,9 @@ namespace ObriRio
 
         public bool VibrationProfileSave(VibrationProfile Profile)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.VibrationProfileToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.VibrationProfileToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("VibrationProfile", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -325,10 +315,9 @@ namespace ObriRio
 
         public bool FFBProfileSave(FeaturePropertyDynamicFFB Profile)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.FFBProfileToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.FFBProfileToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("FFBProfile", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -348,10 +337,9 @@ namespace ObriRio
         }
         public bool ITMProfileSave(ITMProfile Profile)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.ITMProfileToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.ITMProfileToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("ITMPRofile", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -370,35 +358,34 @@ namespace ObriRio
         public bool ITMProfileSaveCustomGame(ITMProfile Profile)
         {
             // The caller's profile is changed in place before it is saved.
-            var xml = Profile;
-            xml.IsEnabled = false;
-            xml.BaseProfile.IsEnabled = false;
-            xml.BmeProfile.IsEnabled = false;
-            xml.BentleyProfile.IsEnabled = false;
-            xml.GtswxProfile.IsEnabled = false;
+            Profile.IsEnabled = false;
+            Profile.BaseProfile.IsEnabled = false;
+            Profile.BmeProfile.IsEnabled = false;
+            Profile.BentleyProfile.IsEnabled = false;
+            Profile.GtswxProfile.IsEnabled = false;
 
             // generate force registered custom profile on specified page with value 1
-            if (xml.BaseProfile.PageAnalysisIDX < 0)
+            if (Profile.BaseProfile.PageAnalysisIDX < 0)
             {
                 // Only a negative index is replaced. A value of 0 or more is kept as given.
-                xml.BaseProfile.PageAnalysisIDX = 1;
+                Profile.BaseProfile.PageAnalysisIDX = 1;
             }
             // reset other pages
-            xml.BaseProfile.PageIDX = -1;
-            xml.BaseProfile.PageFavIDX = -1;
-            xml.BmeProfile.PageIDX = -1;
-            xml.BmeProfile.PageFavIDX = -1;
+            Profile.BaseProfile.PageIDX = -1;
+            Profile.BaseProfile.PageFavIDX = -1;
+            Profile.BmeProfile.PageIDX = -1;
+            Profile.BmeProfile.PageFavIDX = -1;
             // BaseProfile is the only sub-profile forced to have an analysis page. The Bentley and
             // Gtswx analysis indexes are left as given.
-            xml.BmeProfile.PageAnalysisIDX = -1;
-            xml.BentleyProfile.PageIDX = -1;
-            xml.BentleyProfile.PageFavIDX = -1;
-            xml.GtswxProfile.PageIDX = -1;
-            xml.GtswxProfile.PageFavIDX = -1;
+            Profile.BmeProfile.PageAnalysisIDX = -1;
+            Profile.BentleyProfile.PageIDX = -1;
+            Profile.BentleyProfile.PageFavIDX = -1;
+            Profile.GtswxProfile.PageIDX = -1;
+            Profile.GtswxProfile.PageFavIDX = -1;
 
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.ITMProfileToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.ITMProfileToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("ITMPRofile", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -416,10 +403,9 @@ namespace ObriRio
         /// </summary>
         public bool RevLedSave(RevLedProfile Profile, string Name)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.RevLedsToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.RevLedsToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement(Name, JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -435,10 +421,9 @@ namespace ObriRio
         /// </summary>
         public bool FlagLedSave(FlagLedsProfile Profile, string Name)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.FlagLedsToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.FlagLedsToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement(Name, JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }

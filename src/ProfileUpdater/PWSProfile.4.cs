@@ -227,20 +227,19 @@ namespace ProfileUpdater
             {
                 XDocument doc = XDocument.Load(File);
                 var XPropertyFile = doc.Root;
-                var ProVersion = XPropertyFile;
                 // IsRecommended survives only when its value is exactly "True". Any other value or
                 // letter case is dropped along with the other attributes.
-                var Recommended = ProVersion.Attribute("IsRecommended");
+                var Recommended = XPropertyFile.Attribute("IsRecommended");
                 bool IsRecommended = false;
                 if (Recommended != null)
                 {
                     if (Recommended.Value == "True")
                         IsRecommended = true;
                 }
-                ProVersion.RemoveAttributes();
-                ProVersion.SetAttributeValue("Version", "3.3");
+                XPropertyFile.RemoveAttributes();
+                XPropertyFile.SetAttributeValue("Version", "3.3");
                 if (IsRecommended)
-                    ProVersion.SetAttributeValue("IsRecommended", "True");
+                    XPropertyFile.SetAttributeValue("IsRecommended", "True");
 
                 // Wheel and base are read from separate legacy nodes and saved under the new
                 // names. The legacy Behavior nodes stay in the file until UpdateFrom3_5To3_6
@@ -380,18 +379,17 @@ namespace ProfileUpdater
             {
                 XDocument doc = XDocument.Load(File);
                 var XPropertyFile = doc.Root;
-                var ProVersion = XPropertyFile;
-                var Recommended = ProVersion.Attribute("IsRecommended");
+                var Recommended = XPropertyFile.Attribute("IsRecommended");
                 bool IsRecommended = false;
                 if (Recommended != null)
                 {
                     if (Recommended.Value == "True")
                         IsRecommended = true;
                 }
-                ProVersion.RemoveAttributes();
-                ProVersion.SetAttributeValue("Version", "3.4");
+                XPropertyFile.RemoveAttributes();
+                XPropertyFile.SetAttributeValue("Version", "3.4");
                 if (IsRecommended)
-                    ProVersion.SetAttributeValue("IsRecommended", "True");
+                    XPropertyFile.SetAttributeValue("IsRecommended", "True");
 
                 // The legacy display block stays in the file after this save, until
                 // UpdateFrom3_5To3_6 removes BehaviorDisplayLed.
@@ -428,32 +426,31 @@ namespace ProfileUpdater
             {
                 XDocument doc = XDocument.Load(File);
                 var XPropertyFile = doc.Root;
-                var ProVersion = XPropertyFile;
-                var Recommended = ProVersion.Attribute("IsRecommended");
+                var Recommended = XPropertyFile.Attribute("IsRecommended");
                 bool IsRecommended = false;
                 if (Recommended != null)
                 {
                     if (Recommended.Value == "True")
                         IsRecommended = true;
                 }
-                ProVersion.RemoveAttributes();
-                ProVersion.SetAttributeValue("Version", "3.6");
+                XPropertyFile.RemoveAttributes();
+                XPropertyFile.SetAttributeValue("Version", "3.6");
                 if (IsRecommended)
-                    ProVersion.SetAttributeValue("IsRecommended", "True");
+                    XPropertyFile.SetAttributeValue("IsRecommended", "True");
                 // This removes the legacy nodes, including the Behavior nodes left behind by the
                 // 3.3 and 3.4 upgrades. Names a file does not contain are skipped.
-                RemoveNodeIfAvailable(ProVersion, "ThreeDigitLed");
-                RemoveNodeIfAvailable(ProVersion, "RevLed");
-                RemoveNodeIfAvailable(ProVersion, "RevLedRaw");
-                RemoveNodeIfAvailable(ProVersion, "RevLedBase");
-                RemoveNodeIfAvailable(ProVersion, "RevLedRawBase");
-                RemoveNodeIfAvailable(ProVersion, "LedFlags");
-                RemoveNodeIfAvailable(ProVersion, "ITM");
-                RemoveNodeIfAvailable(ProVersion, "ITM_BME");
-                RemoveNodeIfAvailable(ProVersion, "ITM_SW");
-                RemoveNodeIfAvailable(ProVersion, "BehaviorRevLedWheel");
-                RemoveNodeIfAvailable(ProVersion, "BehaviorRevLedBase");
-                RemoveNodeIfAvailable(ProVersion, "BehaviorDisplayLed");
+                RemoveNodeIfAvailable(XPropertyFile, "ThreeDigitLed");
+                RemoveNodeIfAvailable(XPropertyFile, "RevLed");
+                RemoveNodeIfAvailable(XPropertyFile, "RevLedRaw");
+                RemoveNodeIfAvailable(XPropertyFile, "RevLedBase");
+                RemoveNodeIfAvailable(XPropertyFile, "RevLedRawBase");
+                RemoveNodeIfAvailable(XPropertyFile, "LedFlags");
+                RemoveNodeIfAvailable(XPropertyFile, "ITM");
+                RemoveNodeIfAvailable(XPropertyFile, "ITM_BME");
+                RemoveNodeIfAvailable(XPropertyFile, "ITM_SW");
+                RemoveNodeIfAvailable(XPropertyFile, "BehaviorRevLedWheel");
+                RemoveNodeIfAvailable(XPropertyFile, "BehaviorRevLedBase");
+                RemoveNodeIfAvailable(XPropertyFile, "BehaviorDisplayLed");
                 doc.Save(File);
             }
             catch (Exception)
@@ -514,15 +511,14 @@ namespace ProfileUpdater
                 string NewVersion = "4.8";
                 XDocument doc = XDocument.Load(File);
                 var XPropertyFile = doc.Root;
-                var ProVersion = XPropertyFile;
                 // Every root attribute is dropped, including IsRecommended, and only Version is
                 // written back. The 4.x updates below do the same.
-                ProVersion.RemoveAttributes();
-                ProVersion.SetAttributeValue("Version", NewVersion);
+                XPropertyFile.RemoveAttributes();
+                XPropertyFile.SetAttributeValue("Version", NewVersion);
 
 
                 var ButtonLeds =
-                   PCBehaviorXMLUtility.GetJsonElement(ProVersion, "ButtonLedProfile");
+                   PCBehaviorXMLUtility.GetJsonElement(XPropertyFile, "ButtonLedProfile");
                 var Profile = FeaturePropertyUtilJsonParser.ButtonLedFromJson(ButtonLeds);
                 // When the button LED profile is missing or cannot be parsed, only the version
                 // attribute changes before the save.
@@ -530,7 +526,7 @@ namespace ProfileUpdater
                 {
                     // The old ButtonLedProfile element is taken out before the profile is saved
                     // again under the same name. This way the save starts from a root without it.
-                    var Node = LegacyPropertyXMLHelper.GetNode(LegacyPropertyXMLHelper.Childrens2Dict(ProVersion),
+                    var Node = LegacyPropertyXMLHelper.GetNode(LegacyPropertyXMLHelper.Childrens2Dict(XPropertyFile),
                                                          "ButtonLedProfile");
                     if (Node != null)
                     {
@@ -579,7 +575,7 @@ namespace ProfileUpdater
                     var ProfileIn = new FPButtonLedProfile();
                     ProfileIn = Profile;
                     var Utilsxml = new FeaturePropertyUtilXML();
-                    Utilsxml.SetXMLRoot(ProVersion);
+                    Utilsxml.SetXMLRoot(XPropertyFile);
                     Utilsxml.ButtonLedProfileSave(ProfileIn);
                 }
                 doc.Save(File);
@@ -624,12 +620,11 @@ namespace ProfileUpdater
                 string NewVersion = "4.7";
                 XDocument doc = XDocument.Load(File);
                 var XPropertyFile = doc.Root;
-                var ProVersion = XPropertyFile;                
-                ProVersion.RemoveAttributes();                
-                ProVersion.SetAttributeValue("Version", NewVersion);
+                XPropertyFile.RemoveAttributes();                
+                XPropertyFile.SetAttributeValue("Version", NewVersion);
 
                 var ITM =
-                    PCBehaviorXMLUtility.GetJsonElement(ProVersion, "ITMPRofile");
+                    PCBehaviorXMLUtility.GetJsonElement(XPropertyFile, "ITMPRofile");
                 var ITMps = FeaturePropertyUtilJsonParser.ITMProfileFromJSON(ITM);
                 // Only custom games are changed. For other games the ITM settings stay as stored,
                 // and only the version changes.
@@ -637,14 +632,14 @@ namespace ProfileUpdater
                 {
                     if (IsCustomGame == true)
                     {
-                        var Node = LegacyPropertyXMLHelper.GetNode(LegacyPropertyXMLHelper.Childrens2Dict(ProVersion),
+                        var Node = LegacyPropertyXMLHelper.GetNode(LegacyPropertyXMLHelper.Childrens2Dict(XPropertyFile),
                                                              "ITMPRofile");
                         if (Node != null)
                         {
                             Node.Remove();
                         }
                         var Utilsxml = new FeaturePropertyUtilXML();
-                        Utilsxml.SetXMLRoot(ProVersion);
+                        Utilsxml.SetXMLRoot(XPropertyFile);
                         ITMps.IsEnabled = false;
                         ITMps.IsEnabled = false;
                         ITMps.BaseProfile.IsEnabled = false;
@@ -691,27 +686,26 @@ namespace ProfileUpdater
                 string NewVersion = "4.6";
                 XDocument doc = XDocument.Load(File);
                 var XPropertyFile = doc.Root;
-                var ProVersion = XPropertyFile;
-                ProVersion.RemoveAttributes();
-                ProVersion.SetAttributeValue("Version", NewVersion);
+                XPropertyFile.RemoveAttributes();
+                XPropertyFile.SetAttributeValue("Version", NewVersion);
 
                 var RevWheel =
-                    PCBehaviorXMLUtility.GetJsonElement(ProVersion, "RevLedProfileWheel");
+                    PCBehaviorXMLUtility.GetJsonElement(XPropertyFile, "RevLedProfileWheel");
                 var FlagLed =
-                    PCBehaviorXMLUtility.GetJsonElement(ProVersion, "FlagLed");
+                    PCBehaviorXMLUtility.GetJsonElement(XPropertyFile, "FlagLed");
                 var RevWheelPs = FeaturePropertyUtilJsonParser.RevLedProfileFromJson(RevWheel);
                 var FlagLedPs = FeaturePropertyUtilJsonParser.FlagLedsFromJson(FlagLed);
 
                 if (RevWheelPs != null)
                 {
-                    var Node = LegacyPropertyXMLHelper.GetNode(LegacyPropertyXMLHelper.Childrens2Dict(ProVersion),
+                    var Node = LegacyPropertyXMLHelper.GetNode(LegacyPropertyXMLHelper.Childrens2Dict(XPropertyFile),
                                                             "RevLedProfileWheel");
                     if (Node != null)
                     {
                         Node.Remove();
                     }
                     var Utilsxml = new FeaturePropertyUtilXML();
-                    Utilsxml.SetXMLRoot(ProVersion);
+                    Utilsxml.SetXMLRoot(XPropertyFile);
                     // The old brightness is not rescaled into the new range. It is overwritten
                     // with 100.
                     RevWheelPs.Brightness = 100;
@@ -719,14 +713,14 @@ namespace ProfileUpdater
                 }
                 if (FlagLedPs != null)
                 {
-                    var Node = LegacyPropertyXMLHelper.GetNode(LegacyPropertyXMLHelper.Childrens2Dict(ProVersion),
+                    var Node = LegacyPropertyXMLHelper.GetNode(LegacyPropertyXMLHelper.Childrens2Dict(XPropertyFile),
                                                             "FlagLed");
                     if (Node != null)
                     {
                         Node.Remove();
                     }
                     var Utilsxml = new FeaturePropertyUtilXML();
-                    Utilsxml.SetXMLRoot(ProVersion);
+                    Utilsxml.SetXMLRoot(XPropertyFile);
                     // As with the rev LEDs, any stored flag brightness is replaced by 100 rather
                     // than converted.
                     FlagLedPs.Brightness = 100;
@@ -755,16 +749,15 @@ namespace ProfileUpdater
                 string NewVersion = "4.5";
                 XDocument doc = XDocument.Load(File);
                 var XPropertyFile = doc.Root;
-                var ProVersion = XPropertyFile;
-                ProVersion.RemoveAttributes();
-                ProVersion.SetAttributeValue("Version", NewVersion);
+                XPropertyFile.RemoveAttributes();
+                XPropertyFile.SetAttributeValue("Version", NewVersion);
 
                 var DisplayJson =
-                    PCBehaviorXMLUtility.GetJsonElement(ProVersion, "DisplayLedProfile");
+                    PCBehaviorXMLUtility.GetJsonElement(XPropertyFile, "DisplayLedProfile");
                 var RevBase =
-                     PCBehaviorXMLUtility.GetJsonElement(ProVersion, "RevLedProfileBase");
+                     PCBehaviorXMLUtility.GetJsonElement(XPropertyFile, "RevLedProfileBase");
                 var RevWheel =
-                    PCBehaviorXMLUtility.GetJsonElement(ProVersion, "RevLedProfileWheel");
+                    PCBehaviorXMLUtility.GetJsonElement(XPropertyFile, "RevLedProfileWheel");
                 var RevBasePs = FeaturePropertyUtilJsonParser.RevLedProfileFromJson(RevBase);
                 var RevWheelPs = FeaturePropertyUtilJsonParser.RevLedProfileFromJson(RevWheel);
                 var DisplaPs = FeaturePropertyUtilJsonParser.DisplayLedProfileFromJson(DisplayJson);
@@ -772,7 +765,7 @@ namespace ProfileUpdater
 
                 if (DisplaPs != null)
                 {
-                    var Node = LegacyPropertyXMLHelper.GetNode(LegacyPropertyXMLHelper.Childrens2Dict(ProVersion),
+                    var Node = LegacyPropertyXMLHelper.GetNode(LegacyPropertyXMLHelper.Childrens2Dict(XPropertyFile),
                                                             "DisplayLedProfile");
                     if(Node != null)
                     {
@@ -790,14 +783,14 @@ namespace ProfileUpdater
                         DisplaPs.IsSupported = true;
                     }
                     var Utilsxml = new FeaturePropertyUtilXML();
-                    Utilsxml.SetXMLRoot(ProVersion);
+                    Utilsxml.SetXMLRoot(XPropertyFile);
                     Utilsxml.DisplayLedProfileSave(DisplaPs);
                 }
 
 
                 if (RevWheelPs != null)
                 {
-                    var Node = LegacyPropertyXMLHelper.GetNode(LegacyPropertyXMLHelper.Childrens2Dict(ProVersion),
+                    var Node = LegacyPropertyXMLHelper.GetNode(LegacyPropertyXMLHelper.Childrens2Dict(XPropertyFile),
                                                             "RevLedProfileWheel");
                     if (Node != null)
                     {
@@ -816,13 +809,13 @@ namespace ProfileUpdater
                         RevWheelPs.IsSupported = true;
                     }
                     var Utilsxml = new FeaturePropertyUtilXML();
-                    Utilsxml.SetXMLRoot(ProVersion);
+                    Utilsxml.SetXMLRoot(XPropertyFile);
                     Utilsxml.RevLedSave(RevWheelPs, "RevLedProfileWheel");
                 }
 
                 if (RevBasePs != null)
                 {
-                    var Node = LegacyPropertyXMLHelper.GetNode(LegacyPropertyXMLHelper.Childrens2Dict(ProVersion),
+                    var Node = LegacyPropertyXMLHelper.GetNode(LegacyPropertyXMLHelper.Childrens2Dict(XPropertyFile),
                                                             "RevLedProfileBase");
                     if (Node != null)
                     {
@@ -838,7 +831,7 @@ namespace ProfileUpdater
                         RevBasePs.IsSupported = true;
                     }
                     var Utilsxml = new FeaturePropertyUtilXML();
-                    Utilsxml.SetXMLRoot(ProVersion);
+                    Utilsxml.SetXMLRoot(XPropertyFile);
                     Utilsxml.RevLedSave(RevBasePs, "RevLedProfileBase");
                 }
 
@@ -865,16 +858,15 @@ namespace ProfileUpdater
                 string NewVersion = "4.4";
                 XDocument doc = XDocument.Load(File);
                 var XPropertyFile = doc.Root;
-                var ProVersion = XPropertyFile;
-                ProVersion.RemoveAttributes();
-                ProVersion.SetAttributeValue("Version", NewVersion);
+                XPropertyFile.RemoveAttributes();
+                XPropertyFile.SetAttributeValue("Version", NewVersion);
 
                 var ITM =
-                    PCBehaviorXMLUtility.GetJsonElement(ProVersion, "ITMPRofile");
+                    PCBehaviorXMLUtility.GetJsonElement(XPropertyFile, "ITMPRofile");
                 var ITMPs = FeaturePropertyUtilJsonParser.ItmFromJson(ITM);
                 if (ITMPs != null)
                 {
-                    var Node = LegacyPropertyXMLHelper.GetNode(LegacyPropertyXMLHelper.Childrens2Dict(ProVersion),
+                    var Node = LegacyPropertyXMLHelper.GetNode(LegacyPropertyXMLHelper.Childrens2Dict(XPropertyFile),
                                                              "ITMPRofile");
                     if (Node != null)
                     {
@@ -886,7 +878,7 @@ namespace ProfileUpdater
                     ITMPs.GtswxProfile = ITMPs.BmeProfile;
                     ITMPs.BentleyProfile = ITMPs.BmeProfile;
                     var Utilsxml = new FeaturePropertyUtilXML();
-                    Utilsxml.SetXMLRoot(ProVersion);
+                    Utilsxml.SetXMLRoot(XPropertyFile);
                     Utilsxml.ITMProfileSave(ITMPs);
                 }
                 doc.Save(File);

@@ -52,31 +52,30 @@ namespace ObriRio
                     // MinorId attributes. Otherwise this throws, and the load methods do not catch
                     // it.
                     var node = _XRoot.Element("Game");
-                    var mgid = node.Attribute("MajorId");
-                    var nigd = node.Attribute("MinorId");
-                    profile.GameMajorId = Convert.ToInt32(mgid.Value);
-                    profile.GameMinorId = Convert.ToInt32(nigd.Value);
+                    var majorIdAttribute = node.Attribute("MajorId");
+                    var minorIdAttribute = node.Attribute("MinorId");
+                    profile.GameMajorId = Convert.ToInt32(majorIdAttribute.Value);
+                    profile.GameMinorId = Convert.ToInt32(minorIdAttribute.Value);
                 }
             }
         }
         public FlagLedsProfile FlagLedsLoad()
         {
             // A missing FlagLed element passes an empty string to the parser.
-            var PovoFromJson = FeaturePropertyUtilJsonParser.FlagLedsFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "FlagLed"));
-            GetGameIdFromXml(PovoFromJson);
-            return PovoFromJson;
+            var Profile = FeaturePropertyUtilJsonParser.FlagLedsFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "FlagLed"));
+            GetGameIdFromXml(Profile);
+            return Profile;
         }
         public FPButtonLedProfile ButtonLedProfileLoad()
         {
-            var PovoFromJson = FeaturePropertyUtilJsonParser.ButtonLedFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "ButtonLedProfile"));
-            GetGameIdFromXml(PovoFromJson);
-            return PovoFromJson;
+            var Profile = FeaturePropertyUtilJsonParser.ButtonLedFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "ButtonLedProfile"));
+            GetGameIdFromXml(Profile);
+            return Profile;
         }
         public FeaturePropertyTuningMenu TuningMenuLoad()
         {
             // Unlike most other loads, the game ids are not filled in here.
-            var PovoFromJson = FeaturePropertyUtilJsonParser.TuningMenuProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "TuningMenuProfile"));
-            return PovoFromJson;
+            return FeaturePropertyUtilJsonParser.TuningMenuProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "TuningMenuProfile"));
         }
 
         /// <summary>
@@ -86,10 +85,9 @@ namespace ObriRio
         /// </summary>
         public bool FlagLedsSave(FlagLedsProfile FlagLedsProps)
         {
-            var xml = FlagLedsProps;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.FlagLedsToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.FlagLedsToJson(FlagLedsProps);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("FlagLed", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -108,85 +106,82 @@ namespace ObriRio
         /// </summary>
         public bool FlagLedsSaveBentley(FlagLedsProfile FlagLedProps)
         {
-            var xml = FlagLedProps;
-
             int temp;
             int temp2;
 
             // Every listed strip needs at least six colours, and every member on the path must be
             // non-null. Failures here happen outside the try, so they propagate instead of
             // returning false.
-            temp = xml.IsAbsInAction.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsAbsInAction.ColorStrip.Colors[3].ColorIndex;
-            // xml and FlagLedProps are the same object, so both values are read into temps before
-            // either is overwritten. Example: [3]=2 and [5]=7 become [3]=7 and [5]=2.
+            temp = FlagLedProps.IsAbsInAction.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsAbsInAction.ColorStrip.Colors[3].ColorIndex;
+            // Both values are read into temps before either is overwritten. Example: [3]=2 and
+            // [5]=7 become [3]=7 and [5]=2.
             FlagLedProps.IsAbsInAction.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsAbsInAction.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsDrsAllowed.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsDrsAllowed.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsDrsAllowed.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsDrsAllowed.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsDrsAllowed.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsDrsAllowed.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsDrsInAction.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsDrsInAction.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsDrsInAction.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsDrsInAction.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsDrsInAction.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsDrsInAction.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsFlagBlue.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsFlagBlue.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsFlagBlue.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsFlagBlue.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsFlagBlue.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsFlagBlue.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsFlagGreen.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsFlagGreen.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsFlagGreen.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsFlagGreen.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsFlagGreen.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsFlagGreen.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsFlagRed.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsFlagRed.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsFlagRed.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsFlagRed.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsFlagRed.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsFlagRed.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsFlagWhite.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsFlagWhite.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsFlagWhite.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsFlagWhite.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsFlagWhite.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsFlagWhite.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsFlagYellow.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsFlagYellow.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsFlagYellow.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsFlagYellow.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsFlagYellow.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsFlagYellow.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsInPit.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsInPit.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsInPit.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsInPit.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsInPit.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsInPit.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsPitLimiterOn.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsPitLimiterOn.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsPitLimiterOn.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsPitLimiterOn.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsPitLimiterOn.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsPitLimiterOn.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.IsTCInAction.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.IsTCInAction.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.IsTCInAction.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.IsTCInAction.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.IsTCInAction.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.IsTCInAction.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.WheelSpin.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.WheelSpin.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.WheelSpin.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.WheelSpin.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.WheelSpin.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.WheelSpin.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            temp = xml.WheelLock.ColorStrip.Colors[5].ColorIndex;
-            temp2 = xml.WheelLock.ColorStrip.Colors[3].ColorIndex;
+            temp = FlagLedProps.WheelLock.ColorStrip.Colors[5].ColorIndex;
+            temp2 = FlagLedProps.WheelLock.ColorStrip.Colors[3].ColorIndex;
             FlagLedProps.WheelLock.ColorStrip.Colors[3].ColorIndex = temp;
             FlagLedProps.WheelLock.ColorStrip.Colors[5].ColorIndex = temp2;
 
-            var xmlr = FlagLedProps;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.FlagLedsToJson(xmlr);
+                var JSONStr = FeaturePropertyUtilJsonParser.FlagLedsToJson(FlagLedProps);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("FlagLed", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -200,10 +195,9 @@ namespace ObriRio
 
         public bool ButtonLedProfileSave(FPButtonLedProfile Profile)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.ButtonLedProfileToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.ButtonLedProfileToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("ButtonLedProfile", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -219,10 +213,9 @@ namespace ObriRio
         /// </summary>
         public bool ButtonLedProfileSave(FPButtonLedProfile Profile, string ButtonLedType)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.ButtonLedProfileToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.ButtonLedProfileToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("ButtonLedProfile", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -239,10 +232,9 @@ namespace ObriRio
         /// </summary>
         public bool ButtonLedProfileSaveVariant1(FPButtonLedProfileVariant1 Profile)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.ButtonLedProfileToJsonVariant1(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.ButtonLedProfileToJsonVariant1(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("ButtonLedProfile", JSONStr);
                 _XRoot.Add(xelement);
             }
@@ -255,10 +247,9 @@ namespace ObriRio
         }
         public bool TuningMenuSave(FeaturePropertyTuningMenu TuningMenuProfile)
         {
-            var xml = TuningMenuProfile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.TuningMenuProfileToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.TuningMenuProfileToJson(TuningMenuProfile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("TuningMenuProfile", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -272,30 +263,29 @@ namespace ObriRio
 
         public DisplayLedProfile DisplayLedProfileLoad()
         {
-            var povoFromJson = FeaturePropertyUtilJsonParser.DisplayLedProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "DisplayLedProfile"));
-            GetGameIdFromXml(povoFromJson);
-            return povoFromJson;
+            var profile = FeaturePropertyUtilJsonParser.DisplayLedProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "DisplayLedProfile"));
+            GetGameIdFromXml(profile);
+            return profile;
         }
         public VibrationProfile VibrationProfileLoad()
         {
-            var povoFromJson = FeaturePropertyUtilJsonParser.VibrationProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "VibrationProfile"));
-            GetGameIdFromXml(povoFromJson);
-            return povoFromJson;
+            var profile = FeaturePropertyUtilJsonParser.VibrationProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "VibrationProfile"));
+            GetGameIdFromXml(profile);
+            return profile;
         }
         public FeaturePropertyDynamicFFB FFBProfileLoad()
         {
-            var povoFromJson = FeaturePropertyUtilJsonParser.FFBProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "FFBProfile"));
-            GetGameIdFromXml(povoFromJson);
-            return povoFromJson;
+            var profile = FeaturePropertyUtilJsonParser.FFBProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "FFBProfile"));
+            GetGameIdFromXml(profile);
+            return profile;
         }
 
 
         public bool DisplayLedProfileSave(DisplayLedProfile Profile)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.DisplayLedProfileToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.DisplayLedProfileToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("DisplayLedProfile", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -309,10 +299,9 @@ namespace ObriRio
 
         public bool VibrationProfileSave(VibrationProfile Profile)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.VibrationProfileToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.VibrationProfileToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("VibrationProfile", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -326,10 +315,9 @@ namespace ObriRio
 
         public bool FFBProfileSave(FeaturePropertyDynamicFFB Profile)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.FFBProfileToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.FFBProfileToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("FFBProfile", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -345,16 +333,13 @@ namespace ObriRio
         {
             // This element name must match the spelling ITMProfileSave uses exactly, since XML
             // names are case-sensitive. Game ids are not filled in for this profile.
-            var PovoFromJson = FeaturePropertyUtilJsonParser.ITMProfileFromJSON(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "ITMPRofile"));
-
-            return PovoFromJson;
+            return FeaturePropertyUtilJsonParser.ITMProfileFromJSON(PCBehaviorXMLUtility.GetJsonElement(_XRoot, "ITMPRofile"));
         }
         public bool ITMProfileSave(ITMProfile Profile)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.ITMProfileToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.ITMProfileToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("ITMPRofile", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -373,35 +358,34 @@ namespace ObriRio
         public bool ITMProfileSaveCustomGame(ITMProfile Profile)
         {
             // The caller's profile is changed in place before it is saved.
-            var xml = Profile;
-            xml.IsEnabled = false;
-            xml.BaseProfile.IsEnabled = false;
-            xml.BmeProfile.IsEnabled = false;
-            xml.BentleyProfile.IsEnabled = false;
-            xml.GtswxProfile.IsEnabled = false;
+            Profile.IsEnabled = false;
+            Profile.BaseProfile.IsEnabled = false;
+            Profile.BmeProfile.IsEnabled = false;
+            Profile.BentleyProfile.IsEnabled = false;
+            Profile.GtswxProfile.IsEnabled = false;
 
             // generate force registered custom profile on specified page with value 1
-            if (xml.BaseProfile.PageAnalysisIDX < 0)
+            if (Profile.BaseProfile.PageAnalysisIDX < 0)
             {
                 // Only a negative index is replaced. A value of 0 or more is kept as given.
-                xml.BaseProfile.PageAnalysisIDX = 1;
+                Profile.BaseProfile.PageAnalysisIDX = 1;
             }
             // reset other pages
-            xml.BaseProfile.PageIDX = -1;
-            xml.BaseProfile.PageFavIDX = -1;
-            xml.BmeProfile.PageIDX = -1;
-            xml.BmeProfile.PageFavIDX = -1;
+            Profile.BaseProfile.PageIDX = -1;
+            Profile.BaseProfile.PageFavIDX = -1;
+            Profile.BmeProfile.PageIDX = -1;
+            Profile.BmeProfile.PageFavIDX = -1;
             // BaseProfile is the only sub-profile forced to have an analysis page. The Bentley and
             // Gtswx analysis indexes are left as given.
-            xml.BmeProfile.PageAnalysisIDX = -1;
-            xml.BentleyProfile.PageIDX = -1;
-            xml.BentleyProfile.PageFavIDX = -1;
-            xml.GtswxProfile.PageIDX = -1;
-            xml.GtswxProfile.PageFavIDX = -1;
+            Profile.BmeProfile.PageAnalysisIDX = -1;
+            Profile.BentleyProfile.PageIDX = -1;
+            Profile.BentleyProfile.PageFavIDX = -1;
+            Profile.GtswxProfile.PageIDX = -1;
+            Profile.GtswxProfile.PageFavIDX = -1;
 
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.ITMProfileToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.ITMProfileToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement("ITMPRofile", JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -419,10 +403,9 @@ namespace ObriRio
         /// </summary>
         public bool RevLedSave(RevLedProfile Profile, string Name)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.RevLedsToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.RevLedsToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement(Name, JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -438,10 +421,9 @@ namespace ObriRio
         /// </summary>
         public bool FlagLedSave(FlagLedsProfile Profile, string Name)
         {
-            var xml = Profile;
             try
             {
-                var JSONStr = FeaturePropertyUtilJsonParser.FlagLedsToJson(xml);
+                var JSONStr = FeaturePropertyUtilJsonParser.FlagLedsToJson(Profile);
                 XElement xelement = PCBehaviorXMLUtility.GetXElement(Name, JSONStr);
                 _XRoot.Add(new object[] { xelement });
             }
@@ -458,9 +440,9 @@ namespace ObriRio
         /// </summary>
         public RevLedProfile RevLedProfileLoad(string name)
         {
-            var PovoFromJson = FeaturePropertyUtilJsonParser.RevLedProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, name));
-            GetGameIdFromXml(PovoFromJson);
-            return PovoFromJson;
+            var Profile = FeaturePropertyUtilJsonParser.RevLedProfileFromJson(PCBehaviorXMLUtility.GetJsonElement(_XRoot, name));
+            GetGameIdFromXml(Profile);
+            return Profile;
         }
     }
 }

@@ -130,7 +130,7 @@ namespace FeatureControl
             Result = GetPrioCommand(Result, GetPositionCmd(Profile, TelemetryObj), ref ConstantCmd);
             Result = GetPrioCommand(Result, GetSectorCmd(Profile, TelemetryObj), ref ConstantCmd);
             Result = GetPrioCommand(Result, GetErsCmd(Profile, TelemetryObj), ref ConstantCmd);
-            Result = GetPrioCommand(Result, GetBriakBiasCmd(Profile, TelemetryObj), ref ConstantCmd);
+            Result = GetPrioCommand(Result, GetBrakeBiasCmd(Profile, TelemetryObj), ref ConstantCmd);
             return Result;
         }
 
@@ -300,8 +300,8 @@ namespace FeatureControl
             {
                 // Only the second character of sGear is shown, so sGear needs at least two
                 // characters here.
-                var RedtikcGear = new ThreeDigitCommando(" " + sGear[1] + " ", false, 1250, Profile.Gear.Prio);
-                var OnRedtik = new ThreeDigitCommando("[" + sGear[1] + "]", false, 1250, Profile.Gear.Prio);
+                var GearCmd = new ThreeDigitCommando(" " + sGear[1] + " ", false, 1250, Profile.Gear.Prio);
+                var BracketedGearCmd = new ThreeDigitCommando("[" + sGear[1] + "]", false, 1250, Profile.Gear.Prio);
                 // Brackets appear above the flash threshold. In raw mode it is FlashRaw; otherwise
                 // it is a percentage of MaxRPM, e.g. 95 % of 8000 gives 7600. Without MaxRPM the
                 // threshold is 0.
@@ -309,17 +309,17 @@ namespace FeatureControl
                 {
                     if (RPM > ShiftBracketsItem.FlashRaw)
                     {
-                        return OnRedtik;
+                        return BracketedGearCmd;
                     }
                 }
                 else
                 {
                     if (RPM > ((ShiftBracketsItem.FlashPercentage * MaxRPM) / 100))
                     {
-                        return OnRedtik;
+                        return BracketedGearCmd;
                     }
                 }
-                return RedtikcGear;
+                return GearCmd;
             }
             return new ThreeDigitCommando();
         }
@@ -449,9 +449,9 @@ namespace FeatureControl
             return new ThreeDigitCommando();
         }
 
-        public ThreeDigitCommando GetBriakBiasCmd(DisplayLedProfile Profile, GTDataInfo Telemetry)
+        public ThreeDigitCommando GetBrakeBiasCmd(DisplayLedProfile Profile, GTDataInfo Telemetry)
         {
-            var BriakBias = Telemetry.HasBrakeBias ? (int)Telemetry.BrakeBias : 0;
+            var BrakeBias = Telemetry.HasBrakeBias ? (int)Telemetry.BrakeBias : 0;
             if (Telemetry.HasBrakeBias == false)
             {
                 return new ThreeDigitCommando();
@@ -459,7 +459,7 @@ namespace FeatureControl
             var IsConstantBrakeBias = IsConstant(Profile.iBrakeBias);
             if (IsConstantBrakeBias || Telemetry.HasBrakeBiasChanged)
             {
-                return new ThreeDigitCommando('B', BriakBias.ToString(), false, 1500, Profile.iBrakeBias.Prio);
+                return new ThreeDigitCommando('B', BrakeBias.ToString(), false, 1500, Profile.iBrakeBias.Prio);
             }
             return new ThreeDigitCommando();
         }

@@ -1024,12 +1024,10 @@ namespace ObriRio
             {
                 // Read back after confirmation, because the dialog may have changed the values set
                 // above.
-                var carIdg = PCUserControlDialogAddCustomCar.Instance.CarId;
-                var carIdgf = PCUserControlDialogAddCustomCar.Instance.CarIdFiltered;
-                var carNameg = PCUserControlDialogAddCustomCar.Instance.CarName;
+                var carIdFiltered = PCUserControlDialogAddCustomCar.Instance.CarIdFiltered;
+                var carName = PCUserControlDialogAddCustomCar.Instance.CarName;
 
-                var carItem = new PCUiUserControlTabSaveLoad.CarListItem();
-                carItem = new PCUiUserControlTabSaveLoad.CarListItem(carIdgf, carNameg, false, false);
+                var carItem = new PCUiUserControlTabSaveLoad.CarListItem(carIdFiltered, carName, false, false);
                 newcarListCustom.Add(carItem);
 
                 String fileName = "";

@@ -351,49 +351,49 @@ namespace ObriRio
                 }
                 i++;
 
-                string ttt = "";
+                string GameStateText = "";
                 if (GameListItemTemp.GameListItemIsEnabled)
                 {
-                    ttt += " | Enabled";
+                    GameStateText += " | Enabled";
                 }
                 else
                 {
-                    ttt += " | Disabled";
+                    GameStateText += " | Disabled";
                 }
                 if (GameListItemTemp.IsFavorite)
                 {
-                    ttt += " | Favorite";
+                    GameStateText += " | Favorite";
                 }
                 if (Visibility.Collapsed == GameListItemTemp.GameListItemIsHidden)
                 {
-                    ttt += " | Hidden";
+                    GameStateText += " | Hidden";
                 }
 
                 if (GameListItemTemp.GameListItemIsExeLaunch)
                 {
-                    ttt += " | Launch via Exe";
+                    GameStateText += " | Launch via Exe";
                 }
                 else
                 {
-                    ttt += " | Launch via Steam";
+                    GameStateText += " | Launch via Steam";
                 }
 
                 if (GameListItemTemp.GameListItemIsSteamInstalled)
                 {
-                    ttt += " | Steam ok";
+                    GameStateText += " | Steam ok";
                 }
                 else
                 {
-                    ttt += " | Steam not ok";
+                    GameStateText += " | Steam not ok";
                 }
 
 
                 if (!GameListItemTemp.GameListItemSupported)
                 {
-                    ttt += " | Not Supported";
+                    GameStateText += " | Not Supported";
                 }
                 LOGGER.Trace(LOG_LEVEL.UI_LISTBOX_GAMES, "PCUiUserControlListboxGames::GameListBuild | " +
-                    GameListItemTemp.GameListItemTitle + ttt);
+                    GameListItemTemp.GameListItemTitle + GameStateText);
             }
 
             GameItemFavoriteAdd.GameListItemIsHidden = IsFavoriteGameHidden == true ? Visibility.Visible : Visibility.Collapsed;
@@ -957,7 +957,7 @@ namespace ObriRio
             XElement CustomGameConfig = new XElement("Game",
                 new XAttribute("majorId", MajorId),
                 new XAttribute("minorId", MinorId),
-                new XAttribute("isSupported", true));
+                new XAttribute("isSupported", (bool)true));
             CustomGameConfig.Add(new XElement("title", AddedGameTitle));
             CustomGameConfig.Add(new XElement("img", AddedGameImagePath));
             foreach (var ExePath in AddedExeDetectionList)

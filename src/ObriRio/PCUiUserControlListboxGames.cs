@@ -870,7 +870,7 @@ namespace ObriRio
             XElement CustomGameConfig = new XElement("Game",
                 new XAttribute("majorId", (1000 + GameCustomCount)),
                 new XAttribute("minorId", 1000),
-                new XAttribute("isSupported", (bool)true));
+                new XAttribute("isSupported", true));
             CustomGameConfig.Add(new XElement("title", AddedGameTitle));
             CustomGameConfig.Add(new XElement("img", AddedGameImagePath));
             foreach (var ExePath in AddedExeDetectionList)
@@ -957,7 +957,7 @@ namespace ObriRio
             XElement CustomGameConfig = new XElement("Game",
                 new XAttribute("majorId", MajorId),
                 new XAttribute("minorId", MinorId),
-                new XAttribute("isSupported", (bool)true));
+                new XAttribute("isSupported", true));
             CustomGameConfig.Add(new XElement("title", AddedGameTitle));
             CustomGameConfig.Add(new XElement("img", AddedGameImagePath));
             foreach (var ExePath in AddedExeDetectionList)

@@ -300,7 +300,7 @@ namespace ObriRio
                 double OMGS_FR  = (float)GTData.WheelAngularSpeedFrontRight;
                 double OMGS_RL  = (float)GTData.WheelAngularSpeedRearLeft;
                 double OMGS_RR  = (float)GTData.WheelAngularSpeedRearRight;
-                float WHDI      = GTData.SpeedInKMH;
+                float SpeedKmh  = GTData.SpeedInKMH;
                 float THS_SLIP  = GTData.WheelSpinThreshold;
 
                 // Rounding to 2 decimals and taking the magnitude makes reverse rotation compare
@@ -310,16 +310,16 @@ namespace ObriRio
                 OMGS_RL = Math.Abs(Math.Round(OMGS_RL, 2));
                 OMGS_RR = Math.Abs(Math.Round(OMGS_RR, 2));
 
-                /// speed>5km/h  == WHDI
-                if (OMGS_FL - WHDI > THS_SLIP ||
-                    OMGS_FR - WHDI > THS_SLIP ||
-                    OMGS_RL - WHDI > THS_SLIP ||
-                    OMGS_RR - WHDI > THS_SLIP 
+                /// speed>5km/h  == SpeedKmh
+                if (OMGS_FL - SpeedKmh > THS_SLIP ||
+                    OMGS_FR - SpeedKmh > THS_SLIP ||
+                    OMGS_RL - SpeedKmh > THS_SLIP ||
+                    OMGS_RR - SpeedKmh > THS_SLIP 
                     )
                 {
                     // A difference only counts above 5 km/h. Example: speed 50, threshold 10 and a
                     // wheel value of 60.5 give 10.5 > 10, which is spin.
-                    if (WHDI > 5)
+                    if (SpeedKmh > 5)
                     {
                         return true;
                     }

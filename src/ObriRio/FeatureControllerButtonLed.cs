@@ -59,7 +59,6 @@ namespace ObriRio
 
 
             var MyProfile = _ButtonLedProfile;
-            var TelemetryData = MyGTData;
             List<FPButtonLedColor> Color = new List<FPButtonLedColor>();
             // Each step overwrites the one before: constant colour, then low, medium and high
             // priority telemetry, then RPM. An active RPM colour therefore wins. The list keeps
@@ -67,16 +66,16 @@ namespace ObriRio
             foreach (FPButtonLed ProfileButton in MyProfile.GetCurrentButtonLeds())
             {
                 FPButtonLedColor ButtonColor = PrivateGetConstColor(ProfileButton);
-                SetTelemetryColor(ProfileButton.Telemetry.LowPrio, ref ButtonColor, TelemetryData);
-                SetTelemetryColor(ProfileButton.Telemetry.MedPrio, ref ButtonColor, TelemetryData);
-                SetTelemetryColor(ProfileButton.Telemetry.HighPrio, ref ButtonColor, TelemetryData);
+                SetTelemetryColor(ProfileButton.Telemetry.LowPrio, ref ButtonColor, MyGTData);
+                SetTelemetryColor(ProfileButton.Telemetry.MedPrio, ref ButtonColor, MyGTData);
+                SetTelemetryColor(ProfileButton.Telemetry.HighPrio, ref ButtonColor, MyGTData);
                 if (MyProfile.RawModeEnabled)
                 {
-                    SetRPMRawColor(ProfileButton, ref ButtonColor, TelemetryData);
+                    SetRPMRawColor(ProfileButton, ref ButtonColor, MyGTData);
                 }
                 else
                 {
-                    SetRPMPercentageColor(ProfileButton, ref ButtonColor, TelemetryData);
+                    SetRPMPercentageColor(ProfileButton, ref ButtonColor, MyGTData);
                 }
 
                 Color.Add(ButtonColor);

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using GameTelemetry;
 
-using TelmetryChannel = GameTelemetry.GTDataItemIdent;
-
 namespace ObriRio
 {
     /// <summary>

@@ -293,10 +293,10 @@ namespace ObriRio
 
             if (GTData.HasWheelAngularSpeedFrontLeft && GTData.HasWheelSpinThreshold && GTData.HasSpeedInKMH)
             {
-                double OMGS_FL  = (float)GTData.WheelAngularSpeedFrontLeft;
-                double OMGS_FR  = (float)GTData.WheelAngularSpeedFrontRight;
-                double OMGS_RL  = (float)GTData.WheelAngularSpeedRearLeft;
-                double OMGS_RR  = (float)GTData.WheelAngularSpeedRearRight;
+                double OMGS_FL  = GTData.WheelAngularSpeedFrontLeft;
+                double OMGS_FR  = GTData.WheelAngularSpeedFrontRight;
+                double OMGS_RL  = GTData.WheelAngularSpeedRearLeft;
+                double OMGS_RR  = GTData.WheelAngularSpeedRearRight;
                 float SpeedKmh  = GTData.SpeedInKMH;
                 float THS_SLIP  = GTData.WheelSpinThreshold;
 

@@ -206,8 +206,8 @@ namespace ObriRio
 				return null;
 			}
 
-			bool? IsRevLedEnIsableable = LegacyPropertyXMLHelper.StructTypeFromXMLElement<bool>(LegacyPropertyXMLHelper.GetNode(NodeDict, "IsRevLedEnabled"));
-			if (!IsRevLedEnIsableable.HasValue)
+			bool? IsRevLedEnable = LegacyPropertyXMLHelper.StructTypeFromXMLElement<bool>(LegacyPropertyXMLHelper.GetNode(NodeDict, "IsRevLedEnabled"));
+			if (!IsRevLedEnable.HasValue)
 			{
 				LOGGER.Trace(LOG_LEVEL.ERROR, LegacyPropertyXMLHelper.ErrorMessage(Node, "IsRevLedEnabled"));
 				return null;
@@ -235,7 +235,7 @@ namespace ObriRio
 				m_IsPitLimiterEnabled = IsPitLimiterEnable.Value,
 				m_IsPitLaneEnabled = IsPitLaneEnable.Value,
 				m_IsInRawMode = IsRPMBasedEnable.Value,
-				m_IsRevLedEnabled = IsRevLedEnIsableable.Value,
+				m_IsRevLedEnabled = IsRevLedEnable.Value,
 				m_IsRevLedPerGearEnabled = IsRevLedPerGearEnable.Value,
 				m_IsRevLedFlashEnabled = IsRevLedFlashEnable.Value,
 				m_PitLimiterColorList = PropertyPitLimiterColorList,

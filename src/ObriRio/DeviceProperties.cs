@@ -598,8 +598,8 @@ namespace ObriRio
                 return null;
             }
 
-            LegacyPropertyDisplayLEDItem NewIBralBias = LegacyPropertyDisplayLEDItem.FromXMLElement(LegacyPropertyXMLHelper.GetNode(DictChilds, "iBrakeBias"));
-            if (NewIBralBias == null)
+            LegacyPropertyDisplayLEDItem NewIBrakeBias = LegacyPropertyDisplayLEDItem.FromXMLElement(LegacyPropertyXMLHelper.GetNode(DictChilds, "iBrakeBias"));
+            if (NewIBrakeBias == null)
             {
                 LOGGER.Trace(LOG_LEVEL.ERROR, LegacyPropertyXMLHelper.ErrorMessage(Node, "iBrakeBias"));
                 return null;
@@ -631,7 +631,7 @@ namespace ObriRio
                 Position = NewPosition,
                 Sector = NewSector,
                 iERS = NewIERS,
-                iBrakeBias = NewIBralBias,
+                iBrakeBias = NewIBrakeBias,
                 IsEnabled = NewIsEnabled.Value,
                 ShiftBracketsProperty = NewShiftBracketsProperty
             };

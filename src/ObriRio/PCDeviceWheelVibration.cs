@@ -592,7 +592,7 @@ namespace ObriRio
                 tyreFrontLeft = (float)Math.Abs(Math.Round(tyreFrontLeft, 2));
                 tyreFrontRight = (float)Math.Abs(Math.Round(tyreFrontRight, 2));
 
-                int industryStandard = PCUiUserControlTabVibration.ItemSettings["SW_WHEELLOCK_STRENGTH"].IntValue;
+                int wheelLockStrength = PCUiUserControlTabVibration.ItemSettings["SW_WHEELLOCK_STRENGTH"].IntValue;
 
                 // A wheel counts as locked when its absolute angular value is below 70% of car
                 // speed. For example, speed 50 with one wheel at 30 gives 0.6, which triggers. Any
@@ -603,7 +603,7 @@ namespace ObriRio
 
                     if (PCUiUserControlTabVibration.ItemSettings["SW_WHEELLOCK_ENABLED"].BoolValue)
                     {
-                        m_WheelVibrationStrength = PrivateGetLargerNumber(industryStandard * 10, m_WheelVibrationStrength);
+                        m_WheelVibrationStrength = PrivateGetLargerNumber(wheelLockStrength * 10, m_WheelVibrationStrength);
                     }
                     if (PCUiUserControlTabVibration.ItemSettings["BRAKE_WHEELLOCK"].BoolValue)
                     {
@@ -658,9 +658,9 @@ namespace ObriRio
 
                     if (PCUiUserControlTabVibration.ItemSettings["SW_WHEELSPIN_ENABLED"].BoolValue)
                     {
-                        int industryStandard = PCUiUserControlTabVibration.ItemSettings["SW_WHEELSPIN_STRENGTH"].IntValue;
+                        int wheelSpinStrength = PCUiUserControlTabVibration.ItemSettings["SW_WHEELSPIN_STRENGTH"].IntValue;
 
-                        m_WheelVibrationStrength = PrivateGetLargerNumber(industryStandard * 10, m_WheelVibrationStrength);
+                        m_WheelVibrationStrength = PrivateGetLargerNumber(wheelSpinStrength * 10, m_WheelVibrationStrength);
                     }
 
                     if (PCUiUserControlTabVibration.ItemSettings["THROTTLE_WHEELSPIN"].BoolValue)
@@ -695,13 +695,13 @@ namespace ObriRio
                 thresholdSpeed = PCUiUserControlTabVibration.ItemSettings["SW_UNDERSTEER_FL"].DoubleValue;
                 thresholdSpeed = Math.Abs(Math.Round(thresholdSpeed, 2));
 
-                int industryStandard = PCUiUserControlTabVibration.ItemSettings["SW_UNDERSTEER_STRENGTH"].IntValue;
+                int understeerStrength = PCUiUserControlTabVibration.ItemSettings["SW_UNDERSTEER_STRENGTH"].IntValue;
 
                 // Both front slip angles must exceed the threshold. Rounding and Abs make the test
                 // ignore sign, so -0.25 and 0.25 are treated alike. A strength of 0 adds nothing.
-                if (lf > thresholdSpeed && rf > thresholdSpeed && industryStandard > 0)
+                if (lf > thresholdSpeed && rf > thresholdSpeed && understeerStrength > 0)
                 {
-                    m_WheelVibrationStrength = PrivateGetLargerNumber(industryStandard * 10, m_WheelVibrationStrength);
+                    m_WheelVibrationStrength = PrivateGetLargerNumber(understeerStrength * 10, m_WheelVibrationStrength);
                 }
             }
             if (PCUiUserControlTabVibration.ItemSettings["BRAKE_UNDERSTEER"].BoolValue)
@@ -746,13 +746,13 @@ namespace ObriRio
                 thresholdSpeed = PCUiUserControlTabVibration.ItemSettings["SW_OVERSTEER_FL"].DoubleValue;
                 thresholdSpeed = Math.Abs(Math.Round(thresholdSpeed, 2));
 
-                int industryStandard = PCUiUserControlTabVibration.ItemSettings["SW_OVERSTEER_STRENGTH"].IntValue;
+                int oversteerStrength = PCUiUserControlTabVibration.ItemSettings["SW_OVERSTEER_STRENGTH"].IntValue;
 
                 // Both rear slip angles must exceed the threshold after rounding to two decimals
                 // and taking Abs. A strength of 0 adds nothing.
-                if (lr > thresholdSpeed && rr > thresholdSpeed && industryStandard > 0)
+                if (lr > thresholdSpeed && rr > thresholdSpeed && oversteerStrength > 0)
                 {
-                    m_WheelVibrationStrength = PrivateGetLargerNumber(industryStandard * 10, m_WheelVibrationStrength);
+                    m_WheelVibrationStrength = PrivateGetLargerNumber(oversteerStrength * 10, m_WheelVibrationStrength);
                 }
             }
             if (PCUiUserControlTabVibration.ItemSettings["BRAKE_OVERSTEER"].BoolValue)

@@ -269,17 +269,17 @@ namespace ObriRio
         private void PrivateLaunchBrowser(object Url)
         {
 
-            var sleepProc = new System.Diagnostics.Process();
+            var browserProcess = new System.Diagnostics.Process();
 
             // Shell execute lets a URL open in the default browser instead of being run as a
             // program.
-            sleepProc.StartInfo.UseShellExecute = true;
+            browserProcess.StartInfo.UseShellExecute = true;
 
-            sleepProc.StartInfo.FileName = (string)Url;
+            browserProcess.StartInfo.FileName = (string)Url;
 
             try
             {
-                sleepProc.Start();
+                browserProcess.Start();
 
             }
             catch (System.Exception err)

@@ -436,11 +436,11 @@ namespace ObriRio
 
                 // This is an absolute XPath, and only the first matching node is changed. Any
                 // further matches are left as they were.
-                XmlNodeList partyNodes  = doc.DocumentElement.SelectNodes("/hardware_settings_config/motion_platform/jalnerio");
-                int PartyCount          = partyNodes.Count;
+                XmlNodeList configNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/motion_platform/jalnerio");
+                int ConfigNodeCount     = configNodes.Count;
                 // An empty node list returns false without setting Message, so the caller still
                 // sees whatever text Message held before this call.
-                if (0 >= PartyCount)
+                if (0 >= ConfigNodeCount)
                 {
                     LOGGER.Trace(LOG_LEVEL.ERROR, "PCGameFeatureNativeLed::PrivateDirtRally | Node List is Empty!");
                     return false;
@@ -451,11 +451,11 @@ namespace ObriRio
                     // GetNamedItem returns null when the attribute is missing. Setting Value on
                     // that null throws a NullReferenceException, which the catch below turns into
                     // a failed result.
-                    partyNodes[0].Attributes.GetNamedItem("enabled").Value = "true";
+                    configNodes[0].Attributes.GetNamedItem("enabled").Value = "true";
                 }
                 else
                 {
-                    partyNodes[0].Attributes.GetNamedItem("enabled").Value = "false";
+                    configNodes[0].Attributes.GetNamedItem("enabled").Value = "false";
                 }
 
                 // Save rewrites the whole file from the parsed tree. The text layout can therefore
@@ -491,9 +491,9 @@ namespace ObriRio
                 XmlDocument doc = new XmlDocument();
                 doc.Load(XmlFile);
 
-                XmlNodeList partyNodes  = doc.DocumentElement.SelectNodes("/hardware_settings_config/motion/udp");
-                int PartyCount          = partyNodes.Count;
-                if (0 >= PartyCount)
+                XmlNodeList configNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/motion/udp");
+                int ConfigNodeCount     = configNodes.Count;
+                if (0 >= ConfigNodeCount)
                 {
                     LOGGER.Trace(LOG_LEVEL.ERROR, "PCGameFeatureTelemetry::PrivateF12014 | Node List is Empty!");
                     return false;
@@ -501,11 +501,11 @@ namespace ObriRio
 
                 if (true == Enable)
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
                 }
                 else
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
                 }
 
                 doc.Save(XmlFile);
@@ -536,9 +536,9 @@ namespace ObriRio
                 XmlDocument doc = new XmlDocument();
                 doc.Load(XmlFile);
 
-                XmlNodeList partyNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
-                int PartyCount = partyNodes.Count;
-                if (0 >= PartyCount)
+                XmlNodeList configNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
+                int ConfigNodeCount = configNodes.Count;
+                if (0 >= ConfigNodeCount)
                 {
                     LOGGER.Trace(LOG_LEVEL.ERROR, "PCGameFeatureTelemetry::PrivateF12015 | Node List is Empty!");
                     return false;
@@ -546,11 +546,11 @@ namespace ObriRio
 
                 if (true == Enable)
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
                 }
                 else
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
                 }
 
                 doc.Save(XmlFile);
@@ -580,9 +580,9 @@ namespace ObriRio
                 XmlDocument doc = new XmlDocument();
                 doc.Load(XmlFile);
 
-                XmlNodeList partyNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
-                int PartyCount = partyNodes.Count;
-                if (0 >= PartyCount)
+                XmlNodeList configNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
+                int ConfigNodeCount = configNodes.Count;
+                if (0 >= ConfigNodeCount)
                 {
                     LOGGER.Trace(LOG_LEVEL.ERROR, "PCGameFeatureTelemetry::PrivateF12016 | Node List is Empty!");
                     return false;
@@ -590,11 +590,11 @@ namespace ObriRio
 
                 if (true == Enable)
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
                 }
                 else
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
                 }
 
                 doc.Save(XmlFile);
@@ -624,9 +624,9 @@ namespace ObriRio
                 XmlDocument doc = new XmlDocument();
                 doc.Load(XmlFile);
 
-                XmlNodeList partyNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
-                int PartyCount = partyNodes.Count;
-                if (0 >= PartyCount)
+                XmlNodeList configNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
+                int ConfigNodeCount = configNodes.Count;
+                if (0 >= ConfigNodeCount)
                 {
                     LOGGER.Trace(LOG_LEVEL.ERROR, "PCGameFeatureTelemetry::PrivateF12017 | Node List is Empty!");
                     return false;
@@ -634,11 +634,11 @@ namespace ObriRio
 
                 if (true == Enable)
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
                 }
                 else
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
                 }
 
                 doc.Save(XmlFile);
@@ -668,9 +668,9 @@ namespace ObriRio
                 XmlDocument doc = new XmlDocument();
                 doc.Load(XmlFile);
 
-                XmlNodeList partyNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
-                int PartyCount = partyNodes.Count;
-                if (0 >= PartyCount)
+                XmlNodeList configNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
+                int ConfigNodeCount = configNodes.Count;
+                if (0 >= ConfigNodeCount)
                 {
                     LOGGER.Trace(LOG_LEVEL.ERROR, "PCGameFeatureTelemetry::PrivateF12018 | Node List is Empty!");
                     return false;
@@ -678,11 +678,11 @@ namespace ObriRio
 
                 if (true == Enable)
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
                 }
                 else
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
                 }
 
                 doc.Save(XmlFile);
@@ -712,9 +712,9 @@ namespace ObriRio
                 XmlDocument doc = new XmlDocument();
                 doc.Load(XmlFile);
 
-                XmlNodeList partyNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
-                int PartyCount = partyNodes.Count;
-                if (0 >= PartyCount)
+                XmlNodeList configNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
+                int ConfigNodeCount = configNodes.Count;
+                if (0 >= ConfigNodeCount)
                 {
                     LOGGER.Trace(LOG_LEVEL.ERROR, "PCGameFeatureTelemetry::PrivateF12019 | Node List is Empty!");
                     return false;
@@ -722,11 +722,11 @@ namespace ObriRio
 
                 if (true == Enable)
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
                 }
                 else
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
                 }
 
                 doc.Save(XmlFile);
@@ -756,9 +756,9 @@ namespace ObriRio
                 XmlDocument doc = new XmlDocument();
                 doc.Load(XmlFile);
 
-                XmlNodeList partyNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
-                int PartyCount = partyNodes.Count;
-                if (0 >= PartyCount)
+                XmlNodeList configNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
+                int ConfigNodeCount = configNodes.Count;
+                if (0 >= ConfigNodeCount)
                 {
                     LOGGER.Trace(LOG_LEVEL.ERROR, "PCGameFeatureTelemetry::PrivateF12020 | Node List is Empty!");
                     return false;
@@ -766,11 +766,11 @@ namespace ObriRio
 
                 if (true == Enable)
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
                 }
                 else
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
                 }
 
                 doc.Save(XmlFile);
@@ -800,9 +800,9 @@ namespace ObriRio
                 XmlDocument doc = new XmlDocument();
                 doc.Load(XmlFile);
 
-                XmlNodeList partyNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
-                int PartyCount = partyNodes.Count;
-                if (0 >= PartyCount)
+                XmlNodeList configNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
+                int ConfigNodeCount = configNodes.Count;
+                if (0 >= ConfigNodeCount)
                 {
                     LOGGER.Trace(LOG_LEVEL.ERROR, "PCGameFeatureTelemetry::PrivateF12021 | Node List is Empty!");
                     return false;
@@ -810,11 +810,11 @@ namespace ObriRio
 
                 if (true == Enable)
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
                 }
                 else
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
                 }
 
                 doc.Save(XmlFile);
@@ -844,9 +844,9 @@ namespace ObriRio
                 XmlDocument doc = new XmlDocument();
                 doc.Load(XmlFile);
 
-                XmlNodeList partyNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
-                int PartyCount = partyNodes.Count;
-                if (0 >= PartyCount)
+                XmlNodeList configNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
+                int ConfigNodeCount = configNodes.Count;
+                if (0 >= ConfigNodeCount)
                 {
                     LOGGER.Trace(LOG_LEVEL.ERROR, "PCGameFeatureTelemetry::PrivateF12022 | Node List is Empty!");
                     return false;
@@ -854,11 +854,11 @@ namespace ObriRio
 
                 if (true == Enable)
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
                 }
                 else
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
                 }
 
                 doc.Save(XmlFile);
@@ -888,9 +888,9 @@ namespace ObriRio
                 XmlDocument doc = new XmlDocument();
                 doc.Load(XmlFile);
 
-                XmlNodeList partyNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
-                int PartyCount = partyNodes.Count;
-                if (0 >= PartyCount)
+                XmlNodeList configNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
+                int ConfigNodeCount = configNodes.Count;
+                if (0 >= ConfigNodeCount)
                 {
                     LOGGER.Trace(LOG_LEVEL.ERROR, "PCGameFeatureTelemetry::PrivateF12023 | Node List is Empty!");
                     return false;
@@ -898,11 +898,11 @@ namespace ObriRio
 
                 if (true == Enable)
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
                 }
                 else
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
                 }
 
                 doc.Save(XmlFile);
@@ -941,9 +941,9 @@ namespace ObriRio
                 XmlDocument doc = new XmlDocument();
                 doc.Load(XmlFile);
 
-                XmlNodeList partyNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
-                int PartyCount = partyNodes.Count;
-                if (0 >= PartyCount)
+                XmlNodeList configNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
+                int ConfigNodeCount = configNodes.Count;
+                if (0 >= ConfigNodeCount)
                 {
                     LOGGER.Trace(LOG_LEVEL.ERROR, "PCGameFeatureTelemetry::PrivateF12024 | Node List is Empty!");
                     return false;
@@ -951,11 +951,11 @@ namespace ObriRio
 
                 if (true == Enable)
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
                 }
                 else
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
                 }
 
                 doc.Save(XmlFile);
@@ -994,9 +994,9 @@ namespace ObriRio
                 XmlDocument doc = new XmlDocument();
                 doc.Load(XmlFile);
 
-                XmlNodeList partyNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
-                int PartyCount = partyNodes.Count;
-                if (0 >= PartyCount)
+                XmlNodeList configNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
+                int ConfigNodeCount = configNodes.Count;
+                if (0 >= ConfigNodeCount)
                 {
                     LOGGER.Trace(LOG_LEVEL.ERROR, "PCGameFeatureTelemetry::PrivateF12025 | Node List is Empty!");
                     return false;
@@ -1004,11 +1004,11 @@ namespace ObriRio
 
                 if (true == Enable)
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
                 }
                 else
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
                 }
 
                 doc.Save(XmlFile);
@@ -1039,9 +1039,9 @@ namespace ObriRio
                 XmlDocument doc = new XmlDocument();
                 doc.Load(XmlFile);
 
-                XmlNodeList partyNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/motion_platform/jalnerio");
-                int PartyCount = partyNodes.Count;
-                if (0 >= PartyCount)
+                XmlNodeList configNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/motion_platform/jalnerio");
+                int ConfigNodeCount = configNodes.Count;
+                if (0 >= ConfigNodeCount)
                 {
                     LOGGER.Trace(LOG_LEVEL.ERROR, "PCGameFeatureTelemetry::PrivateGRID2019 | Node List is Empty!");
                     return false;
@@ -1049,11 +1049,11 @@ namespace ObriRio
 
                 if (true == Enable)
                 {
-                    partyNodes[0].Attributes.GetNamedItem("enabled").Value = "true";
+                    configNodes[0].Attributes.GetNamedItem("enabled").Value = "true";
                 }
                 else
                 {
-                    partyNodes[0].Attributes.GetNamedItem("enabled").Value = "false";
+                    configNodes[0].Attributes.GetNamedItem("enabled").Value = "false";
                 }
 
                 doc.Save(XmlFile);
@@ -1117,9 +1117,9 @@ namespace ObriRio
                 XmlDocument doc = new XmlDocument();
                 doc.Load(XmlFile);
 
-                XmlNodeList partyNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
-                int PartyCount = partyNodes.Count;
-                if (0 >= PartyCount)
+                XmlNodeList configNodes = doc.DocumentElement.SelectNodes("/hardware_settings_config/led_display");
+                int ConfigNodeCount = configNodes.Count;
+                if (0 >= ConfigNodeCount)
                 {
                     LOGGER.Trace(LOG_LEVEL.ERROR, "PCGameFeatureTelemetry::PrivateGameGridSetup | Node List is Empty!");
                     return false;
@@ -1127,11 +1127,11 @@ namespace ObriRio
 
                 if (true == Enable)
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "true";
                 }
                 else
                 {
-                    partyNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
+                    configNodes[0].Attributes.GetNamedItem("jalnerioNativeSupport").Value = "false";
                 }
 
                 doc.Save(XmlFile);

@@ -1560,10 +1560,10 @@ namespace ObriRio
         public static LedColorStrip WheelRpmRangeSetting()
         {
             int green = 1;
-            int orage = 3;
+            int orange = 3;
             int red = 4;
 
-            return LedColorStrip.Create(new int[] { red, red, red, green, green, green, orage, orage, orage });
+            return LedColorStrip.Create(new int[] { red, red, red, green, green, green, orange, orange, orange });
         }
 
         /// <summary>

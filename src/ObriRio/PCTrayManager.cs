@@ -170,8 +170,7 @@ namespace ObriRio
 
         private void PrivateHandleNotifyIconClicked(object sender, MouseEventArgs e)
         {
-            MouseEventArgs mouseEventArgs = e;
-            if (MouseButtons.Left == mouseEventArgs.Button)
+            if (MouseButtons.Left == e.Button)
             {
                 m_isIconOrBalloonClicked = true;
                 m_Window.WindowState = WindowState.Normal;

@@ -58,7 +58,7 @@ namespace ObriRio
             m_Window.StateChanged                   += PrivateHandleStateChanged;
 
             m_NotifyIcon                            = new NotifyIcon();
-            m_NotifyIcon.Icon                       = (System.Drawing.Icon)Resources.PodiumServer;
+            m_NotifyIcon.Icon                       = Resources.PodiumServer;
             m_NotifyIcon.MouseClick                 += PrivateHandleNotifyIconClicked;
             m_NotifyIcon.BalloonTipClicked          += PrivateHandleNotifyBalloonClicked;
             m_NotifyIcon.BalloonTipShown            += PrivateHandleNotifyBalloonShown;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using GameTelemetry;
 
-using TelmetryChannel = GameTelemetry.GTDataItemIdent;
-
 namespace ObriRio
 {
     /// <summary>
@@ -59,7 +57,6 @@ namespace ObriRio
 
 
             var MyProfile = _ButtonLedProfile;
-            var TelemetryData = MyGTData;
             List<FPButtonLedColor> Color = new List<FPButtonLedColor>();
             // Each step overwrites the one before: constant colour, then low, medium and high
             // priority telemetry, then RPM. An active RPM colour therefore wins. The list keeps
@@ -67,16 +64,16 @@ namespace ObriRio
             foreach (FPButtonLed ProfileButton in MyProfile.GetCurrentButtonLeds())
             {
                 FPButtonLedColor ButtonColor = PrivateGetConstColor(ProfileButton);
-                SetTelemetryColor(ProfileButton.Telemetry.LowPrio, ref ButtonColor, TelemetryData);
-                SetTelemetryColor(ProfileButton.Telemetry.MedPrio, ref ButtonColor, TelemetryData);
-                SetTelemetryColor(ProfileButton.Telemetry.HighPrio, ref ButtonColor, TelemetryData);
+                SetTelemetryColor(ProfileButton.Telemetry.LowPrio, ref ButtonColor, MyGTData);
+                SetTelemetryColor(ProfileButton.Telemetry.MedPrio, ref ButtonColor, MyGTData);
+                SetTelemetryColor(ProfileButton.Telemetry.HighPrio, ref ButtonColor, MyGTData);
                 if (MyProfile.RawModeEnabled)
                 {
-                    SetRPMRawColor(ProfileButton, ref ButtonColor, TelemetryData);
+                    SetRPMRawColor(ProfileButton, ref ButtonColor, MyGTData);
                 }
                 else
                 {
-                    SetRPMPercentageColor(ProfileButton, ref ButtonColor, TelemetryData);
+                    SetRPMPercentageColor(ProfileButton, ref ButtonColor, MyGTData);
                 }
 
                 Color.Add(ButtonColor);
@@ -296,11 +293,11 @@ namespace ObriRio
 
             if (GTData.HasWheelAngularSpeedFrontLeft && GTData.HasWheelSpinThreshold && GTData.HasSpeedInKMH)
             {
-                double OMGS_FL  = (float)GTData.WheelAngularSpeedFrontLeft;
-                double OMGS_FR  = (float)GTData.WheelAngularSpeedFrontRight;
-                double OMGS_RL  = (float)GTData.WheelAngularSpeedRearLeft;
-                double OMGS_RR  = (float)GTData.WheelAngularSpeedRearRight;
-                float WHDI      = GTData.SpeedInKMH;
+                double OMGS_FL  = GTData.WheelAngularSpeedFrontLeft;
+                double OMGS_FR  = GTData.WheelAngularSpeedFrontRight;
+                double OMGS_RL  = GTData.WheelAngularSpeedRearLeft;
+                double OMGS_RR  = GTData.WheelAngularSpeedRearRight;
+                float SpeedKmh  = GTData.SpeedInKMH;
                 float THS_SLIP  = GTData.WheelSpinThreshold;
 
                 // Rounding to 2 decimals and taking the magnitude makes reverse rotation compare
@@ -310,16 +307,16 @@ namespace ObriRio
                 OMGS_RL = Math.Abs(Math.Round(OMGS_RL, 2));
                 OMGS_RR = Math.Abs(Math.Round(OMGS_RR, 2));
 
-                /// speed>5km/h  == WHDI
-                if (OMGS_FL - WHDI > THS_SLIP ||
-                    OMGS_FR - WHDI > THS_SLIP ||
-                    OMGS_RL - WHDI > THS_SLIP ||
-                    OMGS_RR - WHDI > THS_SLIP 
+                /// speed>5km/h  == SpeedKmh
+                if (OMGS_FL - SpeedKmh > THS_SLIP ||
+                    OMGS_FR - SpeedKmh > THS_SLIP ||
+                    OMGS_RL - SpeedKmh > THS_SLIP ||
+                    OMGS_RR - SpeedKmh > THS_SLIP 
                     )
                 {
                     // A difference only counts above 5 km/h. Example: speed 50, threshold 10 and a
                     // wheel value of 60.5 give 10.5 > 10, which is spin.
-                    if (WHDI > 5)
+                    if (SpeedKmh > 5)
                     {
                         return true;
                     }

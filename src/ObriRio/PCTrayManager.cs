@@ -58,7 +58,7 @@ namespace ObriRio
             m_Window.StateChanged                   += PrivateHandleStateChanged;
 
             m_NotifyIcon                            = new NotifyIcon();
-            m_NotifyIcon.Icon                       = (System.Drawing.Icon)Resources.PodiumServer;
+            m_NotifyIcon.Icon                       = Resources.PodiumServer;
             m_NotifyIcon.MouseClick                 += PrivateHandleNotifyIconClicked;
             m_NotifyIcon.BalloonTipClicked          += PrivateHandleNotifyBalloonClicked;
             m_NotifyIcon.BalloonTipShown            += PrivateHandleNotifyBalloonShown;
@@ -170,8 +170,7 @@ namespace ObriRio
 
         private void PrivateHandleNotifyIconClicked(object sender, MouseEventArgs e)
         {
-            MouseEventArgs mouseEventArgs = e;
-            if (MouseButtons.Left == mouseEventArgs.Button)
+            if (MouseButtons.Left == e.Button)
             {
                 m_isIconOrBalloonClicked = true;
                 m_Window.WindowState = WindowState.Normal;

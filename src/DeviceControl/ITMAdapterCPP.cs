@@ -493,7 +493,7 @@ namespace DeviceControl
             bool ERSFound = false;
             bool TemperaturFound = false;
             bool DistanceFound = false;
-            bool TyreTemDistance = false;
+            bool TyreTempFound = false;
 
             // Scans at most 16 entries, and the first entry with IdParam <= 0 ends the list. Only
             // entries whose IdDisplayDevice equals Device are considered.
@@ -531,7 +531,7 @@ namespace DeviceControl
                     }
                     if (FS_ITM_PARAM_ID.TYRE_FL_C_TEMP == Data.ParamInfo[i].IdParam)
                     {
-                        TyreTemDistance = true;
+                        TyreTempFound = true;
                         break;
                     }
                 }
@@ -553,7 +553,7 @@ namespace DeviceControl
             {
                 Page = 4;
             }
-            else if (TyreTemDistance)
+            else if (TyreTempFound)
             {
                 Page = 5;
             }
@@ -581,7 +581,7 @@ namespace DeviceControl
             bool LapFound = false;
             bool ERSFound = false;
             bool DistanceFound = false;
-            bool TyreTemDistance = false;
+            bool TyreTempFound = false;
 
             for (int i = 0; i < 16; ++i)
             {
@@ -608,7 +608,7 @@ namespace DeviceControl
                     }
                     if (FS_ITM_PARAM_ID.TYRE_FL_C_TEMP == Data.ParamInfo[i].IdParam)
                     {
-                        TyreTemDistance = true;
+                        TyreTempFound = true;
                         break;
                     }
                 }
@@ -626,7 +626,7 @@ namespace DeviceControl
             {
                 Page = 3;
             }
-            else if (TyreTemDistance)
+            else if (TyreTempFound)
             {
                 Page = 4;
             }

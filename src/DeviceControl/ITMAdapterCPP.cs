@@ -288,7 +288,7 @@ namespace DeviceControl
                 return DeterminePageBentley(_SubscribedData, 4);
             }
 
-            return DeterminePageBaseBME(_SubscribedData, (int)Device);
+            return DeterminePageBaseBME(_SubscribedData, Device);
         }
 
         /// <summary>

@@ -316,7 +316,7 @@ namespace DeviceControl
             bool DeltaFound = false;
             bool ERSFound = false;
 
-            for (int i = 0; i < 16; ++i)
+            for (int i = 0; i < ITM.MAX_SUBSCRIPTIONS; ++i)
             {
                 if ((int)Data.ParamInfo[i].IdParam <= 0)
                 {
@@ -497,7 +497,7 @@ namespace DeviceControl
 
             // Scans at most 16 entries, and the first entry with IdParam <= 0 ends the list. Only
             // entries whose IdDisplayDevice equals Device are considered.
-            for (int i = 0; i < 16; ++i)
+            for (int i = 0; i < ITM.MAX_SUBSCRIPTIONS; ++i)
             {
                 if ((int)Data.ParamInfo[i].IdParam <= 0)
                 {
@@ -583,7 +583,7 @@ namespace DeviceControl
             bool DistanceFound = false;
             bool TyreTempFound = false;
 
-            for (int i = 0; i < 16; ++i)
+            for (int i = 0; i < ITM.MAX_SUBSCRIPTIONS; ++i)
             {
                 if ((int)Data.ParamInfo[i].IdParam <= 0)
                 {
@@ -669,7 +669,7 @@ namespace DeviceControl
             bool CarAhead = false;
 
             bool CarBehind = false;
-            for (int i = 0; i < 16; ++i)
+            for (int i = 0; i < ITM.MAX_SUBSCRIPTIONS; ++i)
             {
                 if ((int)Data.ParamInfo[i].IdParam <= 0)
                 {

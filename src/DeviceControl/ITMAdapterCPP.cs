@@ -299,7 +299,7 @@ namespace DeviceControl
         /// <returns>ITM Page index</returns>
         private int DeterminePageSmallOLED(EndorFanatecSdkLibAdaptor.ITM_SUBSCRIBED_DATA Data, int Device)
         {
-            int Page = 11;
+            int Page = ITM.LEGACY_PAGE.SmallOLED;
             if (Data == null || Data.ParamInfo == null)
             {
                 return Page;
@@ -483,7 +483,7 @@ namespace DeviceControl
         {
             // Page 6 is returned when nothing recognised is subscribed for this device, and also
             // when no subscription data exists yet.
-            int Page = 6;
+            int Page = ITM.LEGACY_PAGE.BASE;
             if (Data == null || Data.ParamInfo == null)
             {
                 return Page;
@@ -572,7 +572,7 @@ namespace DeviceControl
             // Page 5 is the fallback here, both for missing data and for no recognised entry. The
             // loop uses the same first-match rule as DeterminePageBaseBME, so list order decides,
             // not the if-chain priority.
-            int Page = 5;
+            int Page = ITM.LEGACY_PAGE.BENTLEY;
             if (Data == null || Data.ParamInfo == null)
             {
                 return Page;
@@ -642,7 +642,7 @@ namespace DeviceControl
         /// <returns>ITM Page index</returns>
         private int DeterminePageGtswx(EndorFanatecSdkLibAdaptor.ITM_SUBSCRIBED_DATA Data, int Device)
         {
-            int Page = 6;
+            int Page = ITM.LEGACY_PAGE.GTSWX;
             if (Data == null || Data.ParamInfo == null)
             {
                 return Page;

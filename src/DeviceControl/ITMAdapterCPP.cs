@@ -283,9 +283,9 @@ namespace DeviceControl
             // Device 4 uses the Bentley page rules. Every other device number, including 1 and 3,
             // uses the base/BME rules. Until AquireITMSubscribedData succeeds, _SubscribedData is
             // null and the fallback page of the chosen rule set is returned.
-            if (Device == 4)
+            if (Device == ITMCONST.BENTLEYID)
             {
-                return DeterminePageBentley(_SubscribedData, 4);
+                return DeterminePageBentley(_SubscribedData, ITMCONST.BENTLEYID);
             }
 
             return DeterminePageBaseBME(_SubscribedData, Device);

@@ -816,14 +816,14 @@ namespace ObriRio
                 if (!_ITMDeviceAdapter.IsAvaiable()) return false;
                 LOGGER.Trace(LOG_LEVEL.ITM, $">> PCViewModelITM::PrivateUiItmUpdate(): device {DeviceId}");
 
-                if ((_ITMDeviceAdapter.HasBaseITM()) && (1 == DeviceId))
+                if ((_ITMDeviceAdapter.HasBaseITM()) && (DeviceControl.ITMCONST.BASEID == DeviceId))
                 {
                     // When the base reports page 6, the analysis page is read as well. Only a
                     // value from 1 to 5 counts as an analysis page, and then the base page is
                     // shown as -1. Example: the base reports 6 and analysis reports 3, so
                     // _PageAnalysis becomes 3 and _PageBase becomes -1. If analysis reports 0,
                     // _PageBase stays 6 and _PageAnalysis is -1.
-                    _PageBase = _ITMDeviceAdapter.DeterminePageFromData(1);
+                    _PageBase = _ITMDeviceAdapter.DeterminePageFromData(DeviceControl.ITMCONST.BASEID);
                     if (6 == _PageBase)
                     {
                         int wheelAnalysisPage = _ITMDeviceAdapter.ITMAnalysisPageGet();
@@ -838,25 +838,25 @@ namespace ObriRio
                     LOGGER.Trace(LOG_LEVEL.ITM, $"   Detected Page:   {_PageBase.ToString()}");
                 }
 
-                if ((_ITMDeviceAdapter.HasGtswxITM()) && (3 == DeviceId))
+                if ((_ITMDeviceAdapter.HasGtswxITM()) && (DeviceControl.ITMCONST.GTSWXID == DeviceId))
                 {
-                    _PageGtswx = _ITMDeviceAdapter.DeterminePageFromData(3);
+                    _PageGtswx = _ITMDeviceAdapter.DeterminePageFromData(DeviceControl.ITMCONST.GTSWXID);
                     LOGGER.Trace(LOG_LEVEL.ITM, $"   Device: GTSWX");
                     LOGGER.Trace(LOG_LEVEL.ITM, $"   Detected Page:   {_PageGtswx.ToString()}");
                 }
 
                 // GTSWX takes precedence on id 3, so BME is read only when no GTSWX display is
                 // present.
-                if ((_ITMDeviceAdapter.HasBMEITM()) && !_ITMDeviceAdapter.HasGtswxITM() && 3 == DeviceId)
+                if ((_ITMDeviceAdapter.HasBMEITM()) && !_ITMDeviceAdapter.HasGtswxITM() && DeviceControl.ITMCONST.BMEID == DeviceId)
                 {
-                    _PageBme = _ITMDeviceAdapter.DeterminePageFromData(3);
+                    _PageBme = _ITMDeviceAdapter.DeterminePageFromData(DeviceControl.ITMCONST.BMEID);
                     LOGGER.Trace(LOG_LEVEL.ITM, $"   Device: BME");
                     LOGGER.Trace(LOG_LEVEL.ITM, $"   Detected Page:   {_PageBme.ToString()}");
                 }
 
-                if ((_ITMDeviceAdapter.HasBentleyITM()) && (4 == DeviceId) && (_ITMDeviceAdapter.HasBentleyITM()))
+                if ((_ITMDeviceAdapter.HasBentleyITM()) && (DeviceControl.ITMCONST.BENTLEYID == DeviceId) && (_ITMDeviceAdapter.HasBentleyITM()))
                 {
-                    _PageBentley = _ITMDeviceAdapter.DeterminePageFromData(4);
+                    _PageBentley = _ITMDeviceAdapter.DeterminePageFromData(DeviceControl.ITMCONST.BENTLEYID);
                     LOGGER.Trace(LOG_LEVEL.ITM, $"   Device: Bentley");
                     LOGGER.Trace(LOG_LEVEL.ITM, $"   Detected Page:   {_PageBentley.ToString()}");
                 }

@@ -267,9 +267,9 @@ namespace DeviceControl
                 }
                 // GTSWXID and BMEID are both 3, so one event with id 3 updates both the BME and
                 // the GT SW X page when both displays are present.
-                if ((_Adapter.HasBMEITM()) && (DeviceId == ITMCONST.GTSWXID))
+                if ((_Adapter.HasBMEITM()) && (DeviceId == ITMCONST.BMEID))
                 {
-                    _PageBme = _Adapter.DeterminePageFromData(ITMCONST.GTSWXID);
+                    _PageBme = _Adapter.DeterminePageFromData(ITMCONST.BMEID);
                     _PageBmeStartTime = DateTime.Now;
 
                     LOGGER.Trace(LOG_LEVEL.ITM, "   Device: BME");

@@ -63,10 +63,10 @@ namespace DeviceControl
 				}
 				WelmeniaJalnerioSdkDll.WelmeniaJalnerioSdkLibAdaptor.WHEEL_TUNING_MENU_DATA data = new WelmeniaJalnerioSdkDll.WelmeniaJalnerioSdkLibAdaptor.WHEEL_TUNING_MENU_DATA();
 				IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WelmeniaJalnerioSdkDll.WelmeniaJalnerioSdkLibAdaptor.WHEEL_TUNING_MENU_DATA)));
-				Marshal.StructureToPtr(data, (IntPtr)ptr, true);
+				Marshal.StructureToPtr(data, ptr, true);
 				// The third argument is true only for the wheel types listed in
 				// PrivateGetRotaryAPMValue.
-				ERROR error = WelmeniaJalnerioSdkLibAdaptor.TuningMenuDataGet(_hTMInterface, (IntPtr)ptr, PrivateGetRotaryAPMValue());
+				ERROR error = WelmeniaJalnerioSdkLibAdaptor.TuningMenuDataGet(_hTMInterface, ptr, PrivateGetRotaryAPMValue());
 				if (error != ERROR.SUCCESS)
 				{
 					Marshal.FreeHGlobal(ptr);
@@ -74,7 +74,7 @@ namespace DeviceControl
 				}
 				// WHEEL_TUNING_MENU_DATA is a class (IntefaceTMDataGet can return null), so this
 				// overload fills the existing object in place.
-				Marshal.PtrToStructure((IntPtr)ptr, data);
+				Marshal.PtrToStructure(ptr, data);
 				Marshal.FreeHGlobal(ptr);
 
 				// BRF is taken from BRG instead of BRF when IsPedalBRG() is true.
@@ -105,14 +105,14 @@ namespace DeviceControl
 				}
 				WelmeniaJalnerioSdkDll.WelmeniaJalnerioSdkLibAdaptor.WHEEL_TUNING_MENU_DATA data = new WelmeniaJalnerioSdkDll.WelmeniaJalnerioSdkLibAdaptor.WHEEL_TUNING_MENU_DATA();
 				IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WelmeniaJalnerioSdkDll.WelmeniaJalnerioSdkLibAdaptor.WHEEL_TUNING_MENU_DATA)));
-				Marshal.StructureToPtr(data, (IntPtr)ptr, true);
-				ERROR error = WelmeniaJalnerioSdkLibAdaptor.TuningMenuDataGet(_hTMInterface, (IntPtr)ptr, PrivateGetRotaryAPMValue());
+				Marshal.StructureToPtr(data, ptr, true);
+				ERROR error = WelmeniaJalnerioSdkLibAdaptor.TuningMenuDataGet(_hTMInterface, ptr, PrivateGetRotaryAPMValue());
 				if (error != ERROR.SUCCESS)
 				{
 					Marshal.FreeHGlobal(ptr);
 					return null;
 				}
-				Marshal.PtrToStructure((IntPtr)ptr, data);
+				Marshal.PtrToStructure(ptr, data);
 				Marshal.FreeHGlobal(ptr);
 				return data;
 			}
@@ -163,11 +163,11 @@ namespace DeviceControl
 
 			IntPtr ptr = IntPtr.Zero;
 			ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WelmeniaJalnerioSdkDll.WelmeniaJalnerioSdkLibAdaptor.WHEEL_TUNING_MENU_DATA)));
-			Marshal.StructureToPtr(data, (IntPtr)ptr, true);
+			Marshal.StructureToPtr(data, ptr, true);
 
 			if (IntPtr.Zero != ptr)
 			{
-				ERROR err = WelmeniaJalnerioSdkDll.WelmeniaJalnerioSdkLibAdaptor.TuningMenuDataSet(_hTMInterface, (IntPtr)ptr);
+				ERROR err = WelmeniaJalnerioSdkDll.WelmeniaJalnerioSdkLibAdaptor.TuningMenuDataSet(_hTMInterface, ptr);
 				if (ERROR.SUCCESS != err)
 				{
 					ok = false;

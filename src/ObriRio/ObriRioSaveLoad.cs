@@ -76,8 +76,8 @@ namespace ObriRio
         public System.Xml.Linq.XElement BuildXMLElement(string name)
         {
             System.Xml.Linq.XElement sEffectElem = new System.Xml.Linq.XElement(name);
-            sEffectElem.Add(LegacyPropertyXMLHelper.StructTypeBuildXMLElement("FlashPercentage", (double)FlashPercentage));
-            sEffectElem.Add(LegacyPropertyXMLHelper.StructTypeBuildXMLElement("FlashRaw", (uint)FlashRaw));
+            sEffectElem.Add(LegacyPropertyXMLHelper.StructTypeBuildXMLElement("FlashPercentage", FlashPercentage));
+            sEffectElem.Add(LegacyPropertyXMLHelper.StructTypeBuildXMLElement("FlashRaw", FlashRaw));
             return sEffectElem;
         }
         /// <summary>

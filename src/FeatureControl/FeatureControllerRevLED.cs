@@ -71,7 +71,7 @@ namespace FeatureControl
         private LedColorStrip EvaluateLedState(RevLedProfile RevLedProfile, double deltaTime, double AbsTime, ref uint DurationOnTime, ref uint DurationOffTime, ref bool isRelLedFlash, ref int Brightness)
         {
             LedColorStrip LedColor = new LedColorStrip(9);
-            Brightness = (int)RevLedProfile.Brightness;
+            Brightness = RevLedProfile.Brightness;
 
             bool PitLimiterMode = RevLedProfile.IsPitLimiterEnabled;
             bool PitLaneMode = RevLedProfile.IsPitLaneEnabled;

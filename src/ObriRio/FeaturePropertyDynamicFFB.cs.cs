@@ -157,7 +157,7 @@ namespace ObriRio
             {
                 // Example: 10 km/h gives 500. With FadeIntesity 3 that is 3*500+500 = 2000, then
                 // capped at the strength share of 10000.
-                int SpeedMulti = (int)((float)gTData.SpeedInKMH * 50);
+                int SpeedMulti = (int)(gTData.SpeedInKMH * 50);
                 CalculatedDamping = (FadeIntesity * SpeedMulti) + SpeedMulti;
 
                 float DamperStrengthInPercent = (float)DamperStrength / 100;

@@ -118,7 +118,7 @@ namespace ObriRio
         // Led ColorIndex
         public static readonly DependencyProperty ColorIndexProperty = DependencyProperty.Register(
             "ColorIndex",
-            typeof(int), typeof(UserControlPaletteLed), new FrameworkPropertyMetadata((int)0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault)
+            typeof(int), typeof(UserControlPaletteLed), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault)
             );
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace ObriRio
         // Led ColorIndex
         public static readonly DependencyProperty ColorIndexProperty = DependencyProperty.Register(
             "ColorIndex",
-            typeof(int), typeof(UserControlPaletteLedThreeColor), new FrameworkPropertyMetadata((int)0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault)
+            typeof(int), typeof(UserControlPaletteLedThreeColor), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault)
             );
 
         public int ColorIndex

@@ -170,7 +170,7 @@ namespace ObriRio
                     string LatestDriverVersionZip = m_ThreadVersionChecker.GetLatestDriverLink(ref LatestDriverLinkVersion);
                     // Only an OK button is offered, and Esc on such a box also returns OK, so the
                     // download link is opened whenever the box is dismissed.
-                    MessageBoxResult DriverInstallMsgResult = MessageBox.Show("Please install Driver Package V" + 453.ToString() + " or higher. Click ok to get the latest version " + LatestDriverLinkVersion, "FanaLab", MessageBoxButton.OK, MessageBoxImage.Exclamation, MessageBoxResult.OK, MessageBoxOptions.ServiceNotification);
+                    MessageBoxResult DriverInstallMsgResult = MessageBox.Show("Please install Driver Package V" + APP.MIN_DRIVER_VERSION.ToString() + " or higher. Click ok to get the latest version " + LatestDriverLinkVersion, "FanaLab", MessageBoxButton.OK, MessageBoxImage.Exclamation, MessageBoxResult.OK, MessageBoxOptions.ServiceNotification);
                     if (DriverInstallMsgResult == MessageBoxResult.OK)
                     {
                         System.Diagnostics.Process browser = new System.Diagnostics.Process();
@@ -716,7 +716,7 @@ namespace ObriRio
             }
             // The version text is parsed and compared as a number. For example, 453 and 1000
             // meet the minimum, while 452 does not.
-            if (int.TryParse(m_DriverVersion, out int installedDriverVersion) && installedDriverVersion >= 453)
+            if (int.TryParse(m_DriverVersion, out int installedDriverVersion) && installedDriverVersion >= APP.MIN_DRIVER_VERSION)
             {
                 IsMinDriverVersionInstalled = true;
             }

@@ -568,7 +568,7 @@ namespace ObriRio {
       int unitSpeed = m_PCUiUserControlFlyoutSettings.UnitSpeed;
       if (unitSpeed == 1) {
         // Converts to miles per hour and truncates, e.g. 100 becomes 62.
-        localSpeed = (int)(localSpeed * 0.6213711922);
+        localSpeed = (int)(localSpeed * UNIT_CONVERT.KPH_TO_MPH);
       }
       // Speed is always sent at priority 0, whatever level lists it.
       m_DeviceLedThreeDigit.NumberSet(localSpeed, 0, 0); m_IsDisplayChanged = true;

@@ -283,12 +283,12 @@ namespace DeviceControl
             // Device 4 uses the Bentley page rules. Every other device number, including 1 and 3,
             // uses the base/BME rules. Until AquireITMSubscribedData succeeds, _SubscribedData is
             // null and the fallback page of the chosen rule set is returned.
-            if (Device == 4)
+            if (Device == ITMCONST.BENTLEYID)
             {
-                return DeterminePageBentley(_SubscribedData, 4);
+                return DeterminePageBentley(_SubscribedData, ITMCONST.BENTLEYID);
             }
 
-            return DeterminePageBaseBME(_SubscribedData, (int)Device);
+            return DeterminePageBaseBME(_SubscribedData, Device);
         }
 
         /// <summary>
@@ -299,7 +299,7 @@ namespace DeviceControl
         /// <returns>ITM Page index</returns>
         private int DeterminePageSmallOLED(EndorFanatecSdkLibAdaptor.ITM_SUBSCRIBED_DATA Data, int Device)
         {
-            int Page = 11;
+            int Page = ITM.LEGACY_PAGE.SmallOLED;
             if (Data == null || Data.ParamInfo == null)
             {
                 return Page;
@@ -316,7 +316,7 @@ namespace DeviceControl
             bool DeltaFound = false;
             bool ERSFound = false;
 
-            for (int i = 0; i < 16; ++i)
+            for (int i = 0; i < ITM.MAX_SUBSCRIPTIONS; ++i)
             {
                 if ((int)Data.ParamInfo[i].IdParam <= 0)
                 {
@@ -483,7 +483,7 @@ namespace DeviceControl
         {
             // Page 6 is returned when nothing recognised is subscribed for this device, and also
             // when no subscription data exists yet.
-            int Page = 6;
+            int Page = ITM.LEGACY_PAGE.BASE;
             if (Data == null || Data.ParamInfo == null)
             {
                 return Page;
@@ -493,11 +493,11 @@ namespace DeviceControl
             bool ERSFound = false;
             bool TemperaturFound = false;
             bool DistanceFound = false;
-            bool TyreTemDistance = false;
+            bool TyreTempFound = false;
 
             // Scans at most 16 entries, and the first entry with IdParam <= 0 ends the list. Only
             // entries whose IdDisplayDevice equals Device are considered.
-            for (int i = 0; i < 16; ++i)
+            for (int i = 0; i < ITM.MAX_SUBSCRIPTIONS; ++i)
             {
                 if ((int)Data.ParamInfo[i].IdParam <= 0)
                 {
@@ -531,7 +531,7 @@ namespace DeviceControl
                     }
                     if (FS_ITM_PARAM_ID.TYRE_FL_C_TEMP == Data.ParamInfo[i].IdParam)
                     {
-                        TyreTemDistance = true;
+                        TyreTempFound = true;
                         break;
                     }
                 }
@@ -553,7 +553,7 @@ namespace DeviceControl
             {
                 Page = 4;
             }
-            else if (TyreTemDistance)
+            else if (TyreTempFound)
             {
                 Page = 5;
             }
@@ -572,7 +572,7 @@ namespace DeviceControl
             // Page 5 is the fallback here, both for missing data and for no recognised entry. The
             // loop uses the same first-match rule as DeterminePageBaseBME, so list order decides,
             // not the if-chain priority.
-            int Page = 5;
+            int Page = ITM.LEGACY_PAGE.BENTLEY;
             if (Data == null || Data.ParamInfo == null)
             {
                 return Page;
@@ -581,9 +581,9 @@ namespace DeviceControl
             bool LapFound = false;
             bool ERSFound = false;
             bool DistanceFound = false;
-            bool TyreTemDistance = false;
+            bool TyreTempFound = false;
 
-            for (int i = 0; i < 16; ++i)
+            for (int i = 0; i < ITM.MAX_SUBSCRIPTIONS; ++i)
             {
                 if ((int)Data.ParamInfo[i].IdParam <= 0)
                 {
@@ -608,7 +608,7 @@ namespace DeviceControl
                     }
                     if (FS_ITM_PARAM_ID.TYRE_FL_C_TEMP == Data.ParamInfo[i].IdParam)
                     {
-                        TyreTemDistance = true;
+                        TyreTempFound = true;
                         break;
                     }
                 }
@@ -626,7 +626,7 @@ namespace DeviceControl
             {
                 Page = 3;
             }
-            else if (TyreTemDistance)
+            else if (TyreTempFound)
             {
                 Page = 4;
             }
@@ -642,7 +642,7 @@ namespace DeviceControl
         /// <returns>ITM Page index</returns>
         private int DeterminePageGtswx(EndorFanatecSdkLibAdaptor.ITM_SUBSCRIBED_DATA Data, int Device)
         {
-            int Page = 6;
+            int Page = ITM.LEGACY_PAGE.GTSWX;
             if (Data == null || Data.ParamInfo == null)
             {
                 return Page;
@@ -669,7 +669,7 @@ namespace DeviceControl
             bool CarAhead = false;
 
             bool CarBehind = false;
-            for (int i = 0; i < 16; ++i)
+            for (int i = 0; i < ITM.MAX_SUBSCRIPTIONS; ++i)
             {
                 if ((int)Data.ParamInfo[i].IdParam <= 0)
                 {

@@ -46,6 +46,9 @@ namespace ObriRio
                 IsStarted = true;
             }
 
+            // The new magnitude goes into the constant-force block that the effect info points to.
+            System.Runtime.InteropServices.Marshal.StructureToPtr(new EndorFanatecSdkLibAdaptor.FFB_CONSTANTFORCE { lMagnitude = NewMagnitude }, m_EffectConstant.Constantforce, false);
+
             m_EffectConstant.EffectInfoCreate(
                 uint.MaxValue/*infinite*/, 
                 0/*starting delay*/,

@@ -39,10 +39,9 @@ namespace ObriRio
 
         public int Download(int NewDampeningStrength, uint Flag)
         {
-            // An unchanged strength returns SUCCESS without contacting the device, and the START
-            // flag is ignored. Example: Download(3000, START) twice in a row, where the second
-            // call changes nothing.
-            if (NewDampeningStrength == CurrentDampeningStrength) return EndorFanatecSdkLibAdaptor.ERROR.SUCCESS;
+            // An unchanged strength returns SUCCESS without contacting the device, unless the START
+            // flag asks for the effect to be started.
+            if (NewDampeningStrength == CurrentDampeningStrength && (Flag & EndorFanatecSdkLibAdaptor.DL_FLAG.START) == 0) return EndorFanatecSdkLibAdaptor.ERROR.SUCCESS;
 
             if ((Flag & EndorFanatecSdkLibAdaptor.DL_FLAG.START) != 0)
             {
@@ -75,9 +74,10 @@ namespace ObriRio
             }
 
             m_EffectDamper.EffectHandle = Effect;
-            // Recorded even when the download fails, so a repeat call with the same strength then
-            // stops at the early exit.
-            CurrentDampeningStrength = NewDampeningStrength;
+            // Recorded only when the download succeeds, so a repeat call with the same strength
+            // retries a failed one.
+            if (EndorFanatecSdkLibAdaptor.ERROR.SUCCESS == Status)
+                CurrentDampeningStrength = NewDampeningStrength;
 
             return Status;
         }
@@ -153,6 +153,8 @@ namespace ObriRio
                 return false;
             }
 
+            // The effect is gone, so the next Download creates it again whatever its strength.
+            CurrentDampeningStrength = -1;
             return true;
         }
     }

@@ -15,7 +15,7 @@ namespace ObriRio
         public bool IsStarted { get; private set; }
 
         /// <summary>
-        /// The damper/dampening strength value given in the last Download() call
+        /// The damper/dampening strength value given in the last successful Download() call
         /// </summary>
         public int CurrentDampeningStrength { get; private set; } = -1;    // Invalid value
     
@@ -41,10 +41,10 @@ namespace ObriRio
 
         public int Download(int NewDampeningStrength, uint Flag)
         {
-            // An unchanged strength returns SUCCESS without touching the device, and Flag is
-            // ignored too. Because the start value is -1, the first call with any real strength
-            // always downloads.
-            if (NewDampeningStrength == CurrentDampeningStrength)
+            // An unchanged strength returns SUCCESS without touching the device, unless the START
+            // flag asks for the effect to be started. Because the start value is -1, the first
+            // call with any real strength always downloads.
+            if (NewDampeningStrength == CurrentDampeningStrength && (Flag & EndorFanatecSdkLibAdaptor.DL_FLAG.START) == 0)
                 return EndorFanatecSdkLibAdaptor.ERROR.SUCCESS;
 
             if ((Flag & EndorFanatecSdkLibAdaptor.DL_FLAG.START) != 0)
@@ -69,10 +69,11 @@ namespace ObriRio
             if (EndorFanatecSdkLibAdaptor.ERROR.SUCCESS != NewDampeningStrengthResult)
                 LOGGER.Trace (LOG_LEVEL.ERROR, "PCForceFeedbackEffectDamper::Download EffectDownload Failed! " + NewDampeningStrengthResult.ToString());
 
-            // These are stored even when the download failed, so a later call with the same
-            // strength returns SUCCESS without retrying.
+            // The handle is stored even when the download failed; the strength only on success,
+            // so a later call with the same strength retries the download.
             m_EffectDamper.EffectHandle = effectHandle;
-            CurrentDampeningStrength = NewDampeningStrength;
+            if (EndorFanatecSdkLibAdaptor.ERROR.SUCCESS == NewDampeningStrengthResult)
+                CurrentDampeningStrength = NewDampeningStrength;
 
             return NewDampeningStrengthResult;
         }
@@ -157,7 +158,9 @@ namespace ObriRio
             int EffectDestroyRetVal = m_ForceFeedback.EffectDestroy(m_EffectDamper.EffectHandle);
             if (EndorFanatecSdkLibAdaptor.ERROR.SUCCESS != EffectDestroyRetVal)
                 return false;
-        
+
+            // The effect is gone, so the next Download creates it again whatever its strength.
+            CurrentDampeningStrength = -1;
             return true;
         }
     }

@@ -590,10 +590,14 @@ namespace ObriRio
             bool bActiveDevice = (m_DeviceCollection.ActiveWheelGet() == DeviceWheelCurrent);
             m_DeviceCollection.Remove(DeviceName);
 
-            // If this is the active device, notify the subsystems.
+            // If this is the active device, notify the subsystems. Their event handler thread then
+            // cleans itself up, and the next wheel gets a new one.
             if (bActiveDevice)
             {
                 PrivateEventWheelRemovedNotify();
+                m_ThreadSdkEventHandler.ExitNow();
+                m_ThreadSdkEventHandler.Wait();
+                m_ThreadSdkEventHandler = new PCThreadSdkEventHandler();
             }
 
             // Free the dongle interface down the line. 
@@ -611,12 +615,6 @@ namespace ObriRio
             {
                 PrivateEventWheelArrivedNotify(m_DeviceCollection.ActiveWheelGet());
             }
-
-            //
-            // Cause the event handlers to cleanup itself.
-            //
-            m_ThreadSdkEventHandler.ExitNow();
-            m_ThreadSdkEventHandler.Wait();
         }
 
         private void PrivateDevicePedalRemoved(String DeviceName)

@@ -114,17 +114,19 @@ namespace ObriRio
 					m_IsClientConnected = true;
 				}
 			}
+
+			// The handles are closed only here, once the loop no longer waits on them.
+			m_EventExit.Close();
+			m_EventNewClientConnected.Close();
+			m_EventTelemetryDataReady.Close();
 		}
 
 		//=====================================================================
 		public void RequestExit()
 		//=====================================================================
 		{
-			// Setting the exit event wakes Run, which then leaves its loop.
+			// Setting the exit event wakes Run, which then leaves its loop and closes the events.
 			m_EventExit.Set();
-			m_EventExit.Close();
-			m_EventNewClientConnected.Close();
-			m_EventTelemetryDataReady.Close();
 		}
 	}
 }

@@ -182,10 +182,6 @@ namespace ObriRio
                                             stream.Close();
                                             fileStream.Close();
                                         }
-                                        // Leaves the resource loop for this game after the first
-                                        // copy. Resources listed after it are neither copied nor
-                                        // deleted.
-                                        break;
                                     }
                                     catch (Exception ex)
                                     {

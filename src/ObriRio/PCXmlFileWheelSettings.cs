@@ -181,10 +181,6 @@ namespace ObriRio
                                     stream.CopyTo(w_stream);
                                     stream.Close();
                                     w_stream.Close();
-                                    // Leaves the resource scan for this game after the first copy,
-                                    // so resources listed after it for the same game are neither
-                                    // copied nor deleted.
-                                    break;
                                 }
                                 catch (Exception ex)
                                 {

@@ -17,7 +17,7 @@ namespace ProfileUpdater
         /// <summary>
         /// Reads the RevLed and RevLedRaw sections of a profile into a LegacyPropertyRevLED. As a
         /// side effect it rewrites the root attributes to version 3.0. Returns null when both
-        /// sections are missing or when anything fails to parse.
+        /// sections are missing, and throws when anything fails to parse.
         /// </summary>
         public static LegacyPropertyRevLED GetProperty(XDocument XmlFile, string PercentageName, string RawName)
         {
@@ -73,7 +73,7 @@ namespace ProfileUpdater
                     XElement pitlimiterenablednode = LegacyPropertyXMLHelper.GetNode(revdict, "IsPitLimiterOn");
                     // A colour entry counts as enabled only when its Disabled attribute reads
                     // "false" in any case; any other value means disabled. A missing attribute
-                    // throws, which ends in the catch below and returns null. The colour itself is
+                    // throws, which the catch below passes on. The colour itself is
                     // the element text, read as a 64-bit integer.
                     bool pitlimiterenabled = pitlimiterenablednode.Attribute("Disabled").Value.ToLower() == "false";
                     long pitlimitercolour = Convert.ToInt64(pitlimiterenablednode.Value, CultureInfo.InvariantCulture);
@@ -103,7 +103,7 @@ namespace ProfileUpdater
                     legacyValue.DefaultGearProperty.RevPercentage[8] = Convert.ToDouble(speed9node.Value, CultureInfo.InvariantCulture);
                     legacyValue.DefaultGearProperty.RevFlashPercentage = Convert.ToDouble(flashnode.Value, CultureInfo.InvariantCulture);
                     // ToUInt32 throws on negative or fractional text, which makes the whole method
-                    // return null.
+                    // throw.
                     legacyValue.DefaultGearProperty.FlashPeriodPercentage = Convert.ToUInt32(flashintervallnode.Value, CultureInfo.InvariantCulture);
                     legacyValue.PitLimiterColor = FromLongValue(pitlimitercolour);
                     legacyValue.IsPitLimiterEnabled = pitlimiterenabled;
@@ -170,9 +170,8 @@ namespace ProfileUpdater
             catch (Exception ex)
             {
                 // Any missing child element, missing Disabled attribute or unparsable text lands
-                // here. One bad entry therefore loses the whole RevLed/RevLedRaw result, not just
-                // that value.
-                return null;
+                // here. It is passed on, so the caller saves nothing and the file stays as it was.
+                throw;
             }
         }
 

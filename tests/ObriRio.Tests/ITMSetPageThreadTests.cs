@@ -10,7 +10,7 @@ namespace ObriRio.Tests
 {
     public class ITMSetPageThreadTests
     {
-        static EfsdDeviceWheel Wheel(string name)
+        internal static EfsdDeviceWheel Wheel(string name)
         {
             var devices = new EfsdDeviceCollection();
             devices.Add(IntPtr.Zero, name, EfsdDevice.TYPE.WHEEL);

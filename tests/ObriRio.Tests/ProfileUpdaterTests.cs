@@ -89,6 +89,19 @@ public class ProfileUpdaterTests
     }
 
     [Fact]
+    public void Update21LeavesAFileWithABrokenRevLedEntryAsItWas()
+    {
+        var raw = RevLedRaw("RevLedRaw", 9000);
+        raw.Element("RpmSliderRaw5").Remove();
+        var file = NewFile(new XElement("Settings", new XAttribute("Version", "2.1"), new XElement("Device"), raw));
+        var before = File.ReadAllText(file);
+
+        Assert.Equal(-1, PWSProfile.Update(file, "2.1", "4.8"));
+
+        Assert.Equal(before, File.ReadAllText(file));
+    }
+
+    [Fact]
     public void Update39ConvertsButtonLedsThatLackSomeColours()
     {
         var file = NewFile(new XElement("Settings", new XAttribute("Version", "3.9"),
